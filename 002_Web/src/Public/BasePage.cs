@@ -1,0 +1,135 @@
+using System;
+using System.Linq;
+using System.Web;
+using LANBEREX.DORTELOR.Entity;
+using System.Text;
+using LANBEREX.Common;
+using LANBEREX.DORTELOR.BL;
+using System.Web.UI;
+using System.Web.Security;
+
+public class BasePage : System.Web.UI.Page
+{
+    public CourseGroup Group;
+    public string skinPath = "";
+    public string commPath = "";
+    public string SystemName = "";
+    public string testName = "测试";
+
+    public BasePage()
+    {
+        if (!this.Page.IsCallback)
+        {
+            Title = LANBEREX.DORTELOR.Entity.MyConfig.SystemTitle;
+        }
+    }
+
+    protected override void OnInit(EventArgs e)
+    {
+        base.OnInit(e);
+        SystemName = LANBEREX.DORTELOR.Entity.MyConfig.SystemID;
+        if (SystemName == "INS")
+        { 
+             testName = "习题";
+        }
+        skinPath = getSkinPath();
+        checkLogining();
+    }
+    
+    /// <summary>
+    /// 获取学生进入的班级
+    /// </summary>
+    protected void GetCrouseGroup()//student
+    {
+        Users user = getUser();
+        if (user != null)
+        {
+            CourseGroupBL bll = new CourseGroupBL();
+            Group = bll.GetGroupInClass(user.UserID);
+        }
+        else
+            checkLogining();
+    }
+    /// <summary>
+    /// 检查是否进入班级
+    /// (!!!!! 注意控制循环！）
+    /// </summary>
+    protected void CheckInClass()
+    {
+        
+        if (Group == null)
+        {
+            GetCrouseGroup();
+        }
+        if (Group == null)
+        {
+            Page.ClientScript.RegisterStartupScript(Page.GetType(), "ss", "<script type=\"text/javascript\" language=\"javascript\">alert('还没有开始上课!');window.top.notInClass();</script>");
+        }
+    }
+    /// <summary>
+    /// Page_Load时检查用户登录
+    /// 可重载
+    /// </summary>
+    protected virtual void checkLogining()
+    {
+        if (getUser() == null)
+        {
+            GoLogin();
+        }
+        else
+        {
+            if (getUser().UserType == UserTypeEnum.Student)//进入班级
+            {
+                if (Group == null)
+                { 
+                        GetCrouseGroup();
+                }
+            }
+        }
+    }
+
+    public string getSkinPath()
+    {
+        string skin = Utils.getConfigValue("skin");
+        string r = commPath = "/Skin/" + skin;
+        Users user = getUser();
+        if (user != null)
+        {
+            switch (user.UserType)
+            {
+                case UserTypeEnum.Teacher:
+                case UserTypeEnum.Special:
+                    r += "/teacher";
+                    break;
+                case UserTypeEnum.Student:
+                    r += "/student";
+                    break;
+                default:
+                    break;
+            }
+        }
+        return r;
+    }
+
+    public Users getUser()
+    {
+        Users user = Session["user"] == null ? null: (Users)Session["user"];
+        return user;
+    }
+
+    protected void alert(string msg)
+    {
+        StringBuilder Str = new StringBuilder();
+        Str.AppendFormat("window.alert(\"{0}\");", msg);
+        Page.ClientScript.RegisterStartupScript(Page.GetType(), "alert", Str.ToString(), true);
+    }
+    protected void GoLogin()
+    {
+        StringBuilder phtml = new StringBuilder();
+        phtml.Append("<script>");
+        phtml.Append("window.top.location.href='/loginpre.aspx'");
+        phtml.Append("</script>");
+        Response.Write(phtml.ToString());
+        Response.End();
+    }
+}

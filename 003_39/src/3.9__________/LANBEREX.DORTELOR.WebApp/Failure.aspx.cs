@@ -1,0 +1,21 @@
+#region Using Directives
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+
+using BD.Common;
+using LANBEREX.DORTELOR.Entity;
+#endregion
+
+public partial class Failure : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+       
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+using LANBEREX.DORTELOR.Entity;
+
+public partial class aspx_student_top : BasePage
+{
+    protected string SystemTitle = "";    
+    protected System.Web.Profile.DefaultProfile Profile
+    {
+        get { return (System.Web.Profile.DefaultProfile)Context.Profile; }
+    }
+    protected ASP.global_asax ApplicationInstance
+    {
+        get { return (ASP.global_asax)Context.ApplicationInstance; }
+    }
+   
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            SystemTitle = MyConfig.SystemTitle;
+            if (getUser() != null)
+                labUserName.Text = "欢迎您，" + getUser().UserName;
+        }
+    }
+}

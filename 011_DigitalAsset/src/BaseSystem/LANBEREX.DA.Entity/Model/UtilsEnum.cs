@@ -1,0 +1,170 @@
+namespace LANBEREX.DORTELOR.Entity
+{
+    /// <summary>
+    /// 课程状态:0.刚建立 1.进行中 2.终止 3.结束 4.分组
+    /// </summary>
+    public enum CourseEnum
+    {
+        /// <summary>
+        /// 刚建立
+        /// </summary>
+        NewClass = 0,
+        /// <summary>
+        /// 进行中
+        /// </summary>
+        InClass = 1,
+        /// <summary>
+        /// 终止
+        /// </summary>
+        Stop = 2,
+        /// <summary>
+        /// 结束
+        /// </summary>
+        FinishClass = 3,
+        /// <summary>
+        /// 分组中
+        /// </summary>
+        Grouping = 4
+    }
+
+    /// <summary>
+    /// 角色
+    /// </summary>
+    public enum RoleEnum
+    {
+        /// <summary>
+        /// 老师
+        /// </summary>
+        老师 = 0,
+        /// <summary>
+        /// 企业
+        /// </summary>
+        企业 = 1,
+        /// <summary>
+        /// 受理员
+        /// </summary>
+        受理员 = 2,
+        /// <summary>
+        /// 审核员
+        /// </summary>
+        审核员 = 3,
+    }
+
+    /// <summary>
+    /// 提交状态
+    /// </summary>
+    public enum SubmitStateEnum
+    {
+        /// <summary>
+        /// 老师已提交
+        /// </summary>
+        老师提交 = 0,
+        /// <summary>
+        /// 企业已提交
+        /// </summary>
+        企业已提交 = 1,
+        /// <summary>
+        /// 受理员已受理
+        /// </summary>
+        受理员已受理 = 2,
+        /// <summary>
+        /// 受理员驳回
+        /// </summary>
+        受理员驳回 = 3,
+        /// <summary>
+        /// 审核员已审核
+        /// </summary>
+        审核员已审核 = 4,
+        /// <summary>
+        /// 审核员驳回
+        /// </summary>
+        审核员驳回 = 5,
+    }
+
+    /// <summary>
+    /// 操作类型
+    /// </summary>
+    public enum OperateTypeEnum
+    {
+        /// <summary>
+        /// 编辑
+        /// </summary>
+        Edit = 0,
+        /// <summary>
+        /// 浏览
+        /// </summary>
+        View = 1,
+        /// <summary>
+        /// 新增
+        /// </summary>
+        Add = 2,
+        /// <summary>
+        /// 删除
+        /// </summary>
+        Del = 3,
+    }
+
+    /// <summary>
+    /// 用户级别
+    /// </summary>
+    public enum UserLevelEnum
+    {
+        zeroLevel = 0,
+        firstLevel = 1,
+        secondLevel = 2,
+    }
+
+    /// <summary>
+    /// 用户状态:0.未激活 1.正常 2.冻结
+    /// </summary>
+    public enum UserSateEnum
+    {
+        /// <summary>
+        /// 未激活
+        /// </summary>
+        inactive = 0,
+        /// <summary>
+        /// 正常
+        /// </summary>
+        active = 1,
+        /// <summary>
+        /// 冻结
+        /// </summary>
+        blocked = 2,
+    }
+
+    /// <summary>
+    /// 用户类型
+    /// </summary>
+    public enum UserTypeEnum
+    {
+        /// <summary>
+        /// 学生
+        /// </summary>
+        student = 0,
+        /// <summary>
+        /// 老师
+        /// </summary>
+        teacher = 1,
+        /// <summary>
+        /// 管理员
+        /// </summary>
+        admin = 2,
+        /// <summary>
+        /// 管理员2
+        /// </summary>
+        admin2 = 3,
+        /// <summary>
+        /// 机构管理员
+        /// </summary>
+        admin3 = 4,
+        /// <summary>
+        /// 超级管理员
+        /// </summary>
+        sadmin = 5,
+        /// <summary>
+        /// 资源方管理员
+        /// </summary>
+        radmin = 6,
+    }
+}
