@@ -4,8 +4,14 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
-
+using LANBEREX.DORTELOR.Entity;
+#if WEB
+// 网站与 NorlaVan 共用此数据访问基类: 网站中为 LANBEREX.DORTELOR.DA.BaseDA, 读取 Entity.MyConfig 的连接串
+using NorlaVan = LANBEREX.DORTELOR.DA;
+namespace LANBEREX.DORTELOR.DA
+#else
 namespace NorlaVan
+#endif
 {
     public class BaseDA
     {

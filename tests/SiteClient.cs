@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using System.Web;
+
+namespace DORTELOR.Tests
+{
+    /// <summary>
+    /// A browser session: keeps cookies, GETs pages and posts them back with their hidden fields.
+    /// </summary>
+    public class SiteClient
+    {
+        readonly SiteFixture site;
+        readonly HttpClient http;
+        public HttpResponseMessage Last;
+        public string Html;
+
+        public SiteClient(SiteFixture site)
+        {
+            this.site = site;
+            http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false });
+        }
+
+        public string Get(string path)
+        {
+            Last = http.GetAsync(site.Url(path)).Result;
+            return Html = Last.Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>Posts the last page back to path with its hidden fields and the given control values.</summary>
+        public string PostBack(string path, Dictionary<string, string> values)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>"))
+            {
+                var name = Regex.Match(m.Value, "name=\"([^\"]*)\"");
+                var value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
+                if (name.Success) form[name.Groups[1].Value] = HttpUtility.HtmlDecode(value.Groups[1].Value);
+            }
+            foreach (var kv in values) form[kv.Key] = kv.Value;
+            Last = http.PostAsync(site.Url(path), new FormUrlEncodedContent(form)).Result;
+            return Html = Last.Content.ReadAsStringAsync().Result;
+        }
+    }
+}
