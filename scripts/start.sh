@@ -1,15 +1,23 @@
 #!/usr/bin/env bash
-# Starts the site: fastcgi-mono-server4 serving the web folder, and nginx in front, all on 127.0.0.1.
-# Settings (environment, with defaults): PORT=8080 (the site), WEB_DIR=<repo>/web,
+# Starts the site: the SQL Server stand-in (stubs/), fastcgi-mono-server4 serving the web folder, and nginx in front, all on 127.0.0.1.
+# Settings (environment, with defaults): PORT=8080 (the site), DB_PORT=14330 (the stand-in; Web.config's
+# ConnectionString names it), WEB_DIR=<repo>/web,
 # DATA_DIR=<repo>/data (database files), RUN_DIR=<repo>/run (pids, sockets, logs).
 set -eu
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 PORT=${PORT:-8080}
+DB_PORT=${DB_PORT:-14330}
 WEB_DIR=${WEB_DIR:-$ROOT/web}
 DATA_DIR=${DATA_DIR:-$ROOT/data}
 RUN_DIR=${RUN_DIR:-$ROOT/run}
 mkdir -p "$RUN_DIR/tmp" "$DATA_DIR"
 cd "$ROOT"
+
+nohup mono "$ROOT/stubs/SqlServerStandIn/bin/SqlServerStandIn.exe" --port "$DB_PORT" --data "$DATA_DIR" --database DA \
+    --script "$ROOT/db/schema.sql" --script "$ROOT/db/seed.sql" > "$RUN_DIR/standin.log" 2>&1 &
+echo $! > "$RUN_DIR/standin.pid"
+for i in $(seq 1 100); do grep -q listening "$RUN_DIR/standin.log" && break; sleep 0.2; done
+grep -q listening "$RUN_DIR/standin.log" || { cat "$RUN_DIR/standin.log"; exit 1; }
 
 rm -f "$RUN_DIR/fcgi.sock"
 nohup fastcgi-mono-server4 /applications=/:"$WEB_DIR" /socket=unix:"$RUN_DIR/fcgi.sock" /printlog=false > "$RUN_DIR/fcgi.log" 2>&1 &

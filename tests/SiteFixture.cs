@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -13,7 +15,7 @@ namespace DORTELOR.Tests
     public class SiteFixture : IDisposable
     {
         public readonly string Root, WebDir, RunDir;
-        public readonly int Port;
+        public readonly int Port, DbPort;
 
         public SiteFixture()
         {
@@ -25,10 +27,26 @@ namespace DORTELOR.Tests
             Directory.CreateDirectory(temp);
             Run("cp", "-r", Path.Combine(Root, "web"), WebDir);
             Port = FreePort();
+            DbPort = FreePort();
+            string config = Path.Combine(WebDir, "Web.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + DbPort));
             Run(Path.Combine(Root, "scripts/start.sh"));
         }
 
         public string Url(string path) { return "http://127.0.0.1:" + Port + path; }
+
+        /// <summary>Runs a batch on the site's database and returns its first result set.</summary>
+        public DataTable Sql(string sql, params SqlParameter[] parameters)
+        {
+            using (var conn = new SqlConnection("Data Source=127.0.0.1," + DbPort + ";Initial Catalog=DA;User ID=sa;Password=sa"))
+            using (var cmd = new SqlCommand(sql, conn))
+            {
+                cmd.Parameters.AddRange(parameters);
+                var table = new DataTable();
+                new SqlDataAdapter(cmd).Fill(table);
+                return table;
+            }
+        }
 
         public SiteClient Client() { return new SiteClient(this); }
 
@@ -45,6 +63,7 @@ namespace DORTELOR.Tests
         {
             var psi = new ProcessStartInfo(file, string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\""))) { UseShellExecute = false };
             psi.EnvironmentVariables["PORT"] = Port.ToString();
+            psi.EnvironmentVariables["DB_PORT"] = DbPort.ToString();
             psi.EnvironmentVariables["WEB_DIR"] = WebDir;
             psi.EnvironmentVariables["DATA_DIR"] = Path.Combine(Path.GetDirectoryName(WebDir), "data");
             psi.EnvironmentVariables["RUN_DIR"] = RunDir;

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LANBEREX.DORTELOR.BL;
-using BD.Common;
+using LANBEREX.Common;
 #endregion
 
 public partial class GetPassWord : System.Web.UI.Page

@@ -10,7 +10,7 @@ namespace LANBEREX.DORTELOR.BL
     public class UserBL
     {
         UserDA userDA = new UserDA();
-        DA_Authority da = new DA_Authority();
+        LANBEREX.DORTELOR.DA.DA_Authority da = new LANBEREX.DORTELOR.DA.DA_Authority();
         /// <summary>
         /// 检查数据是否合法
 

@@ -2,8 +2,14 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Data.SqlClient;
+using LANBEREX.DORTELOR.Entity;
 
+#if WEB
+// 网站中此类为 LANBEREX.DORTELOR.DA.DA_TwoDepartemt, DA_TwoDepartemtDA 由它派生
+namespace LANBEREX.DORTELOR.DA
+#else
 namespace NorlaVan
+#endif
 {
     /// 
     /// 数据操作类:DA_TwoDepartment

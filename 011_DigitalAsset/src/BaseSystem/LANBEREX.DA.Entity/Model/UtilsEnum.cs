@@ -112,6 +112,10 @@ namespace LANBEREX.DORTELOR.Entity
         zeroLevel = 0,
         firstLevel = 1,
         secondLevel = 2,
+        // 数据库 [User].AuditLevel: 0 无审核权限, 1 一级审核, 2 二级审核
+        无审核权限 = 0,
+        一级审核 = 1,
+        二级审核 = 2,
     }
 
     /// <summary>
@@ -131,6 +135,10 @@ namespace LANBEREX.DORTELOR.Entity
         /// 冻结
         /// </summary>
         blocked = 2,
+        未激活 = inactive,
+        激活 = active,
+        正常 = active,
+        冻结 = blocked,
     }
 
     /// <summary>
@@ -166,5 +174,15 @@ namespace LANBEREX.DORTELOR.Entity
         /// 资源方管理员
         /// </summary>
         radmin = 6,
+        学生 = student,
+        Student = student,
+        教师 = teacher,
+        Teacher = teacher,
+        管理员 = admin,
+        超级管理员 = sadmin,
+        /// <summary>
+        /// 访问用户
+        /// </summary>
+        访问用户 = 7,
     }
 }

@@ -1,0 +1,7 @@
+-- 新站点的初始数据. 管理员 admin, 密码 123456 (存储为 MD5(MD5(密码)), 小写十六进制).
+insert into [User] (LoginName, LoginPassWord, UserName, UserNo, TeamID, UserType, UserSate, DepName, ErJiYuanxi, AuditLevel, Question, Answer)
+values (N'admin', '14e1b600b1fd579f47433b88e8d85291', N'管理员', '', 0, 1, 2, '', '', 0, N'我的学校', N'职业学院')
+GO
+
+insert into 当前学校 (CurrentSchoolID, CurrentYear, ReadOnly, Bulletin) values ('10000', '2024', '0', '')
+GO
