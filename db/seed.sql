@@ -3,5 +3,5 @@ insert into [User] (LoginName, LoginPassWord, UserName, UserNo, TeamID, UserType
 values (N'admin', '14e1b600b1fd579f47433b88e8d85291', N'管理员', '', 0, 1, 2, '', '', 0, N'我的学校', N'职业学院')
 GO
 
-insert into 当前学校 (CurrentSchoolID, CurrentYear, ReadOnly, Bulletin) values ('10000', '2024', '0', '')
+insert into 当前学校 (CurrentSchoolID, CurrentYear, ReadOnly, Bulletin) values ('10000', '2024', 'r', '')
 GO

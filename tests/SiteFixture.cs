@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -31,14 +33,19 @@ namespace DORTELOR.Tests
             string config = Path.Combine(WebDir, "Web.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + DbPort));
             Run(Path.Combine(Root, "scripts/start.sh"));
+            // the library classes, called in this process, read their connection string from MyConfig
+            typeof(LANBEREX.DORTELOR.Entity.MyConfig).GetField("table", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Hashtable { { "ConnectionString", ConnectionString } });
         }
+
+        public string ConnectionString { get { return "Data Source=127.0.0.1," + DbPort + ";Initial Catalog=DA;User ID=sa;Password=sa"; } }
 
         public string Url(string path) { return "http://127.0.0.1:" + Port + path; }
 
         /// <summary>Runs a batch on the site's database and returns its first result set.</summary>
         public DataTable Sql(string sql, params SqlParameter[] parameters)
         {
-            using (var conn = new SqlConnection("Data Source=127.0.0.1," + DbPort + ";Initial Catalog=DA;User ID=sa;Password=sa"))
+            using (var conn = new SqlConnection(ConnectionString))
             using (var cmd = new SqlCommand(sql, conn))
             {
                 cmd.Parameters.AddRange(parameters);

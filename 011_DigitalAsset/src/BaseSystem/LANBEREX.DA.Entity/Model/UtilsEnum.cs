@@ -24,7 +24,15 @@ namespace LANBEREX.DORTELOR.Entity
         /// <summary>
         /// 分组中
         /// </summary>
-        Grouping = 4
+        Grouping = 4,
+        // Course.CourseState 在数据库中: 0 刚建立, 1 分组, 2 进行中, 3 结束, 4 考试 (见 CourseDA.GetModel)
+        Building = NewClass,
+        Process = InClass,
+        Finished = FinishClass,
+        /// <summary>
+        /// 考试
+        /// </summary>
+        Exam = 5
     }
 
     /// <summary>
@@ -48,6 +56,11 @@ namespace LANBEREX.DORTELOR.Entity
         /// 审核员
         /// </summary>
         审核员 = 3,
+        AcceptantRole = 受理员,
+        VerifyRole = 审核员,
+        EnterpriseRole = 企业,
+        校级初审 = 受理员,
+        校级复审 = 审核员,
     }
 
     /// <summary>
@@ -102,6 +115,7 @@ namespace LANBEREX.DORTELOR.Entity
         /// 删除
         /// </summary>
         Del = 3,
+        Delete = Del,
     }
 
     /// <summary>

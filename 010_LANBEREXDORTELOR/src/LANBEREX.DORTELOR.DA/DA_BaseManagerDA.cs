@@ -1,0 +1,1173 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using LANBEREX.DORTELOR.Entity;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+
+namespace LANBEREX.DORTELOR.DA
+{
+    /// <summary>
+    /// 基础管理数据层: 专业(DA_DisciplineInfo)、专业方向(DA_DisciplineAspect)、课程(DA_LessionInfo)、
+    /// 班级学生(班级代码)、部门(部门代码)、基地(DA_BaseCode)、当前学校、表单(DA_FormInfo)
+    /// </summary>
+    public class DA_BaseManagerDA : BaseDA
+    {
+        /// <summary>
+        /// 默认密码(与 UserDA 重置密码相同)
+        /// </summary>
+        private const string DefaultPassWord = "63c5947968c4d84f8e9912dd833a2f44";
+
+        #region 专业
+
+        /// <summary>
+        /// 获得专业数据列表, 关键字为空时返回全部, 与专业代码完全相同的记录排在最前
+        /// </summary>
+        public DataSet Get_Disciplin(string strKey)
+        {
+            string commStr = "select A.专业代码,A.专业名称,A.TwoDepartmentID,B.部门名称 from DA_DisciplineInfo A left join 部门代码 B on A.TwoDepartmentID=B.部门代码";
+            if (string.IsNullOrEmpty(strKey))
+            {
+                return ExecuteReturnDS(commStr + " order by A.专业代码");
+            }
+            commStr += " where A.专业代码 like @Like or A.专业名称 like @Like order by case when A.专业代码=@Key then 0 else 1 end,A.专业代码";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@Key", strKey, DbType.String),
+                                                          AddSqlParameter("@Like", "%" + strKey + "%", DbType.String)
+                                                      };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 修改专业信息
+        /// </summary>
+        public Result Update_Discipline(DA_Discipline disLine)
+        {
+            string commStr = "update DA_DisciplineInfo set 专业名称=@DisName,TwoDepartmentID=@DepCode where 专业代码=@DisNo";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DisName", disLine.DisciplineName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", disLine.TwoDepartmentID ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disLine.DisciplineNo ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 增加专业信息, 专业代码已存在时失败
+        /// </summary>
+        public Result Add_Discipline(DA_Discipline disLine)
+        {
+            Result r = new Result();
+            if (getDIS_Manager2Havecount(disLine.DisciplineNo) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + disLine.DisciplineNo + "]专业代码";
+                return r;
+            }
+            string commStr = "insert into DA_DisciplineInfo (专业代码,专业名称,TwoDepartmentID) values (@DisNo,@DisName,@DepCode)";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DisNo", disLine.DisciplineNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DisName", disLine.DisciplineName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", disLine.TwoDepartmentID ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 删除专业信息
+        /// </summary>
+        /// <param name="id">专业代码</param>
+        public Result Del_Discipline(string id)
+        {
+            string commStr = "delete from DA_DisciplineInfo where 专业代码=@DisNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@DisNo", id ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 批量删除多个专业
+        /// </summary>
+        /// <param name="disID">专业代码列表</param>
+        public Result Del_AllDis(string[] disID)
+        {
+            return DeleteByKeys("DA_DisciplineInfo", "专业代码", disID);
+        }
+
+        /// <summary>
+        /// 检测专业代码是否已存在
+        /// </summary>
+        public int getDIS_Manager2Havecount(string disNo)
+        {
+            string commStr = "select count(1) from DA_DisciplineInfo where 专业代码=@DisNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@DisNo", disNo ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入专业(执行存储过程 DIS_Manager2)
+        /// </summary>
+        /// <returns>带引号的专业代码, 供导入失败时按专业代码回滚; 失败返回空</returns>
+        public string DIS_Manager2(string disNo, string disName, string depCode)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DisName", disName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", depCode ?? "", DbType.String)
+                                                      };
+            Result r = ExecuteProcNonQuery("DIS_Manager2", paras);
+            return r.Success ? "'" + (disNo ?? "").Replace("'", "''") + "'" : string.Empty;
+        }
+
+        #endregion
+
+        #region 部门代码
+
+        /// <summary>
+        /// 获取部门代码列表
+        /// </summary>
+        public DataSet Get_DepCode(string strKey)
+        {
+            string commStr = "select 部门代码,部门名称 from 部门代码";
+            if (string.IsNullOrEmpty(strKey))
+            {
+                return ExecuteReturnDS(commStr + " order by 部门代码");
+            }
+            commStr += " where 部门代码 like @Like or 部门名称 like @Like order by case when 部门代码=@Key then 0 else 1 end,部门代码";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@Key", strKey, DbType.String),
+                                                          AddSqlParameter("@Like", "%" + strKey + "%", DbType.String)
+                                                      };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 修改部门名称, 名称不能与其他部门重复
+        /// </summary>
+        public Result Update_DepCode(string classCode, string calssName)
+        {
+            Result r = new Result();
+            string SQL = "select count(1) from 部门代码 where 部门名称=@DepName and 部门代码<>@DepCode";
+            SqlParameter[] checkParas = new SqlParameter[]{
+                                                          AddSqlParameter("@DepName", calssName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", classCode ?? "", DbType.String)
+                                                      };
+            if (ExecuteScalarCount(SQL, checkParas) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + calssName + "]部门名称";
+                return r;
+            }
+            string commStr = "update 部门代码 set 部门名称=@DepName where 部门代码=@DepCode";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DepName", calssName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", classCode ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 增加部门, 代码或名称已存在时失败
+        /// </summary>
+        public Result Add_DepCode(string classCode, string calssName)
+        {
+            Result r = new Result();
+            string SQL = "select count(1) from 部门代码 where 部门代码=@DepCode or 部门名称=@DepName";
+            SqlParameter[] checkParas = new SqlParameter[]{
+                                                          AddSqlParameter("@DepCode", classCode ?? "", DbType.String),
+                                                          AddSqlParameter("@DepName", calssName ?? "", DbType.String)
+                                                      };
+            if (ExecuteScalarCount(SQL, checkParas) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + classCode + "]部门代码或[" + calssName + "]部门名称";
+                return r;
+            }
+            string commStr = "insert into 部门代码 (部门代码,部门名称) values (@DepCode,@DepName)";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DepCode", classCode ?? "", DbType.String),
+                                                          AddSqlParameter("@DepName", calssName ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 删除部门
+        /// </summary>
+        /// <param name="id">部门代码</param>
+        public Result Del_DepCode(string id)
+        {
+            string commStr = "delete from 部门代码 where 部门代码=@DepCode";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@DepCode", id ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 批量删除多个部门
+        /// </summary>
+        public Result Del_AllDepCodeis(string[] disID)
+        {
+            return DeleteByKeys("部门代码", "部门代码", disID);
+        }
+
+        /// <summary>
+        /// 检测部门代码是否已存在
+        /// </summary>
+        public int getDepCode_Managerhavecount(string depCode)
+        {
+            string commStr = "select count(1) from 部门代码 where 部门代码=@DepCode";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@DepCode", depCode ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入部门(执行存储过程 DepCode_Manager)
+        /// </summary>
+        public Result DepCode_Manager(string depCode, string depName)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DepCode", depCode ?? "", DbType.String),
+                                                          AddSqlParameter("@DepName", depName ?? "", DbType.String)
+                                                      };
+            return ExecuteProcNonQuery("DepCode_Manager", paras);
+        }
+
+        #endregion
+
+        #region 基地代码
+
+        /// <summary>
+        /// 获取基地代码列表
+        /// </summary>
+        public DataSet Get_BaseCode(string strKey)
+        {
+            string commStr = "select A.基地编号,A.基地名称,A.TwoDepartmentID,B.部门名称 from DA_BaseCode A left join 部门代码 B on A.TwoDepartmentID=B.部门代码";
+            if (string.IsNullOrEmpty(strKey))
+            {
+                return ExecuteReturnDS(commStr + " order by A.基地编号");
+            }
+            commStr += " where A.基地编号 like @Like or A.基地名称 like @Like order by case when A.基地编号=@Key then 0 else 1 end,A.基地编号";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@Key", strKey, DbType.String),
+                                                          AddSqlParameter("@Like", "%" + strKey + "%", DbType.String)
+                                                      };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 修改基地信息
+        /// </summary>
+        public Result Update_BaseCode(string classCode, string calssName, string TwoDepartmentID)
+        {
+            string commStr = "update DA_BaseCode set 基地名称=@BaseName,TwoDepartmentID=@DepCode where 基地编号=@BaseNo";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@BaseName", calssName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", TwoDepartmentID ?? "", DbType.String),
+                                                          AddSqlParameter("@BaseNo", classCode ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 增加基地, 基地编号已存在时失败
+        /// </summary>
+        public Result Add_BaseCode(string classCode, string calssName, string TwoDepartementID)
+        {
+            Result r = new Result();
+            if (getBaseCode_Managerhavecount(classCode) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + classCode + "]基地编号";
+                return r;
+            }
+            string commStr = "insert into DA_BaseCode (基地编号,基地名称,TwoDepartmentID) values (@BaseNo,@BaseName,@DepCode)";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@BaseNo", classCode ?? "", DbType.String),
+                                                          AddSqlParameter("@BaseName", calssName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", TwoDepartementID ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 删除基地
+        /// </summary>
+        /// <param name="id">基地编号</param>
+        public Result Del_BaseCode(string id)
+        {
+            string commStr = "delete from DA_BaseCode where 基地编号=@BaseNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@BaseNo", id ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 批量删除多个基地
+        /// </summary>
+        public Result Del_AllBaseCodeis(string[] disID)
+        {
+            return DeleteByKeys("DA_BaseCode", "基地编号", disID);
+        }
+
+        /// <summary>
+        /// 检测基地编号是否已存在
+        /// </summary>
+        public int getBaseCode_Managerhavecount(string baseNo)
+        {
+            string commStr = "select count(1) from DA_BaseCode where 基地编号=@BaseNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@BaseNo", baseNo ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入基地(执行存储过程 BaseCode_Manager)
+        /// </summary>
+        public Result BaseCode_Manager(string baseNo, string baseName, string depCode)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@BaseNo", baseNo ?? "", DbType.String),
+                                                          AddSqlParameter("@BaseName", baseName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", depCode ?? "", DbType.String)
+                                                      };
+            return ExecuteProcNonQuery("BaseCode_Manager", paras);
+        }
+
+        #endregion
+
+        #region 班级代码(学生)
+
+        /// <summary>
+        /// 获得班级学生列表, 与学生学号完全相同的记录排在最前
+        /// </summary>
+        public DataSet Get_ClassCode(string strKey)
+        {
+            string commStr = "select A.班级代码,A.班级名称,A.学生学号,A.学生姓名,A.DisciplineAspect,B.专业方向名称 from 班级代码 A left join DA_DisciplineAspect B on A.DisciplineAspect=B.专业方向代码";
+            if (string.IsNullOrEmpty(strKey))
+            {
+                return ExecuteReturnDS(commStr + " order by A.班级代码,A.学生学号");
+            }
+            commStr += " where A.班级代码 like @Like or A.班级名称 like @Like or A.学生学号 like @Like or A.学生姓名 like @Like"
+                + " order by case when A.学生学号=@Key then 0 else 1 end,A.班级代码,A.学生学号";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@Key", strKey, DbType.String),
+                                                          AddSqlParameter("@Like", "%" + strKey + "%", DbType.String)
+                                                      };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 修改班级学生信息(学号不可修改)
+        /// </summary>
+        public Result Update_ClassCode(string classCode, string calssName, string DisciplineAspect, string stuNo, string stuName)
+        {
+            string commStr = "update 班级代码 set 班级代码=@ClassCode,班级名称=@ClassName,DisciplineAspect=@AspNo,学生姓名=@StuName where 学生学号=@StuNo";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@ClassCode", classCode ?? "", DbType.String),
+                                                          AddSqlParameter("@ClassName", calssName ?? "", DbType.String),
+                                                          AddSqlParameter("@AspNo", DisciplineAspect ?? "", DbType.String),
+                                                          AddSqlParameter("@StuName", stuName ?? "", DbType.String),
+                                                          AddSqlParameter("@StuNo", stuNo ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 增加班级学生, 学号已存在时失败
+        /// </summary>
+        public Result Add_ClassCode(string classCode, string calssName, string DisciplineAspect, string stuNo, string stuName)
+        {
+            Result r = new Result();
+            if (getClassCode_Managerhavecount(stuNo) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + stuNo + "]学生学号";
+                return r;
+            }
+            return ClassCode_Manager(classCode, calssName, DisciplineAspect, stuNo, stuName);
+        }
+
+        /// <summary>
+        /// 删除班级学生
+        /// </summary>
+        /// <param name="id">学生学号</param>
+        public Result Del_ClassCode(string id)
+        {
+            string commStr = "delete from 班级代码 where 学生学号=@StuNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@StuNo", id ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 批量删除多个班级学生
+        /// </summary>
+        /// <param name="disID">学生学号列表</param>
+        public Result Del_AllClassCodeis(string[] disID)
+        {
+            return DeleteByKeys("班级代码", "学生学号", disID);
+        }
+
+        /// <summary>
+        /// 检测学生学号是否已存在
+        /// </summary>
+        public int getClassCode_Managerhavecount(string stuNo)
+        {
+            string commStr = "select count(1) from 班级代码 where 学生学号=@StuNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@StuNo", stuNo ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 检测专业方向代码是否存在于专业方向基础数据
+        /// </summary>
+        public int getBJZyfxdmCunzai(string aspNo)
+        {
+            string commStr = "select count(1) from DA_DisciplineAspect where 专业方向代码=@AspNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@AspNo", aspNo ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入班级学生(执行存储过程 ClassCode_Manager)
+        /// </summary>
+        public Result ClassCode_Manager(string classCode, string className, string aspNo, string stuNo, string stuName)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@ClassCode", classCode ?? "", DbType.String),
+                                                          AddSqlParameter("@ClassName", className ?? "", DbType.String),
+                                                          AddSqlParameter("@AspNo", aspNo ?? "", DbType.String),
+                                                          AddSqlParameter("@StuNo", stuNo ?? "", DbType.String),
+                                                          AddSqlParameter("@StuName", stuName ?? "", DbType.String)
+                                                      };
+            return ExecuteProcNonQuery("ClassCode_Manager", paras);
+        }
+
+        #endregion
+
+        #region 专业方向
+
+        /// <summary>
+        /// 增加专业方向, 专业方向代码已存在时失败
+        /// </summary>
+        public Result Add_Aspect(DA_Aspect aspect)
+        {
+            Result r = new Result();
+            if (getASP_ManagerCount(aspect.AspectNo) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + aspect.AspectNo + "]专业方向代码";
+                return r;
+            }
+            string commStr = "insert into DA_DisciplineAspect (专业方向代码,专业方向名称,所属专业代码,所属专业名称,TwoDepartmentID,专业大类,专业小类)"
+                + " values (@AspNo,@AspName,@DisNo,@DisName,@DepCode,@DaLei,@XiaoLei)";
+            return ExecuteNonQuery(commStr, AspectParas(aspect));
+        }
+
+        /// <summary>
+        /// 获得专业方向列表: reqid 不为空时按专业方向代码取一条, 否则按关键字查询
+        /// </summary>
+        public DataSet Get_Aspect(string strKey, string reqid)
+        {
+            string commStr = "select A.*,B.部门名称 from DA_DisciplineAspect A left join 部门代码 B on A.TwoDepartmentID=B.部门代码";
+            if (!string.IsNullOrEmpty(reqid))
+            {
+                SqlParameter[] idParas = new SqlParameter[] { AddSqlParameter("@AspNo", reqid, DbType.String) };
+                return ExecuteReturnDS(commStr + " where A.专业方向代码=@AspNo", idParas);
+            }
+            if (string.IsNullOrEmpty(strKey))
+            {
+                return ExecuteReturnDS(commStr + " order by A.所属专业代码,A.专业方向代码");
+            }
+            commStr += " where A.专业方向代码 like @Like or A.专业方向名称 like @Like or A.所属专业代码 like @Like or A.所属专业名称 like @Like"
+                + " order by A.所属专业代码,A.专业方向代码";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@Like", "%" + strKey + "%", DbType.String) };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 专业方向中出现的专业(去重)
+        /// </summary>
+        public DataSet Get_DistinctAspect()
+        {
+            string commStr = "select distinct 所属专业代码,所属专业名称 from DA_DisciplineAspect order by 所属专业代码";
+            return ExecuteReturnDS(commStr);
+        }
+
+        /// <summary>
+        /// 按所属专业代码获得专业方向列表
+        /// </summary>
+        public DataSet Get_AspectByID(string strKey)
+        {
+            string commStr = "select 专业方向代码,专业方向名称 from DA_DisciplineAspect where 所属专业代码=@DisNo order by 专业方向代码";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@DisNo", strKey ?? "", DbType.String) };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 修改专业方向
+        /// </summary>
+        public Result Update_Aspect(DA_Aspect aspect)
+        {
+            string commStr = "update DA_DisciplineAspect set 专业方向名称=@AspName,所属专业代码=@DisNo,所属专业名称=@DisName,"
+                + "TwoDepartmentID=@DepCode,专业大类=@DaLei,专业小类=@XiaoLei where 专业方向代码=@AspNo";
+            return ExecuteNonQuery(commStr, AspectParas(aspect));
+        }
+
+        /// <summary>
+        /// 删除专业方向
+        /// </summary>
+        /// <param name="id">专业方向代码</param>
+        public Result Del_Aspect(string id)
+        {
+            string commStr = "delete from DA_DisciplineAspect where 专业方向代码=@AspNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@AspNo", id ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 批量删除多个专业方向
+        /// </summary>
+        public Result Del_AllAsp(string[] aspID)
+        {
+            return DeleteByKeys("DA_DisciplineAspect", "专业方向代码", aspID);
+        }
+
+        /// <summary>
+        /// 检测专业方向代码是否已存在
+        /// </summary>
+        public int getASP_ManagerCount(string aspNo)
+        {
+            string commStr = "select count(1) from DA_DisciplineAspect where 专业方向代码=@AspNo";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@AspNo", aspNo ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 检测相同的专业方向记录是否已存在
+        /// </summary>
+        public int getASP_ManagerCount(string aspNo, string disNo, string depCode, string baseCodeList, string remark)
+        {
+            string commStr = "select count(1) from DA_DisciplineAspect where 专业方向代码=@AspNo and 所属专业代码=@DisNo and TwoDepartmentID=@DepCode"
+                + " and isnull(实训基地,'')=@BaseCode and isnull(备注,'')=@Remark";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@AspNo", aspNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", depCode ?? "", DbType.String),
+                                                          AddSqlParameter("@BaseCode", baseCodeList ?? "", DbType.String),
+                                                          AddSqlParameter("@Remark", remark ?? "", DbType.String)
+                                                      };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 检测专业代码与专业名称是否与专业基础数据一致
+        /// </summary>
+        public int getASP_ManagerCount_zhuanye(string disName, string disNo)
+        {
+            string commStr = "select count(1) from DA_DisciplineInfo where 专业名称=@DisName and 专业代码=@DisNo";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DisName", disName ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String)
+                                                      };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入专业方向(执行存储过程 ASP_Manager)
+        /// </summary>
+        public Result ASP_Manager(string aspNo, string aspName, string disNo, string disName, string depCode, string baseCodeList, string remark)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@AspNo", aspNo ?? "", DbType.String),
+                                                          AddSqlParameter("@AspName", aspName ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DisName", disName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepCode", depCode ?? "", DbType.String),
+                                                          AddSqlParameter("@BaseCode", baseCodeList ?? "", DbType.String),
+                                                          AddSqlParameter("@Remark", remark ?? "", DbType.String)
+                                                      };
+            return ExecuteProcNonQuery("ASP_Manager", paras);
+        }
+
+        #endregion
+
+        #region 课程
+
+        /// <summary>
+        /// 增加课程, 同一专业方向、授课年级下课程代码已存在时失败
+        /// </summary>
+        public Result Add_Lession(DA_LessionInfo lession)
+        {
+            Result r = new Result();
+            if (LessionExists(lession, "") > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + lession.LessionNo + "]课程代码";
+                return r;
+            }
+            string commStr = "insert into DA_LessionInfo (课程代码,课程名称,所属专业代码,所属专业名称,专业方向代码,专业方向名称,课程类型,课程属性,课程性质,授课年级)"
+                + " values (@LesNo,@LesName,@DisNo,@DisName,@AspNo,@AspName,@KCLX,@KCSX,@KCXZ,@SKNJ)";
+            return ExecuteNonQuery(commStr, LessionParas(lession));
+        }
+
+        /// <summary>
+        /// 获得课程列表
+        /// </summary>
+        /// <param name="strKey">关键字</param>
+        public DataSet Get_Lession(string strKey)
+        {
+            string commStr = "select * from DA_LessionInfo";
+            if (string.IsNullOrEmpty(strKey))
+            {
+                return ExecuteReturnDS(commStr + " order by 课程代码,ID");
+            }
+            commStr += " where 课程代码 like @Like or 课程名称 like @Like or 所属专业名称 like @Like or 专业方向名称 like @Like order by 课程代码,ID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@Like", "%" + strKey + "%", DbType.String) };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 通过编号(ID)获得课程
+        /// </summary>
+        public DataSet Edit_Lession(string strKey)
+        {
+            string commStr = "select * from DA_LessionInfo where ID=@ID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@ID", strKey ?? "", DbType.String) };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 修改课程信息
+        /// </summary>
+        public Result Update_Lession(DA_LessionInfo lession)
+        {
+            Result r = new Result();
+            if (LessionExists(lession, lession.ID) > 0)
+            {
+                r.Success = false;
+                r.Message = "已经存在[" + lession.LessionNo + "]课程代码";
+                return r;
+            }
+            string commStr = "update DA_LessionInfo set 课程代码=@LesNo,课程名称=@LesName,所属专业代码=@DisNo,所属专业名称=@DisName,专业方向代码=@AspNo,"
+                + "专业方向名称=@AspName,课程类型=@KCLX,课程属性=@KCSX,课程性质=@KCXZ,授课年级=@SKNJ where ID=@ID";
+            List<SqlParameter> paras = new List<SqlParameter>(LessionParas(lession));
+            paras.Add(AddSqlParameter("@ID", lession.ID ?? "", DbType.String));
+            return ExecuteNonQuery(commStr, paras.ToArray());
+        }
+
+        /// <summary>
+        /// 删除课程
+        /// </summary>
+        /// <param name="id">课程ID</param>
+        public Result Del_Lession(string id)
+        {
+            string commStr = "delete from DA_LessionInfo where ID=@ID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@ID", id ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 批量删除多个课程
+        /// </summary>
+        /// <param name="aspID">课程ID列表</param>
+        public Result Del_AllLes(string[] aspID)
+        {
+            return DeleteByKeys("DA_LessionInfo", "ID", aspID);
+        }
+
+        /// <summary>
+        /// 检测完全相同的课程记录是否已存在
+        /// </summary>
+        public int getLES_ManagerHavecount(string lesNo, string lesName, string disNo, string disName, string aspNo, string aspName,
+            string grade, string type, string attribute, string nature)
+        {
+            string commStr = "select count(1) from DA_LessionInfo where 课程代码=@LesNo and 课程名称=@LesName and 所属专业代码=@DisNo and 所属专业名称=@DisName"
+                + " and 专业方向代码=@AspNo and 专业方向名称=@AspName and isnull(授课年级,'')=@SKNJ and isnull(课程类型,'')=@KCLX"
+                + " and isnull(课程属性,'')=@KCSX and isnull(课程性质,'')=@KCXZ";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@LesNo", lesNo ?? "", DbType.String),
+                                                          AddSqlParameter("@LesName", lesName ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DisName", disName ?? "", DbType.String),
+                                                          AddSqlParameter("@AspNo", aspNo ?? "", DbType.String),
+                                                          AddSqlParameter("@AspName", aspName ?? "", DbType.String),
+                                                          AddSqlParameter("@SKNJ", grade ?? "", DbType.String),
+                                                          AddSqlParameter("@KCLX", type ?? "", DbType.String),
+                                                          AddSqlParameter("@KCSX", attribute ?? "", DbType.String),
+                                                          AddSqlParameter("@KCXZ", nature ?? "", DbType.String)
+                                                      };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 检测专业、专业方向是否存在于专业方向基础数据
+        /// </summary>
+        public int getZydmCunzai(string disName, string disNo, string aspName, string aspNo)
+        {
+            string commStr = "select count(1) from DA_DisciplineAspect where 所属专业名称=@DisName and 所属专业代码=@DisNo and 专业方向名称=@AspName and 专业方向代码=@AspNo";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@DisName", disName ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String),
+                                                          AddSqlParameter("@AspName", aspName ?? "", DbType.String),
+                                                          AddSqlParameter("@AspNo", aspNo ?? "", DbType.String)
+                                                      };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入课程(执行存储过程 LES_Manager)
+        /// </summary>
+        /// <returns>新课程的ID</returns>
+        public string LES_Manager(string lesNo, string lesName, string disNo, string disName, string aspNo, string aspName,
+            string grade, string type, string attribute, string nature)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@LesNo", lesNo ?? "", DbType.String),
+                                                          AddSqlParameter("@LesName", lesName ?? "", DbType.String),
+                                                          AddSqlParameter("@DisNo", disNo ?? "", DbType.String),
+                                                          AddSqlParameter("@DisName", disName ?? "", DbType.String),
+                                                          AddSqlParameter("@AspNo", aspNo ?? "", DbType.String),
+                                                          AddSqlParameter("@AspName", aspName ?? "", DbType.String),
+                                                          AddSqlParameter("@SKNJ", grade ?? "", DbType.String),
+                                                          AddSqlParameter("@KCLX", type ?? "", DbType.String),
+                                                          AddSqlParameter("@KCSX", attribute ?? "", DbType.String),
+                                                          AddSqlParameter("@KCXZ", nature ?? "", DbType.String)
+                                                      };
+            return FirstValue(ExecuteProcReturnDS("LES_Manager", paras));
+        }
+
+        #endregion
+
+        #region 人员
+
+        /// <summary>
+        /// 检测用户名是否已存在
+        /// </summary>
+        public int getTEA_Managerhavecount(string loginName)
+        {
+            string commStr = "select count(1) from [User] where LoginName=@LoginName";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@LoginName", loginName ?? "", DbType.String) };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 导入教师用户(执行存储过程 TEA_Manager), 密码为默认密码
+        /// </summary>
+        /// <returns>新用户的UserID</returns>
+        public string TEA_Manager(string userNo, string userName, string loginName)
+        {
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@UserNo", userNo ?? "", DbType.String),
+                                                          AddSqlParameter("@UserName", userName ?? "", DbType.String),
+                                                          AddSqlParameter("@LoginName", loginName ?? "", DbType.String),
+                                                          AddSqlParameter("@PassWord", DefaultPassWord, DbType.String)
+                                                      };
+            return FirstValue(ExecuteProcReturnDS("TEA_Manager", paras));
+        }
+
+        #endregion
+
+        #region 当前学校
+
+        /// <summary>
+        /// 获取当前学校(第一条)
+        /// </summary>
+        public DataSet Get_SchoolID()
+        {
+            return ExecuteReturnDS("select top 1 CurrentSchoolID,CurrentYear,ReadOnly,Bulletin,PrestopTime from 当前学校");
+        }
+
+        /// <summary>
+        /// 按学校代码获取学校信息
+        /// </summary>
+        public DataSet Get_CurrentInfo(string strSchool)
+        {
+            string commStr = "select top 1 CurrentSchoolID,CurrentYear,ReadOnly,Bulletin,PrestopTime from 当前学校 where CurrentSchoolID=@SchoolID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@SchoolID", strSchool ?? "", DbType.String) };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 学校年度管理: 没有学校时新增(采集未开启), 否则修改学校代码和学年
+        /// </summary>
+        public Result School_Manager(CurrentSchool cs)
+        {
+            string commStr;
+            if (ExecuteScalarCount("select count(1) from 当前学校") == 0)
+            {
+                commStr = "insert into 当前学校 (CurrentSchoolID,CurrentYear,ReadOnly,Bulletin) values (@SchoolID,@Year,'r',@Bulletin)";
+            }
+            else
+            {
+                commStr = "update 当前学校 set CurrentSchoolID=@SchoolID,CurrentYear=@Year";
+            }
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@SchoolID", cs.currentSchoolID ?? "", DbType.String),
+                                                          AddSqlParameter("@Year", cs.currentYear ?? "", DbType.String),
+                                                          AddSqlParameter("@Bulletin", cs.Bulletin ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 开启采集(ReadOnly='w'), 同时保存停采时间
+        /// </summary>
+        public Result CollectStart(CurrentSchool cs)
+        {
+            string commStr = "update 当前学校 set ReadOnly='w',PrestopTime=@PrestopTime where CurrentSchoolID=@SchoolID";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@PrestopTime", StopTime(cs.PrestopTime), DbType.DateTime),
+                                                          AddSqlParameter("@SchoolID", cs.currentSchoolID ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 停止采集(ReadOnly='r')
+        /// </summary>
+        public Result CollectStop(string CurrentSchool)
+        {
+            string commStr = "update 当前学校 set ReadOnly='r' where CurrentSchoolID=@SchoolID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@SchoolID", CurrentSchool ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 保存停采时间(为空时清除)
+        /// </summary>
+        public Result StopTimeSave(CurrentSchool cs)
+        {
+            string commStr = "update 当前学校 set PrestopTime=@PrestopTime where CurrentSchoolID=@SchoolID";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@PrestopTime", StopTime(cs.PrestopTime), DbType.DateTime),
+                                                          AddSqlParameter("@SchoolID", cs.currentSchoolID ?? "", DbType.String)
+                                                      };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        #endregion
+
+        #region 表单
+
+        /// <summary>
+        /// 角色可填写的表单(表单名称, 编号)
+        /// </summary>
+        public DataSet Get_MenuHelp(string RoleID)
+        {
+            string commStr = "select B.表单名称,B.编号 from DA_Authority A inner join DA_FormInfo B on charindex(','+convert(varchar(50),B.ID)+',',','+A.内容+',')>0"
+                + " where A.角色=@RoleID order by B.orderno";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@RoleID", RoleID ?? "", DbType.String) };
+            return ExecuteReturnDS(commStr, paras);
+        }
+
+        /// <summary>
+        /// 全部表单
+        /// </summary>
+        public DataSet Get_AllForm()
+        {
+            return ExecuteReturnDS("select * from DA_FormInfo order by orderno");
+        }
+
+        /// <summary>
+        /// 按编号/名称查询表单; UserID 不为空时只取该用户所属角色的表单
+        /// </summary>
+        public DataSet Get_AllForm(string formName, string UserID)
+        {
+            string roleWhere = null;
+            if (!string.IsNullOrEmpty(UserID))
+            {
+                roleWhere = "A.角色 in (select 角色 from DA_RoleConfig where 教工编号=@UserID)";
+            }
+            return FormList(formName, UserID, roleWhere);
+        }
+
+        /// <summary>
+        /// 二级院系用户/审核人员的表单: 用户所属角色、以用户部门为工作机构的角色的表单;
+        /// AuditLevel 不为空时还包括同一二级院系用户所属角色的表单
+        /// </summary>
+        public DataSet Get_AllForm2(string formName, string UserID, string AuditLevel)
+        {
+            string roleWhere = "A.角色 in (select 角色 from DA_RoleConfig where 教工编号=@UserID)"
+                + " or A.工作机构=(select DepName from [User] where UserID=@UserID)";
+            if (!string.IsNullOrEmpty(AuditLevel))
+            {
+                roleWhere += " or A.角色 in (select C.角色 from DA_RoleConfig C inner join [User] U on U.UserID=C.教工编号"
+                    + " where U.ErJiYuanxi=(select ErJiYuanxi from [User] where UserID=@UserID))";
+            }
+            return FormList(formName, UserID ?? "", roleWhere);
+        }
+
+        /// <summary>
+        /// 已填报人数: 表单(DA_FormInfo.ID)当前学校、学年的录入人数
+        /// </summary>
+        public DataSet Get_FillPerson(string tableID)
+        {
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@ID", tableID ?? "", DbType.String) };
+            string table = FirstValue(ExecuteReturnDS("select 表单名称 from DA_FormInfo where ID=@ID", paras));
+            if (string.IsNullOrEmpty(table))
+            {
+                return new DataSet();
+            }
+            return ExecuteReturnDS("select count(distinct 录入人) as 人数 from [" + table.Replace("]", "]]") + "]" + CurrentSchoolWhere());
+        }
+
+        /// <summary>
+        /// 业务表当前学校、学年提交的记录数
+        /// </summary>
+        public DataSet Get_RealFill(string table)
+        {
+            return ExecuteReturnDS("select count(1) as 人数 from [" + (table ?? "").Replace("]", "]]") + "]" + CurrentSchoolWhere());
+        }
+
+        #endregion
+
+        #region 描述岗位数据检验
+
+        /// <summary>
+        /// 检验职位(职务+工作机构)是否重复, id 为修改中的角色(不参与比较)
+        /// </summary>
+        public int checkFieldIsRepeat(string zw, string gzjg, string id)
+        {
+            string commStr = "select count(1) from DA_Authority where isnull(职务,'')=@ZW and isnull(工作机构,'')=@GZJG";
+            List<SqlParameter> paras = new List<SqlParameter>();
+            paras.Add(AddSqlParameter("@ZW", zw ?? "", DbType.String));
+            paras.Add(AddSqlParameter("@GZJG", gzjg ?? "", DbType.String));
+            if (!string.IsNullOrEmpty(id))
+            {
+                commStr += " and 角色<>@ID";
+                paras.Add(AddSqlParameter("@ID", id, DbType.String));
+            }
+            return ExecuteScalarCount(commStr, paras.ToArray());
+        }
+
+        /// <summary>
+        /// 设置表单的待审核字段(toexamine0~4)
+        /// </summary>
+        /// <returns>影响的行数</returns>
+        public int addda_infotoexamine(string value, string toexamine, string id)
+        {
+            if (!IsToexamine(toexamine))
+            {
+                return 0;
+            }
+            string commStr = "update DA_FormInfo set [" + toexamine + "]=@Value where ID=@ID";
+            return ExecuteSql(commStr, AddSqlParameter("@Value", value ?? "", DbType.String), AddSqlParameter("@ID", id ?? "", DbType.String));
+        }
+
+        /// <summary>
+        /// 清除表单的待审核字段(toexamine0~4)
+        /// </summary>
+        /// <returns>影响的行数</returns>
+        public int deletea_infotoexamine(string toexamine, string id)
+        {
+            if (!IsToexamine(toexamine))
+            {
+                return 0;
+            }
+            string commStr = "update DA_FormInfo set [" + toexamine + "]=null where ID=@ID";
+            return ExecuteSql(commStr, AddSqlParameter("@ID", id ?? "", DbType.String));
+        }
+
+        #endregion
+
+        #region Excel
+
+        /// <summary>
+        /// 读取Excel(.xls/.xlsx)的工作表: 第一行为列名, 其后为数据(字符串, 空单元格为 DBNull), 再按 where 过滤
+        /// </summary>
+        public DataSet Get_DataSetByPath(string file, string sheet, string where)
+        {
+            DataSet ds = new DataSet();
+            IWorkbook workbook;
+            using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
+            {
+                if (Path.GetExtension(file).ToLower() == ".xlsx")
+                    workbook = new XSSFWorkbook(fs);
+                else
+                    workbook = new HSSFWorkbook(fs);
+            }
+            ISheet st = workbook.GetSheet(sheet);
+            if (st == null || st.GetRow(st.FirstRowNum) == null)
+            {
+                return ds;
+            }
+            DataTable dt = new DataTable(sheet);
+            List<int> cells = new List<int>();//有列名的单元格序号
+            IRow head = st.GetRow(st.FirstRowNum);
+            for (int i = 0; i < head.LastCellNum; i++)
+            {
+                string name = head.GetCell(i) == null ? "" : head.GetCell(i).ToString().Trim();
+                if (name != "" && !dt.Columns.Contains(name))
+                {
+                    dt.Columns.Add(name);
+                    cells.Add(i);
+                }
+            }
+            for (int r = st.FirstRowNum + 1; r <= st.LastRowNum; r++)
+            {
+                IRow row = st.GetRow(r);
+                if (row == null) continue;
+                DataRow dr = dt.NewRow();
+                for (int i = 0; i < cells.Count; i++)
+                {
+                    ICell cell = row.GetCell(cells[i]);
+                    if (cell != null && cell.ToString().Trim() != "")
+                    {
+                        dr[i] = cell.ToString();
+                    }
+                }
+                dt.Rows.Add(dr);
+            }
+            if (!string.IsNullOrEmpty(where))
+            {
+                DataTable result = dt.Clone();
+                foreach (DataRow dr in dt.Select(where))
+                {
+                    result.ImportRow(dr);
+                }
+                dt = result;
+            }
+            ds.Tables.Add(dt);
+            return ds;
+        }
+
+        #endregion
+
+        #region 辅助
+
+        /// <summary>
+        /// 按主键列表删除
+        /// </summary>
+        private Result DeleteByKeys(string table, string key, string[] ids)
+        {
+            if (ids == null || ids.Length == 0)
+            {
+                return new Result();
+            }
+            List<SqlParameter> paras = new List<SqlParameter>();
+            List<string> names = new List<string>();
+            for (int i = 0; i < ids.Length; i++)
+            {
+                names.Add("@P" + i);
+                paras.Add(AddSqlParameter("@P" + i, ids[i] ?? "", DbType.String));
+            }
+            string commStr = "delete from [" + table + "] where [" + key + "] in (" + string.Join(",", names.ToArray()) + ")";
+            return ExecuteNonQuery(commStr, paras.ToArray());
+        }
+
+        /// <summary>
+        /// 专业方向参数
+        /// </summary>
+        private SqlParameter[] AspectParas(DA_Aspect aspect)
+        {
+            return new SqlParameter[]{
+                                         AddSqlParameter("@AspNo", aspect.AspectNo ?? "", DbType.String),
+                                         AddSqlParameter("@AspName", aspect.AspectName ?? "", DbType.String),
+                                         AddSqlParameter("@DisNo", aspect.DisciplineNo ?? "", DbType.String),
+                                         AddSqlParameter("@DisName", aspect.DisciplineName ?? "", DbType.String),
+                                         AddSqlParameter("@DepCode", aspect.TwoDepartmentID ?? "", DbType.String),
+                                         AddSqlParameter("@DaLei", aspect.zhuanye_dalei ?? "", DbType.String),
+                                         AddSqlParameter("@XiaoLei", aspect.zhuanye_xiaolei ?? "", DbType.String)
+                                     };
+        }
+
+        /// <summary>
+        /// 课程参数
+        /// </summary>
+        private SqlParameter[] LessionParas(DA_LessionInfo lession)
+        {
+            return new SqlParameter[]{
+                                         AddSqlParameter("@LesNo", lession.LessionNo ?? "", DbType.String),
+                                         AddSqlParameter("@LesName", lession.LessionName ?? "", DbType.String),
+                                         AddSqlParameter("@DisNo", lession.DisciplineNo ?? "", DbType.String),
+                                         AddSqlParameter("@DisName", lession.DisciplineName ?? "", DbType.String),
+                                         AddSqlParameter("@AspNo", lession.AspectNo ?? "", DbType.String),
+                                         AddSqlParameter("@AspName", lession.AspectName ?? "", DbType.String),
+                                         AddSqlParameter("@KCLX", lession.kclx ?? "", DbType.String),
+                                         AddSqlParameter("@KCSX", lession.kcsx ?? "", DbType.String),
+                                         AddSqlParameter("@KCXZ", lession.kcxz ?? "", DbType.String),
+                                         AddSqlParameter("@SKNJ", lession.sknj ?? "", DbType.String)
+                                     };
+        }
+
+        /// <summary>
+        /// 同一专业方向、授课年级下相同课程代码的记录数(不含 id 本身)
+        /// </summary>
+        private int LessionExists(DA_LessionInfo lession, string id)
+        {
+            string commStr = "select count(1) from DA_LessionInfo where 课程代码=@LesNo and 专业方向代码=@AspNo and isnull(授课年级,'')=@SKNJ and ID<>@ID";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@LesNo", lession.LessionNo ?? "", DbType.String),
+                                                          AddSqlParameter("@AspNo", lession.AspectNo ?? "", DbType.String),
+                                                          AddSqlParameter("@SKNJ", lession.sknj ?? "", DbType.String),
+                                                          AddSqlParameter("@ID", string.IsNullOrEmpty(id) ? "0" : id, DbType.String)
+                                                      };
+            return ExecuteScalarCount(commStr, paras);
+        }
+
+        /// <summary>
+        /// 表单列表; roleWhere 为 DA_Authority A 的条件, 为空时不按角色过滤
+        /// </summary>
+        private DataSet FormList(string formName, string UserID, string roleWhere)
+        {
+            string commStr = "select F.* from DA_FormInfo F where 1=1";
+            List<SqlParameter> paras = new List<SqlParameter>();
+            if (!string.IsNullOrEmpty(formName))
+            {
+                commStr += " and (F.编号 like @Like or F.表单名称 like @Like or F.软件显示表单名称 like @Like)";
+                paras.Add(AddSqlParameter("@Like", "%" + formName + "%", DbType.String));
+            }
+            if (!string.IsNullOrEmpty(roleWhere))
+            {
+                commStr += " and exists (select 1 from DA_Authority A where charindex(','+convert(varchar(50),F.ID)+',',','+A.内容+',')>0 and (" + roleWhere + "))";
+                paras.Add(AddSqlParameter("@UserID", UserID, DbType.String));
+            }
+            commStr += " order by F.orderno";
+            return ExecuteReturnDS(commStr, paras.ToArray());
+        }
+
+        /// <summary>
+        /// 当前学校、学年条件
+        /// </summary>
+        private string CurrentSchoolWhere()
+        {
+            return " where 学校代码=(select top 1 CurrentSchoolID from 当前学校) and 学年=(select top 1 CurrentYear from 当前学校)";
+        }
+
+        /// <summary>
+        /// 停采时间, 为空时为 DBNull
+        /// </summary>
+        private object StopTime(string time)
+        {
+            DateTime t;
+            if (!string.IsNullOrEmpty(time) && DateTime.TryParse(time, out t))
+            {
+                return t;
+            }
+            return DBNull.Value;
+        }
+
+        /// <summary>
+        /// 第一个结果集第一行第一列
+        /// </summary>
+        private string FirstValue(DataSet ds)
+        {
+            if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+            {
+                return ds.Tables[0].Rows[0][0].ToString();
+            }
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// 待审核字段名只能是 toexamine0~4
+        /// </summary>
+        private bool IsToexamine(string toexamine)
+        {
+            return toexamine == "toexamine0" || toexamine == "toexamine1" || toexamine == "toexamine2"
+                || toexamine == "toexamine3" || toexamine == "toexamine4";
+        }
+
+        #endregion
+    }
+}
