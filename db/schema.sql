@@ -888,3 +888,48 @@ create table 在校生信息表 (
     学籍状态 nvarchar(20)
 )
 GO
+
+-- 版本记录 (TemplateDA.getversion: 登录页、版本页)
+create table 版本记录 (
+    ID int identity(1,1) primary key,
+    version nvarchar(20),
+    webversion nvarchar(20),
+    更新内容 nvarchar(max),
+    更新日期 datetime default getdate()
+)
+GO
+
+-- 表单中与下拉选择数据不相符的选项, 由 [Proc_所有下拉列表数据校验] 生成
+create table 所有下拉列表数据校验 (
+    init int identity(1,1) primary key,
+    表名 nvarchar(100),
+    列名 nvarchar(100),
+    序号 int,
+    值 nvarchar(200)
+)
+GO
+
+-- 校验所有表单的下拉列表数据: 列在下拉选择数据中有选项(Types 为 列名 或 表名+列名)而值不在其中的, 记入 所有下拉列表数据校验
+create procedure [Proc_所有下拉列表数据校验]
+as
+begin
+    declare @id int, @colid int, @table nvarchar(100), @column nvarchar(100), @types nvarchar(300), @sql nvarchar(max)
+    delete from 所有下拉列表数据校验
+    set @id = 0
+    while exists (select 1 from DA_FormInfo where ID > @id)
+    begin
+        select top 1 @id = ID, @table = 表单名称 from DA_FormInfo where ID > @id order by ID
+        set @colid = 0
+        while exists (select 1 from syscolumns where id = object_id(@table) and colid > @colid)
+        begin
+            select top 1 @colid = colid, @column = name from syscolumns where id = object_id(@table) and colid > @colid order by colid
+            set @types = '''' + replace(@column, '''', '''''') + ''',''' + replace(@table + @column, '''', '''''') + ''''
+            if exists (select 1 from 下拉选择数据 where Types = @column or Types = @table + @column)
+            begin
+                set @sql = 'insert into 所有下拉列表数据校验 (表名, 列名, 序号, 值) select ''' + @table + ''', ''' + @column + ''', 序号, [' + @column + '] from [' + @table + '] where isnull([' + @column + '], '''') <> '''' and [' + @column + '] not in (select Value from 下拉选择数据 where Types in (' + @types + '))'
+                exec (@sql)
+            end
+        end
+    end
+end
+GO

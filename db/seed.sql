@@ -5,3 +5,6 @@ GO
 
 insert into 当前学校 (CurrentSchoolID, CurrentYear, ReadOnly, Bulletin) values ('10000', '2024', 'r', '')
 GO
+
+insert into 版本记录 (version, webversion, 更新内容) values ('2.19', '2.19', N'状态数据采集系统')
+GO

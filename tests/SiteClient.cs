@@ -28,6 +28,14 @@ namespace DORTELOR.Tests
             return Html = Last.Content.ReadAsStringAsync().Result;
         }
 
+        /// <summary>Signs in at /login.aspx as a user would.</summary>
+        public SiteClient SignIn(string loginName, string password)
+        {
+            Get("/login.aspx");
+            PostBack("/login.aspx", new Dictionary<string, string> { { "txtUsername", loginName }, { "txtPassword", password }, { "imgbtnLogin.x", "1" }, { "imgbtnLogin.y", "1" } });
+            return this;
+        }
+
         /// <summary>Posts the last page back to path with its hidden fields and the given control values.</summary>
         public string PostBack(string path, Dictionary<string, string> values)
         {

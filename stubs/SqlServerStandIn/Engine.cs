@@ -72,7 +72,7 @@ namespace SqlServerStandIn
             if (k.Is("create", "alter") && i + 1 < t.Count && t[i + 1].Is("procedure", "proc"))
             {
                 int j = i + 2, nameStart = j;
-                while (j < t.Count && (t[j].Name || t[j].Op("."))) j++;
+                while (j < t.Count && (t[j].Name && !t[j].Is("as") || t[j].Op("."))) j++;
                 var name = t.GetRange(nameStart, j - nameStart).Where(x => x.Name).Last().T;
                 int d = 0, asAt = -1;
                 for (int m = j; m < t.Count; m++)

@@ -7,7 +7,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using BD.Common;
+using LANBEREX.Common;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
@@ -100,7 +100,7 @@ public partial class login : System.Web.UI.Page
             UserBL bll = new UserBL();
             //1、校验用户名密码是否一致
             string type = string.Empty;// 返回的用户类型
-            var result = bll.VerifyPassword(name, pwd, ref type);
+            var result = bll.VerifyPassword(name, pwd, out type);
             if (result.Success)
             {//2、验证用户信息是否存在
                 LANBEREX.DORTELOR.Entity.Users user = new LANBEREX.DORTELOR.Entity.Users();
@@ -112,7 +112,7 @@ public partial class login : System.Web.UI.Page
                     schoolid = managerbll.Get_SchoolID();
                     switch (type)
                     {
-                        case "学校管理员":
+                        case "1"://[User].UserType 1 管理员
                             {//学校管理员
                                 user.SchoolID = schoolid;
                                 Session["user"] = user;
@@ -121,7 +121,7 @@ public partial class login : System.Web.UI.Page
                             break;
                         case "普通老师":
                             break;
-                        case "学生":
+                        case "3"://3 学生
                             {//学生
                                 if (string.IsNullOrEmpty(schoolid))
                                 {
@@ -136,7 +136,7 @@ public partial class login : System.Web.UI.Page
                                 Response.Redirect("/student/index.aspx");
                             }
                             break;
-                        case "学校领导":
+                        case "2"://2 超级管理员
                             {//学校领导
                                 user.SchoolID = schoolid;
                                 Session["user"] = user;
@@ -150,7 +150,7 @@ public partial class login : System.Web.UI.Page
                                 Response.Redirect("/teacher/index.aspx");
                             }
                             break;
-                        case "教研员":
+                        case "4"://4 教师
                             {//教研员
                                 user.SchoolID = schoolid;
                                 Session["user"] = user;

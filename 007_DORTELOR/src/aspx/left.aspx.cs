@@ -98,7 +98,7 @@ public partial class teacher_left : BasePage
 
             StringBuilder sb2 = new StringBuilder();
             sb2.Append("var zNodes =[");
-            DataTable dtMain = new DA_Authority().getFromTree();
+            DataTable dtMain = new LANBEREX.DORTELOR.DA.DA_Authority().getFromTree();
             for (int i = 0; i < dtMain.Rows.Count; i++)
             {
                 string[] ids = dtMain.Rows[i]["IDS"].ToString().Split(',');

@@ -607,5 +607,54 @@ namespace LANBEREX.DORTELOR.DA
             return where;
         }
         #endregion
+
+        #region 公告、文件、版本、分页
+        /// <summary>
+        /// 最新的公告或共享文件, top 为 "top N"
+        /// </summary>
+        public DataSet getNewsAndWenjian(string table, string top)
+        {
+            return ExecuteReturnDS("select " + top + " * from [" + table + "] order by ID desc");
+        }
+
+        /// <summary>
+        /// 版本记录(version 数据库版本, webversion 网站版本), 最新的在前
+        /// </summary>
+        public DataSet getversion()
+        {
+            return ExecuteReturnDS("select * from 版本记录 order by ID desc");
+        }
+
+        /// <summary>
+        /// 执行数据校验语句, 返回其结果
+        /// </summary>
+        public DataSet getErrorSource(string sql)
+        {
+            return ExecuteReturnDS(sql);
+        }
+
+        /// <summary>
+        /// 分页取表的记录: 按 key 排序(orderType 为 1 时倒序), 第 pageIndex 页(从 1 起), 每页 pageSize 条; recordCount 为符合 where 的总数
+        /// </summary>
+        public DataSet P_GetRecordByPage(string table, string key, int pageSize, int pageIndex, int orderType, string where, SqlParameter[] paras, ref int recordCount)
+        {
+            string order = " order by [" + key + "]" + (orderType == 1 ? " desc" : " asc");
+            recordCount = ExecuteScalarCount("select count(1) from [" + table + "] where " + where, paras);
+            string sql = "select top " + pageSize + " * from [" + table + "] where " + where;
+            if (pageIndex > 1)
+                sql += " and [" + key + "] not in (select top " + (pageIndex - 1) * pageSize + " [" + key + "] from [" + table + "] where " + where + order + ")";
+            //参数已属于计数的命令, 查询用其副本
+            return ExecuteReturnDS(sql + order, Array.ConvertAll(paras, p => (SqlParameter)((ICloneable)p).Clone()));
+        }
+
+        /// <summary>
+        /// 分页取表的记录, 条件中无参数
+        /// </summary>
+        public DataSet P_GetRecordByPage(string table, string key, int pageSize, int pageIndex, int orderType, string where, out int recordCount)
+        {
+            recordCount = 0;
+            return P_GetRecordByPage(table, key, pageSize, pageIndex, orderType, where, new SqlParameter[0], ref recordCount);
+        }
+        #endregion
     }
 }

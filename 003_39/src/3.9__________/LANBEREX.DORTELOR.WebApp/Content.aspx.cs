@@ -54,8 +54,8 @@ public partial class Content : System.Web.UI.Page
     /// </summary>
     private void LoadData()
     {
-        Int32 count;
-        DataSet ds = T.P_GetRecordByPage("Bulletin", "ID", AspNetPager1.PageSize, AspNetPager1.CurrentPageIndex, 1, " 1=1 ",new SqlParameter[]{}, out count);
+        Int32 count = 0;
+        DataSet ds = T.P_GetRecordByPage("Bulletin", "ID", AspNetPager1.PageSize, AspNetPager1.CurrentPageIndex, 1, " 1=1 ",new SqlParameter[]{}, ref count);
         rpNews.DataSource = ds;
         if (count == 0)
         {

@@ -12,7 +12,7 @@ public partial class LoginOut : System.Web.UI.Page
     {
         Session.Abandon();
 
-        Response.Write("<script>top.location.href='/Login.aspx'</script>");
+        Response.Write("<script>top.location.href='/login.aspx'</script>");
     }
 
 }

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.Entity;
-using LANBEREX.DORTELOR.WebCommon;
+using LANBEREX.Common;
 using Wuqi.Webdiyer;
 using System.Web.Profile;
 //学校公告

@@ -193,10 +193,14 @@ namespace LANBEREX.DORTELOR.Entity
         教师 = teacher,
         Teacher = teacher,
         管理员 = admin,
+        Admin = admin,
+        Administrator = admin,
         超级管理员 = sadmin,
+        Special = sadmin,
         /// <summary>
         /// 访问用户
         /// </summary>
         访问用户 = 7,
+        ESchool_Exit_Result = 访问用户,
     }
 }

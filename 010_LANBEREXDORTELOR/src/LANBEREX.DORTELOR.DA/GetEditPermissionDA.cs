@@ -1,0 +1,31 @@
+using System.Data;
+using System.Data.SqlClient;
+
+namespace LANBEREX.DORTELOR.DA
+{
+    /// <summary>
+    /// 填报权限: 用户的角色, 角色可填报的表单
+    /// </summary>
+    public class GetEditPermissionDA : BaseDA
+    {
+        /// <summary>
+        /// 用户所属的角色(角色, 职务, 工作机构)
+        /// </summary>
+        public DataTable getPermission(string userID)
+        {
+            string commStr = "select A.角色,A.职务,A.工作机构 from DA_Authority A inner join DA_RoleConfig B on A.角色=B.角色 where B.教工编号=@UserID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@UserID", userID ?? "", DbType.String) };
+            return ExecuteReturnDS(commStr, paras).Tables[0];
+        }
+
+        /// <summary>
+        /// 角色可填报的表单(id, 编号, 软件显示表单名称, 表单名称)
+        /// </summary>
+        public DataTable getFrom(string role)
+        {
+            string commStr = "select B.ID as id,B.编号,B.软件显示表单名称,B.表单名称 from DA_Authority A inner join DA_FormInfo B on CHARINDEX(','+CONVERT(varchar(50),B.ID)+',',','+A.内容+',',0)>0 where A.角色=@角色 order by B.orderno";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@角色", role ?? "", DbType.String) };
+            return ExecuteReturnDS(commStr, paras).Tables[0];
+        }
+    }
+}

@@ -1,0 +1,4 @@
+public partial class aspx_teacher_top
+{
+    protected global::System.Web.UI.WebControls.Label labUserName;
+}

@@ -1,0 +1,4 @@
+public partial class banben
+{
+    protected global::System.Web.UI.WebControls.Repeater rplist;
+}

@@ -1,0 +1,47 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="teacher_left" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title>菜单</title></head>
+<body>
+    <form id="form1" runat="server">
+        <div id="txt_1" runat="server">
+            <h4>系统管理</h4>
+            <ul>
+                <li><a href="/teacher/NesList.aspx" target="mainFrame">公告管理</a></li>
+                <li><a href="/aspx/teacher/middle.aspx" target="mainFrame">添加公告</a></li>
+            </ul>
+        </div>
+        <div id="txt_2" runat="server">
+            <h4>常用功能</h4>
+            <ul>
+                <li><a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a></li>
+            </ul>
+            <div id="dataauting" runat="server">
+                <h4>数据审核</h4>
+            </div>
+        </div>
+        <div id="shujuguanli" runat="server">
+            <h4>数据管理</h4>
+        </div>
+        <div id="tianbao" runat="server">
+            <h4>数据填报</h4>
+            <div><asp:Literal ID="Menu" runat="server" /></div>
+            <asp:Literal ID="Literal1" runat="server" Visible="false" Text="没有可填报的表单" />
+            <div id="Tbao" runat="server" style="display:none"><div id="tree"></div></div>
+        </div>
+    </form>
+    <script type="text/javascript">
+        // 将服务器输出的 zNodes (表单分类及其表单) 显示为链接列表
+        if (typeof zNodes != 'undefined') {
+            var h = '';
+            for (var i = 0; i < zNodes.length; i++) {
+                h += '<div>' + zNodes[i].name + '<ul>';
+                var c = zNodes[i].children || [];
+                for (var j = 0; j < c.length; j++) h += '<li><a href="' + c[j].url + '" target="' + c[j].target + '">' + c[j].name + '</a></li>';
+                h += '</ul></div>';
+            }
+            document.getElementById('tree').innerHTML = h;
+        }
+    </script>
+</body>
+</html>
