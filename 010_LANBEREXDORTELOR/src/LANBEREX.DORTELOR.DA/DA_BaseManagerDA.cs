@@ -986,12 +986,12 @@ namespace LANBEREX.DORTELOR.DA
                 else
                     workbook = new HSSFWorkbook(fs);
             }
-            ISheet st = workbook.GetSheet(sheet);
+            ISheet st = sheet == null ? workbook.GetSheetAt(0) : workbook.GetSheet(sheet);//sheet 为 null 时读第一个工作表
             if (st == null || st.GetRow(st.FirstRowNum) == null)
             {
                 return ds;
             }
-            DataTable dt = new DataTable(sheet);
+            DataTable dt = new DataTable(st.SheetName);
             List<int> cells = new List<int>();//有列名的单元格序号
             IRow head = st.GetRow(st.FirstRowNum);
             for (int i = 0; i < head.LastCellNum; i++)

@@ -24,12 +24,12 @@ public partial class ExcelHelper
             hssfworkbook = new HSSFWorkbook(file);
         }
 
-        HSSFSheet sheet = hssfworkbook.GetSheet(sheetName);
-        HSSFRow headerRow = sheet.CreateRow(0);
+        HSSFSheet sheet = (HSSFSheet)hssfworkbook.GetSheet(sheetName);
+        HSSFRow headerRow = (HSSFRow)sheet.CreateRow(0);
 
-        HSSFCellStyle headerStyle = hssfworkbook.CreateCellStyle();
-        headerStyle.Alignment = HSSFCellStyle.ALIGN_CENTER;
-        HSSFFont headerFont = hssfworkbook.CreateFont();
+        HSSFCellStyle headerStyle = (HSSFCellStyle)hssfworkbook.CreateCellStyle();
+        headerStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+        HSSFFont headerFont = (HSSFFont)hssfworkbook.CreateFont();
         headerFont.FontHeightInPoints = 10;
         headerFont.Boldweight = 700;
         headerStyle.SetFont(headerFont);
@@ -47,19 +47,19 @@ public partial class ExcelHelper
 
         for (int i = 0; i < dt.Rows.Count; i++)
         {
-            DataRow = sheet.GetRow(i + 1);
+            DataRow = (HSSFRow)sheet.GetRow(i + 1);
             if (DataRow == null)
             {
-                DataRow = sheet.CreateRow(i + 1);
+                DataRow = (HSSFRow)sheet.CreateRow(i + 1);
             }
 
             for (int j = 0; j < dt.Columns.Count; j++)
             {
                 string CellText = dt.Rows[i][j].ToString();
-                HSSFCell Cell = DataRow.GetCell(j);
+                HSSFCell Cell = (HSSFCell)DataRow.GetCell(j);
                 if (Cell == null)
                 {
-                    Cell = DataRow.CreateCell(j);
+                    Cell = (HSSFCell)DataRow.CreateCell(j);
                 }
                 Cell.SetCellValue(CellText);
             }
@@ -86,24 +86,24 @@ public partial class ExcelHelper
             hssfworkbook = new HSSFWorkbook(file);
         }
 
-        HSSFSheet sheet = hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet     
+        HSSFSheet sheet = (HSSFSheet)hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet     
         for (int i = 0; i < excelTable.Count; i++)
         {
             ExcelTable table = excelTable[i];
             for (int row = 0; row < table.TableData.Rows.Count; row++)
             {
-                HSSFRow hr = sheet.GetRow(table.RowStartIndex + row - 1);
+                HSSFRow hr = (HSSFRow)sheet.GetRow(table.RowStartIndex + row - 1);
                 if (hr == null)
                 {
-                    hr = sheet.CreateRow(table.RowStartIndex + row - 1);
+                    hr = (HSSFRow)sheet.CreateRow(table.RowStartIndex + row - 1);
                 }
                 for (int cell = 0; cell < table.TableData.Columns.Count; cell++)
                 {
                     string CellText = table.TableData.Rows[row][cell].ToString();
-                    HSSFCell hc = hr.GetCell(table.CellStartIndex + cell - 1);
+                    HSSFCell hc = (HSSFCell)hr.GetCell(table.CellStartIndex + cell - 1);
                     if (hc == null)
                     {
-                        hc = hr.CreateCell(table.CellStartIndex + cell - 1);
+                        hc = (HSSFCell)hr.CreateCell(table.CellStartIndex + cell - 1);
                     }
                     try
                     {
@@ -160,24 +160,24 @@ public partial class ExcelHelper
             hssfworkbook = new HSSFWorkbook(file);
         }
 
-        HSSFSheet sheet = hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet      
+        HSSFSheet sheet = (HSSFSheet)hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet      
         for (int i = 0; i < excelTable.Count; i++)
         {
             ExcelTable table = excelTable[i];
             for (int row = 0; row < table.TableData.Rows.Count; row++)
             {
-                HSSFRow hr = sheet.GetRow(table.RowStartIndex + row - 1);
+                HSSFRow hr = (HSSFRow)sheet.GetRow(table.RowStartIndex + row - 1);
                 if (hr == null)
                 {
-                    hr = sheet.CreateRow(table.RowStartIndex + row - 1);
+                    hr = (HSSFRow)sheet.CreateRow(table.RowStartIndex + row - 1);
                 }
                 for (int cell = 0; cell < table.TableData.Columns.Count; cell++)
                 {
                     string CellText = table.TableData.Rows[row][cell].ToString();
-                    HSSFCell hc = hr.GetCell(table.CellStartIndex + cell - 1);
+                    HSSFCell hc = (HSSFCell)hr.GetCell(table.CellStartIndex + cell - 1);
                     if (hc == null)
                     {
-                        hc = hr.CreateCell(table.CellStartIndex + cell - 1);
+                        hc = (HSSFCell)hr.CreateCell(table.CellStartIndex + cell - 1);
                     }
                     try
                     {
@@ -235,24 +235,24 @@ public partial class ExcelHelper
             hssfworkbook = new HSSFWorkbook(file);
         }
 
-        HSSFSheet sheet = hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet    
+        HSSFSheet sheet = (HSSFSheet)hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet    
         for (int i = 0; i < excelTable.Count; i++)
         {
             ExcelTable table = excelTable[i];
             for (int row = 0; row < table.TableData.Rows.Count; row++)
             {
-                HSSFRow hr = sheet.GetRow(table.RowStartIndex + row - 1);
+                HSSFRow hr = (HSSFRow)sheet.GetRow(table.RowStartIndex + row - 1);
                 if (hr == null)
                 {
-                    hr = sheet.CreateRow(table.RowStartIndex + row - 1);
+                    hr = (HSSFRow)sheet.CreateRow(table.RowStartIndex + row - 1);
                 }
                 for (int cell = 0; cell < table.TableData.Columns.Count; cell++)
                 {
                     string CellText = table.TableData.Rows[row][cell].ToString();
-                    HSSFCell hc = hr.GetCell(table.CellStartIndex + cell - 1);
+                    HSSFCell hc = (HSSFCell)hr.GetCell(table.CellStartIndex + cell - 1);
                     if (hc == null)
                     {
-                        hc = hr.CreateCell(table.CellStartIndex + cell - 1);
+                        hc = (HSSFCell)hr.CreateCell(table.CellStartIndex + cell - 1);
                     }
                     try
                     {
@@ -312,7 +312,7 @@ public partial class ExcelHelper
         {
             hssfworkbook = new HSSFWorkbook(file);
         }
-        HSSFSheet sheet = hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet
+        HSSFSheet sheet = (HSSFSheet)hssfworkbook.GetSheet(sheetName); //HSSFSheet对象来指向某个sheet
 
         for (int i = 0; i < excelTable.Count; i++)
         {
@@ -342,7 +342,7 @@ public partial class ExcelHelper
                 for (int celli = table.CellStartIndex; celli < table.CellCount + table.CellStartIndex; celli++)//按列读取
                 {
 
-                    HSSFCell excelcell = sheet.GetRow(rowi - 1).GetCell(celli - 1);
+                    HSSFCell excelcell = (HSSFCell)sheet.GetRow(rowi - 1).GetCell(celli - 1);
                     if (excelcell != null)
                     {
                         if (excelcell.CellStyle.IsLocked == false)//如果该单元格没有锁定
@@ -375,7 +375,7 @@ public partial class ExcelHelper
         {
             ExcelTable table = excelTable[tableID];
             //获得数据添加内部数据
-            string role = new DA_Authority().getRoleByTableName(table.TableName);
+            string role = new LANBEREX.DORTELOR.DA.DA_Authority().getRoleByTableName(table.TableName);
             #region 写入学生数据
             bool isxuhao = false;
             bool isSchoolwh = false;
