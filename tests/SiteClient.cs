@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
 using System.Web;
 
@@ -48,6 +49,27 @@ namespace DORTELOR.Tests
             }
             foreach (var kv in values) form[kv.Key] = kv.Value;
             Last = http.PostAsync(site.Url(path), new FormUrlEncodedContent(form)).Result;
+            return Html = Last.Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>Posts the last page back to path as multipart/form-data, with its hidden fields, the given control values and one file.</summary>
+        public string PostBackFile(string path, Dictionary<string, string> values, string fileField, string fileName, byte[] content)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>"))
+            {
+                var name = Regex.Match(m.Value, "name=\"([^\"]*)\"");
+                var value = Regex.Match(m.Value, "value=\"([^\"]*)\"");
+                if (name.Success) form[name.Groups[1].Value] = HttpUtility.HtmlDecode(value.Groups[1].Value);
+            }
+            foreach (var kv in values) form[kv.Key] = kv.Value;
+            var body = new MultipartFormDataContent();
+            foreach (var kv in form) body.Add(new StringContent(kv.Value), "\"" + kv.Key + "\"");
+            var file = new ByteArrayContent(content);
+            file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"" + fileField + "\"", FileName = "\"" + fileName + "\"" };
+            file.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
+            body.Add(file);
+            Last = http.PostAsync(site.Url(path), body).Result;
             return Html = Last.Content.ReadAsStringAsync().Result;
         }
     }

@@ -65,7 +65,7 @@ public partial class admin_AddShareFile : BasePage
             //增加使用GUID文件名
             string newFilename = Guid.NewGuid().ToString() + extName;
             //增加获取文件路径，准备保存文件
-            string filePath = dirPath + "\\" + newFilename;
+            string filePath = dirPath + "/" + newFilename;
             FileUpload1.SaveAs(filePath);
             string fileSize = "";
 
@@ -104,7 +104,7 @@ public partial class admin_AddShareFile : BasePage
             else
             {
                 base.alert("文件上传成功!");
-                string script = "<script type='text/javascript'>window.location='ShareFilesList.aspx';</script>";
+                string script = "<script type='text/javascript'>window.location='AddShareFiles.aspx';</script>";
                 Page.ClientScript.RegisterStartupScript(Page.GetType(), "", script);
             }
         }

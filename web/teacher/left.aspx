@@ -9,6 +9,12 @@
             <ul>
                 <li><a href="/teacher/NesList.aspx" target="mainFrame">公告管理</a></li>
                 <li><a href="/aspx/teacher/middle.aspx" target="mainFrame">添加公告</a></li>
+                <li><a href="/admin/AddShareFiles.aspx" target="mainFrame">共享文件</a></li>
+                <li><a href="/admin/AddShareFile.aspx" target="mainFrame">上传共享文件</a></li>
+                <li><a href="/teacher/AddResource.aspx" target="mainFrame">添加教学资源</a></li>
+                <li><a href="/exportword.aspx" target="mainFrame">数据分析报告</a></li>
+                <li><a href="/aspx/teacher/TeamInfo.aspx" target="mainFrame">班级信息</a></li>
+                <li><a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a></li>
             </ul>
         </div>
         <div id="txt_2" runat="server">

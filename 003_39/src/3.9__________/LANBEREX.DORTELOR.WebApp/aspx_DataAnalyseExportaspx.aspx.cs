@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.IO;
 
-using BD.Common;
+using LANBEREX.Common;
 using System.Data.SqlClient;
 using LANBEREX.DORTELOR.Entity;
 

@@ -39,7 +39,7 @@ public partial class aspx_student_ManagePerson : BasePage
             }
             string loginname = getUser().LoginName;
             string realname = string.Empty;
-            Result vp_result = bl.VerifyPassword(loginname, old, ref realname);
+            Result vp_result = bl.VerifyPassword(loginname, old, out realname);
             if (vp_result.Success)
             {
                 if (newpwd == confirm)

@@ -110,12 +110,12 @@ public partial class teacher_AddResource : BasePage
         }
         if (r.Success)
         {
-            ScriptManager.RegisterStartupScript(this.Page, GetType(), "success", "alert('" + msg + "!!!');window.location.href='ResourceCenter.aspx'", true);
+            Page.ClientScript.RegisterStartupScript(GetType(), "success", "alert('" + msg + "!!!');window.location.href='ResourceCenter.aspx'", true);
         }
         else
         {
             msg += r.Message;
-            ScriptManager.RegisterStartupScript(this.Page, GetType(), "error", "alert('" + msg + "')", true);
+            Page.ClientScript.RegisterStartupScript(GetType(), "error", "alert('" + msg + "')", true);
 
         }
     }

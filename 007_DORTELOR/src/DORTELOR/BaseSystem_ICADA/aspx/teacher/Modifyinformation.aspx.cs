@@ -40,7 +40,7 @@ public partial class aspx_teacher_Modifyinformation : BasePage
         string pwd = LANBEREX.Common.Utils.MD5(oldpwd.Value);
         pwd = LANBEREX.Common.Utils.MD5(pwd);
         string tipmsg = string.Empty;
-        LANBEREX.DORTELOR.Entity.Result vpsw = user.VerifyPassword(u.LoginName, pwd, ref tipmsg);
+        LANBEREX.DORTELOR.Entity.Result vpsw = user.VerifyPassword(u.LoginName, pwd, out tipmsg);
 
         if (vpsw.Success)
         {

@@ -1,0 +1,13 @@
+public partial class admin_AddShareFiles
+{
+    protected global::System.Web.UI.WebControls.Repeater Repeater1;
+    protected global::System.Web.UI.WebControls.Literal litAllCount;
+    protected global::System.Web.UI.WebControls.Literal litPageSize;
+    protected global::System.Web.UI.WebControls.Literal litCurrPage;
+    protected global::System.Web.UI.WebControls.Label endPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnFirstPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnPerPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnNextPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnLastPage;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtCurrPage;
+}
