@@ -416,7 +416,7 @@ namespace SqlServerStandIn
                 if (t[k].Op("(")) d++; else if (t[k].Op(")")) d--;
                 else if (d == 0 && t[k].Is("from", "where", "order", "group", "union")) break;
                 bool itemStart = k == j || (d == 0 && t[k - 1].Op(","));
-                if (itemStart && k + 1 < t.Count && t[k].K == TK.Var && t[k + 1].Op("=")) { names.Add(t[k].T); t.RemoveRange(k, 2); }
+                if (itemStart && k + 1 < t.Count && t[k].K == TK.Var && t[k + 1].Op("=")) { names.Add(t[k].T); t.RemoveRange(k, 2); k--; }
             }
             return names;
         }
