@@ -933,3 +933,43 @@ begin
     end
 end
 GO
+
+-- 数据清理 (数据管理页): 删除各采集表单 (DA_FormInfo 中登记的表) 中已填报的数据; 用户、表单设置和基础代码保留
+create procedure clearDataTable
+as
+begin
+    declare @ID int
+    declare @Name nvarchar(200)
+    set @ID = 0
+    while exists (select 1 from DA_FormInfo where ID > @ID)
+    begin
+        select top 1 @ID = ID, @Name = 表单名称 from DA_FormInfo where ID > @ID order by ID
+        if exists (select 1 from sysobjects where name = @Name and xtype = 'U')
+            exec ('delete from [' + replace(@Name, ']', ']]') + ']')
+    end
+end
+GO
+
+-- 一键计算 (数据管理页): 依次执行 表值统计 中各表的统计sql
+create procedure [一键计算]
+as
+begin
+    declare @No nvarchar(50)
+    declare @sql nvarchar(max)
+    set @No = ''
+    while exists (select 1 from 表值统计 where 表编号 > @No)
+    begin
+        select top 1 @No = 表编号, @sql = 统计sql from 表值统计 where 表编号 > @No order by 表编号
+        if isnull(@sql, '') <> ''
+            exec (@sql)
+    end
+end
+GO
+
+-- 应届毕业生就业情况 (数据管理页打开时执行): 第一次提交未给出其计算, 此处不做任何事
+create procedure [Proc_应届毕业生就业情况]
+as
+begin
+    return
+end
+GO

@@ -19,6 +19,7 @@ echo $! > "$RUN_DIR/standin.pid"
 for i in $(seq 1 100); do grep -q listening "$RUN_DIR/standin.log" && break; sleep 0.2; done
 grep -q listening "$RUN_DIR/standin.log" || { cat "$RUN_DIR/standin.log"; exit 1; }
 
+export PATH="$ROOT/stubs/osql:$PATH"   # osql.exe (stubs/osql), which the upgrade and import pages start by name
 rm -f "$RUN_DIR/fcgi.sock"
 nohup fastcgi-mono-server4 /applications=/:"$WEB_DIR" /socket=unix:"$RUN_DIR/fcgi.sock" /printlog=false > "$RUN_DIR/fcgi.log" 2>&1 &
 echo $! > "$RUN_DIR/fcgi.pid"

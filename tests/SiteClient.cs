@@ -29,6 +29,15 @@ namespace DORTELOR.Tests
             return Html = Last.Content.ReadAsStringAsync().Result;
         }
 
+        /// <summary>Posts the values to path as an AJAX request (X-Requested-With: XMLHttpRequest) and returns the reply.</summary>
+        public string Ajax(string path, Dictionary<string, string> values)
+        {
+            var req = new HttpRequestMessage(HttpMethod.Post, site.Url(path)) { Content = new FormUrlEncodedContent(values) };
+            req.Headers.Add("X-Requested-With", "XMLHttpRequest");
+            Last = http.SendAsync(req).Result;
+            return Html = Last.Content.ReadAsStringAsync().Result;
+        }
+
         /// <summary>Signs in at /login.aspx as a user would.</summary>
         public SiteClient SignIn(string loginName, string password)
         {

@@ -31,7 +31,8 @@ namespace DORTELOR.Tests
             Port = FreePort();
             DbPort = FreePort();
             string config = Path.Combine(WebDir, "Web.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + DbPort));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + DbPort)
+                .Replace("/tmp/dortelor-backup/", Path.Combine(temp, "backup") + "/"));
             Run(Path.Combine(Root, "scripts/start.sh"));
             // the library classes, called in this process, read their connection string from MyConfig
             typeof(LANBEREX.DORTELOR.Entity.MyConfig).GetField("table", BindingFlags.NonPublic | BindingFlags.Static)

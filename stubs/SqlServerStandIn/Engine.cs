@@ -777,8 +777,8 @@ namespace SqlServerStandIn
                           (procs ? " union all select tsql_objid(name, 'P'), name, 'P', 'P', 1, 0, null, 0 from main.__procs" : ""));
                     break;
                 case "syscolumns":
-                    Plain("drop table if exists temp.syscolumns; create temp table syscolumns(id int, name nvarchar(128) collate nocase, colid smallint, colorder smallint, xtype tinyint, xusertype smallint, length smallint, prec smallint, scale int, isnullable int, type tinyint, usertype smallint)");
-                    Plain("insert into temp.syscolumns select tsql_objid(m.name, case m.type when 'table' then 'U' else 'V' end), p.name, p.cid + 1, p.cid + 1, tsql_xtype(p.type), tsql_xtype(p.type), tsql_collen(p.type), 0, 0, case when p.\"notnull\" or p.pk then 0 else 1 end, tsql_xtype(p.type), 0 from main.sqlite_master m join pragma_table_info(m.name) p where m.type in ('table','view') and m.name not like 'sqlite!_%' escape '!' and m.name <> '__procs'");
+                    Plain("drop table if exists temp.syscolumns; create temp table syscolumns(id int, name nvarchar(128) collate nocase, colid smallint, colorder smallint, xtype tinyint, xusertype smallint, length smallint, prec smallint, scale int, isnullable int, type tinyint, usertype smallint, status tinyint)");
+                    Plain("insert into temp.syscolumns select tsql_objid(m.name, case m.type when 'table' then 'U' else 'V' end), p.name, p.cid + 1, p.cid + 1, tsql_xtype(p.type), tsql_xtype(p.type), tsql_collen(p.type), 0, 0, case when p.\"notnull\" or p.pk then 0 else 1 end, tsql_xtype(p.type), 0, case when p.pk and lower(p.type) = 'integer' then 128 else 0 end from main.sqlite_master m join pragma_table_info(m.name) p where m.type in ('table','view') and m.name not like 'sqlite!_%' escape '!' and m.name <> '__procs'");
                     break;
                 case "systypes":
                     Plain("drop table if exists temp.systypes; create temp table systypes(name nvarchar(128) collate nocase, xtype tinyint, xusertype smallint, length smallint)");

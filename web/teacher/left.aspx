@@ -15,6 +15,13 @@
                 <li><a href="/exportword.aspx" target="mainFrame">数据分析报告</a></li>
                 <li><a href="/aspx/teacher/TeamInfo.aspx" target="mainFrame">班级信息</a></li>
                 <li><a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a></li>
+                <li><a href="/teacher/DataManagerIndex.aspx" target="mainFrame">数据管理</a></li>
+                <li><a href="/teacher/DataManager.aspx" target="mainFrame">数据备份与还原</a></li>
+                <li><a href="/teacher/LookData.aspx" target="mainFrame">上传备份还原</a></li>
+                <li><a href="/teacher/OtherSchoolData.aspx" target="mainFrame">服务器备份还原</a></li>
+                <li><a href="/teacher/Shengji.aspx" target="mainFrame">系统升级</a></li>
+                <li><a href="/SQLSummary.aspx" target="mainFrame">数据汇总</a></li>
+                <li><a href="/aspx/admin/SystemInit.aspx" target="mainFrame">系统初始化</a></li>
             </ul>
         </div>
         <div id="txt_2" runat="server">

@@ -13,5 +13,14 @@ namespace LANBEREX.Common
             int dot = filename.LastIndexOf('.');
             return dot < 0 ? "" : filename.Substring(dot);
         }
+
+        /// <summary>
+        /// 删除文件 (不存在时不做任何事)
+        /// </summary>
+        public static void FileDel(string path)
+        {
+            if (System.IO.File.Exists(path))
+                System.IO.File.Delete(path);
+        }
     }
 }

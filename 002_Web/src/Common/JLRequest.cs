@@ -14,5 +14,14 @@ namespace LANBEREX.Common
         {
             return HttpContext.Current.Request.QueryString[name] ?? "";
         }
+
+        /// <summary>
+        /// 取表单中的整数值, 没有或不是整数时为 defValue
+        /// </summary>
+        public static int GetFormInt(string name, int defValue)
+        {
+            int value;
+            return int.TryParse(HttpContext.Current.Request.Form[name], out value) ? value : defValue;
+        }
     }
 }

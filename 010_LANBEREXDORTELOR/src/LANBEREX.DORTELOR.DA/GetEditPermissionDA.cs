@@ -27,5 +27,13 @@ namespace LANBEREX.DORTELOR.DA
             SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@角色", role ?? "", DbType.String) };
             return ExecuteReturnDS(commStr, paras).Tables[0];
         }
+
+        /// <summary>
+        /// 执行数据处理的存储过程 procName (clearDataTable: 数据清理; 一键计算: 表值统计), 成功时为 true
+        /// </summary>
+        public bool delallData(string procName)
+        {
+            return ExecuteProcNonQuery(procName, new SqlParameter[0]).Success;
+        }
     }
 }

@@ -656,5 +656,50 @@ namespace LANBEREX.DORTELOR.DA
             return P_GetRecordByPage(table, key, pageSize, pageIndex, orderType, where, new SqlParameter[0], ref recordCount);
         }
         #endregion
+
+        #region 数据库汇总
+        /// <summary>
+        /// 同一服务器上的其他用户数据库(name)
+        /// </summary>
+        public DataSet getDataBase()
+        {
+            return ExecuteReturnDS("select name from master..sysdatabases where name not in ('master','tempdb','model','msdb') and name <> db_name() order by name");
+        }
+
+        /// <summary>
+        /// 当前数据库中各采集表单的表(TableName)
+        /// </summary>
+        public DataSet getDataBaseTable()
+        {
+            return ExecuteReturnDS("select 表单名称 as TableName from DA_FormInfo where 表单名称 in (select name from sysobjects where xtype='U') order by ID");
+        }
+
+        /// <summary>
+        /// 表的字段(name), 标识列除外
+        /// </summary>
+        public DataSet getDataBaseTableFild(string tableName)
+        {
+            SqlParameter[] paras = { AddSqlParameter("@name", tableName, DbType.String) };
+            return ExecuteReturnDS("select name from syscolumns where id=object_id(@name) and status & 128 = 0 order by colid", paras);
+        }
+
+        /// <summary>
+        /// 表(可带库名, 如 [库].dbo.表)的记录数
+        /// </summary>
+        public int getAllCount(string table)
+        {
+            return ExecuteScalarCount("select count(1) from " + table);
+        }
+
+        /// <summary>
+        /// 执行汇总语句, 出错时抛出异常
+        /// </summary>
+        public void TotalSQL(string sql)
+        {
+            Result r = ExecuteNonQuery(sql);
+            if (!r.Success)
+                throw new Exception(r.Message);
+        }
+        #endregion
     }
 }

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Text;
 
-using BD.Common;
+using LANBEREX.Common;
 using System.Data;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using BD.Common;
+using LANBEREX.Common;
 using LANBEREX.DORTELOR.DA;
 
 public partial class teacher_DataManagerIndex : BasePage

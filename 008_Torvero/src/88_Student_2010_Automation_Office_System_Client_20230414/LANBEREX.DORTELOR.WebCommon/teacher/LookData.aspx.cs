@@ -12,7 +12,7 @@ using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.Entity;
             
-using LANBEREX.DORTELOR.WebCommon;
+using LANBEREX.Common;
 using System.Web.Profile;
 public partial class teacher_LookData : BasePage
 {   

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using LANBEREX.DORTELOR.WebCommon;
+using LANBEREX.Common;
 using System.Web.Profile;
 using System.Globalization;
 using System.Diagnostics;

@@ -11,6 +11,7 @@ using System.Data;
 
 
 using LANBEREX.DORTELOR.Entity;
+using LANBEREX.Common;
 
 
 public partial class teacher_DataManager : BasePage
@@ -50,7 +51,7 @@ public partial class teacher_DataManager : BasePage
                     DataRow dr = dt.NewRow();
 
                     string path = allFile[i];
-                    string[] paths = path.Split('\\');
+                    string[] paths = path.Split('\\', '/');
                     if (paths[paths.Length - 1] != "initDB.bak")
                     {
                         dr["FileName"] = paths[paths.Length - 1];

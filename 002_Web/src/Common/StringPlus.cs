@@ -1,0 +1,18 @@
+namespace LANBEREX.Common
+{
+    /// <summary>
+    /// 字符串处理
+    /// </summary>
+    public class StringPlus
+    {
+        /// <summary>
+        /// 删除最后结尾的指定字符串 (str 以 strchar 结尾时)
+        /// </summary>
+        public static string DelLastChar(string str, string strchar)
+        {
+            if (!string.IsNullOrEmpty(strchar) && str.EndsWith(strchar))
+                return str.Substring(0, str.Length - strchar.Length);
+            return str;
+        }
+    }
+}

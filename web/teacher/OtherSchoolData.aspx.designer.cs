@@ -1,0 +1,4 @@
+public partial class teacher_OtherSchoolData
+{
+    protected global::System.Web.UI.WebControls.TextBox txtServerFilePath;
+}

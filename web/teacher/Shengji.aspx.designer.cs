@@ -1,0 +1,4 @@
+public partial class teacher_Shengji
+{
+    protected global::System.Web.UI.WebControls.FileUpload fuSql;
+}
