@@ -973,3 +973,13 @@ begin
     return
 end
 GO
+
+-- 采集时间段 (DB_DateTime: 时间段列表、修改起止时间; StringHelper 按它检查日期): sign 1 年月日, 2 年月, 3 年
+create table DB_DateTime (
+    ID int identity(1,1) primary key,
+    sign nvarchar(10),
+    名称 nvarchar(50),
+    statrtime nvarchar(50),
+    endtime nvarchar(50)
+)
+GO

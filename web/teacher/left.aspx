@@ -15,6 +15,10 @@
                 <li><a href="/exportword.aspx" target="mainFrame">数据分析报告</a></li>
                 <li><a href="/aspx/teacher/TeamInfo.aspx" target="mainFrame">班级信息</a></li>
                 <li><a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a></li>
+                <li><a href="/teacher/menu.aspx?t=3" target="mainFrame">基础数据</a></li>
+                <li><a href="/teacher/SchoolInfo_Manager.aspx" target="mainFrame">学校代码及采集年度</a></li>
+                <li><a href="/teacher/DataLock.aspx" target="mainFrame">数据采集开关</a></li>
+                <li><a href="/teacher/datatime.aspx" target="mainFrame">日期的起止时间</a></li>
                 <li><a href="/teacher/DataManagerIndex.aspx" target="mainFrame">数据管理</a></li>
                 <li><a href="/teacher/DataManager.aspx" target="mainFrame">数据备份与还原</a></li>
                 <li><a href="/teacher/LookData.aspx" target="mainFrame">上传备份还原</a></li>

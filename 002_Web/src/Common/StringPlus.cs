@@ -14,5 +14,13 @@ namespace LANBEREX.Common
                 return str.Substring(0, str.Length - strchar.Length);
             return str;
         }
+
+        /// <summary>
+        /// 去掉换行符、制表符和两端空白
+        /// </summary>
+        public static string Zhuanghangfu(string str)
+        {
+            return (str ?? "").Replace("\r", "").Replace("\n", "").Replace("\t", "").Trim();
+        }
     }
 }

@@ -12,7 +12,6 @@ using Newtonsoft.Json;
 using LANBEREX.Common;
 using log4net;
 using LANBEREX.DORTELOR.DA;
-using ExtendFunctions;
 using LANBEREX.DORTELOR.BL;
 using System.Data.SqlClient;
 using Newtonsoft.Json.Converters;

@@ -1033,6 +1033,206 @@ namespace LANBEREX.DORTELOR.DA
 
         #endregion
 
+        #region 基础数据的导出、模板、批量导入与清空(页面)
+
+        /// <summary>
+        /// 全部专业, 列同专业导入模板
+        /// </summary>
+        public DataSet Get_Disciplin()
+        {
+            return ExecuteReturnDS("select 专业代码,专业名称,TwoDepartmentID as 二级部门院系代码 from DA_DisciplineInfo order by 专业代码");
+        }
+
+        /// <summary>
+        /// 全部专业方向, 列同专业方向导入模板
+        /// </summary>
+        public DataSet Get_Disciplin1()
+        {
+            return ExecuteReturnDS("select 专业方向代码,专业方向名称,所属专业代码,所属专业名称,TwoDepartmentID as 二级部门院系代码 from DA_DisciplineAspect order by 所属专业代码,专业方向代码");
+        }
+
+        /// <summary>
+        /// 全部课程, 列同课程导入模板
+        /// </summary>
+        public DataSet Get_Lession()
+        {
+            return ExecuteReturnDS("select 课程代码,课程名称,所属专业代码,所属专业名称,专业方向代码,专业方向名称,授课年级,课程类型,课程属性,课程性质 from DA_LessionInfo order by 课程代码,ID");
+        }
+
+        /// <summary>
+        /// 全部班级学生, 列同学生导入模板
+        /// </summary>
+        public DataSet Get_ClassCode()
+        {
+            return ExecuteReturnDS("select 班级代码,班级名称,DisciplineAspect as 专业方向代码,学生学号 as 学号,学生姓名 as 姓名 from 班级代码 order by 班级代码,学生学号");
+        }
+
+        /// <summary>
+        /// 全部部门, 列同部门导入模板
+        /// </summary>
+        public DataSet Get_DepCode()
+        {
+            return ExecuteReturnDS("select 部门代码,部门名称 as 二级部门院系名称 from 部门代码 order by 部门代码");
+        }
+
+        /// <summary>
+        /// 全部基地, 列同基地导入模板
+        /// </summary>
+        public DataSet Get_BaseCode()
+        {
+            return ExecuteReturnDS("select 基地编号,基地名称 as [校内实训基地名称/校外实训基地依托单位],TwoDepartmentID as 二级部门院系代码 from DA_BaseCode order by 基地编号");
+        }
+
+        /// <summary>
+        /// 人员: status 为 0 时采集人员(列同采集人员导入模板), 否则审核人员(列同审核人员导入模板)
+        /// </summary>
+        public DataSet Get_UserInfo(string status)
+        {
+            if (status == "0")
+            {
+                return ExecuteReturnDS("select U.UserName as 姓名,U.LoginName as 用户名,(select top 1 R.角色 from DA_RoleConfig R where R.教工编号=U.UserID) as 角色编号,"
+                    + "'' as 联系电话,U.ErJiYuanxi as 二级部门院系 from [User] U where U.UserType=3 order by U.UserID");
+            }
+            return ExecuteReturnDS("select UserName as 姓名,LoginName as 用户名,case when AuditLevel=1 then '一级审核' else '二级审核' end as 审核级别,"
+                + "ErJiYuanxi as 二级部门院系,DepName as 工作机构 from [User] where AuditLevel in (1,2) order by UserID");
+        }
+
+        /// <summary>
+        /// 角色(角色编号, 职务, 工作机构), 写入导入模板的"角色-附件"工作表
+        /// </summary>
+        public DataTable getRoleTable()
+        {
+            return ExecuteReturnDS("select 角色,职务,工作机构 from DA_Authority order by 角色").Tables[0];
+        }
+
+        /// <summary>
+        /// 全部专业方向(专业方向代码, 专业方向名称)
+        /// </summary>
+        public DataTable getZhuanyefangxiang()
+        {
+            return ExecuteReturnDS("select 专业方向代码,专业方向名称 from DA_DisciplineAspect order by 专业方向代码").Tables[0];
+        }
+
+        /// <summary>
+        /// 设有专业方向的专业(专业代码, 专业名称)
+        /// </summary>
+        public DataSet getZhuanyefangxiang2()
+        {
+            return ExecuteReturnDS("select distinct 所属专业代码 as 专业代码,所属专业名称 as 专业名称 from DA_DisciplineAspect order by 所属专业代码");
+        }
+
+        /// <summary>
+        /// 导入一个采集人员(UserType 3, 默认密码), 并把他加入角色 roleID; 用户名已存在或保存失败时抛出异常.
+        /// 表中没有联系电话、电子邮箱列, phone、email 不保存
+        /// </summary>
+        public void ImportUserInfo(string userName, string loginName, string roleID, string phone, string erJiYuanxi, string email, string userSate)
+        {
+            if (getTEA_Managerhavecount(loginName) > 0)
+            {
+                throw new Exception("已经存在用户名" + loginName);
+            }
+            string commStr = "insert into [User] (LoginName,LoginPassWord,UserName,UserNo,TeamID,UserType,UserSate,DepName,ErJiYuanxi,AuditLevel,IsAppoint)"
+                + " values (@LoginName,@PassWord,@UserName,'',0,3,@UserSate,'',@ErJiYuanxi,0,0);"
+                + "insert into DA_RoleConfig (教工编号,角色) select UserID,@RoleID from [User] where LoginName=@LoginName";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@LoginName", loginName ?? "", DbType.String),
+                                                          AddSqlParameter("@PassWord", DefaultPassWord, DbType.String),
+                                                          AddSqlParameter("@UserName", userName ?? "", DbType.String),
+                                                          AddSqlParameter("@UserSate", userSate ?? "", DbType.String),
+                                                          AddSqlParameter("@ErJiYuanxi", erJiYuanxi ?? "", DbType.String),
+                                                          AddSqlParameter("@RoleID", roleID ?? "", DbType.String)
+                                                      };
+            Result r = ExecuteNonQuery(commStr, paras);
+            if (!r.Success)
+            {
+                throw new Exception(r.Message);
+            }
+        }
+
+        /// <summary>
+        /// 导入一个审核人员(UserType 4, 激活, 默认密码): auditLevel 1 一级审核(审核工作机构 gzjg 的表单), 2 二级审核(审核二级院系 erJiYuanxi 的表单);
+        /// 用户名已存在、审核级别有误或保存失败时抛出异常
+        /// </summary>
+        public void ImportSHUserInfo(string userName, string loginName, string auditLevel, string erJiYuanxi, string gzjg)
+        {
+            if (auditLevel != "1" && auditLevel != "2")
+            {
+                throw new Exception("审核级别有误");
+            }
+            if (getTEA_Managerhavecount(loginName) > 0)
+            {
+                throw new Exception("已经存在用户名" + loginName);
+            }
+            string commStr = "insert into [User] (LoginName,LoginPassWord,UserName,UserNo,TeamID,UserType,UserSate,DepName,ErJiYuanxi,AuditLevel,IsAppoint)"
+                + " values (@LoginName,@PassWord,@UserName,'',0,4,2,@DepName,@ErJiYuanxi,@AuditLevel,0)";
+            SqlParameter[] paras = new SqlParameter[]{
+                                                          AddSqlParameter("@LoginName", loginName ?? "", DbType.String),
+                                                          AddSqlParameter("@PassWord", DefaultPassWord, DbType.String),
+                                                          AddSqlParameter("@UserName", userName ?? "", DbType.String),
+                                                          AddSqlParameter("@DepName", gzjg ?? "", DbType.String),
+                                                          AddSqlParameter("@ErJiYuanxi", erJiYuanxi ?? "", DbType.String),
+                                                          AddSqlParameter("@AuditLevel", int.Parse(auditLevel), DbType.Int32)
+                                                      };
+            Result r = ExecuteNonQuery(commStr, paras);
+            if (!r.Success)
+            {
+                throw new Exception(r.Message);
+            }
+        }
+
+        /// <summary>
+        /// 按用户名删除用户及其角色
+        /// </summary>
+        public Result Del_usersbyloginname(string loginName)
+        {
+            string commStr = "delete from DA_RoleConfig where 教工编号 in (select UserID from [User] where LoginName=@LoginName);"
+                + "delete from [User] where LoginName=@LoginName";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@LoginName", loginName ?? "", DbType.String) };
+            return ExecuteNonQuery(commStr, paras);
+        }
+
+        /// <summary>
+        /// 删除表 table 中 key 在 ids 中的行(ids 为 SQL 值列表, 如 '01','02' 或 1,2), 用于导入失败时撤回本次导入的行
+        /// </summary>
+        public Result deleteauthouritybyid(string table, string key, string ids)
+        {
+            if (string.IsNullOrEmpty(ids))
+            {
+                return new Result();
+            }
+            return ExecuteNonQuery("delete from [" + table.Replace("]", "]]") + "] where [" + key.Replace("]", "]]") + "] in (" + ids + ")");
+        }
+
+        /// <summary>
+        /// 清空一类基础数据: 1 专业, 2 专业方向, 3 课程, 4 人员(status 0 采集人员, 1 审核人员), 5 班级学生, 6 部门, 7 基地, 8 二级院系
+        /// </summary>
+        public Result Clear_Manager(string type, string status)
+        {
+            string commStr;
+            switch (type)
+            {
+                case "1": commStr = "delete from DA_DisciplineInfo"; break;
+                case "2": commStr = "delete from DA_DisciplineAspect"; break;
+                case "3": commStr = "delete from DA_LessionInfo"; break;
+                case "4":
+                    string users = status == "0" ? "select UserID from [User] where UserType=3" : "select UserID from [User] where AuditLevel in (1,2)";
+                    commStr = "delete from DA_RoleConfig where 教工编号 in (" + users + ");delete from [User] where UserID in (" + users + ")";
+                    break;
+                case "5": commStr = "delete from 班级代码"; break;
+                case "6": commStr = "delete from 部门代码"; break;
+                case "7": commStr = "delete from DA_BaseCode"; break;
+                case "8": commStr = "delete from DA_TwoDepartment"; break;
+                default:
+                    Result r = new Result();
+                    r.Success = false;
+                    r.Message = "没有这类基础数据";
+                    return r;
+            }
+            return ExecuteNonQuery(commStr);
+        }
+
+        #endregion
+
         #region 辅助
 
         /// <summary>

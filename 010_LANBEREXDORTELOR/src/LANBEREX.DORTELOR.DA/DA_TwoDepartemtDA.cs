@@ -23,5 +23,13 @@ namespace LANBEREX.DORTELOR.DA
             }
             return id;
         }
+
+        /// <summary>
+        /// 全部二级部门院系(部门代码, 二级部门院系名称)
+        /// </summary>
+        public DataSet getAllBumenModel()
+        {
+            return ExecuteReturnDS("select 部门代码,部门名称 as 二级部门院系名称 from 部门代码 order by 部门代码");
+        }
     }
 }

@@ -701,5 +701,13 @@ namespace LANBEREX.DORTELOR.DA
                 throw new Exception(r.Message);
         }
         #endregion
+
+        /// <summary>
+        /// 表中是否有数据; tableName 如 部门代码 或 [User], strWhere 为附加条件(以 and 开头, 可为空)
+        /// </summary>
+        public bool ExistDataByTableName(string tableName, string strWhere)
+        {
+            return ExecuteScalarCount("select count(1) from " + tableName + " where 1=1 " + strWhere) > 0;
+        }
     }
 }

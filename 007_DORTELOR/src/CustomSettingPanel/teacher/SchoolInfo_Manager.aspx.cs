@@ -5,6 +5,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.Entity;
+using LANBEREX.Common;
 
 public partial class teacher_SchoolInfo_Manager : BasePage
 {
@@ -58,7 +59,7 @@ public partial class teacher_SchoolInfo_Manager : BasePage
             model =new CurrentSchool();
             model.Bulletin = "";
         }
-           model.currentSchoolID=this.txtID.Text.Trim();
+           if (!this.txtID.ReadOnly) model.currentSchoolID=this.txtID.Text.Trim(); // 已维护的学校代码不再修改 (Mono 的只读 TextBox 仍接受提交的值)
            model.currentYear = this.ddlYear.SelectedValue;
            Result res=new DA_BaseManagerBL().School_Manager(model);
            if (res.Success)

@@ -5,6 +5,7 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using LANBEREX.Common;
 
 public partial class teacher_editdatetime : System.Web.UI.Page
 {

@@ -13,6 +13,7 @@ using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
 using System.Data.SqlClient;
 using LANBEREX.DORTELOR.DA;
+using LANBEREX.Common;
 
 public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
 {
@@ -62,8 +63,8 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                         string filePath = Server.MapPath("../Template/审核人员信息批量维护.xls");
                         DataTable dt = new LANBEREX.DORTELOR.DA.DA_BaseManagerDA().getRoleTable();
                         ExcelHelper.ExportRoleData(filePath, "角色-附件", dt);
-                        DataTable dt1 = new LANBEREX.DORTELOR.DA.DA_TwoDepartemtDA().getAllBumenModel().Tables[0];
-                        ExcelHelper.ExportRoleData(filePath, "二级部门院系", dt1);
+                        DataTable dt6 = new LANBEREX.DORTELOR.DA.DA_TwoDepartemtDA().getAllBumenModel().Tables[0];
+                        ExcelHelper.ExportRoleData(filePath, "二级部门院系", dt6);
                     }
                     break;
                 case "5":            //学生信息批量维护
@@ -214,7 +215,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                                     strerrmsg.Append("第" + (i + 1) + "行二级部门院系不存在；");
                                     continue;
                                 }
-                                DA_Authority author = new DA_Authority().GetModel(int.Parse(_roleid));
+                                LANBEREX.DORTELOR.Entity.DA_Authority author = new LANBEREX.DORTELOR.DA.DA_Authority().GetModel(int.Parse(_roleid));
                                 if (author != null)
                                 {
                                     new DA_BaseManagerDA().ImportUserInfo(_username, _loginname, int.Parse(_roleid).ToString(), _phone, _organByid, _email,_mypage);

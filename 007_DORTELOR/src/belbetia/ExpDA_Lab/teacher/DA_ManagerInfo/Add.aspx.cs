@@ -11,7 +11,7 @@ using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.DA;
 
-using BD.Common.Word;
+using LANBEREX.Common;
 
 public partial class teacher_DA_ManagerInfo_Add : BasePage
 {

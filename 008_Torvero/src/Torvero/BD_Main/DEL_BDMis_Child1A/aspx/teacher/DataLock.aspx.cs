@@ -7,6 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.Entity;
+using LANBEREX.Common;
 
 public partial class teacher_DataLock : BasePage
 {

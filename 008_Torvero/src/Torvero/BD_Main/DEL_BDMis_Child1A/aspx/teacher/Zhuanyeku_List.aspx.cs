@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using BD.Common;
+using LANBEREX.Common;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.DA;
 using System.Text.RegularExpressions;

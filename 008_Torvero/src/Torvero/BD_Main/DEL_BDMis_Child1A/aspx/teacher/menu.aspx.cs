@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
-using BD.Common;
+using LANBEREX.Common;
 using System.Text;
 using System.IO;
 using LANBEREX.DORTELOR.DA;
@@ -27,7 +27,7 @@ public partial class aspx_teacher_menu : BasePage
 
             string SystemName = Utils.getConfigValue("systemType");
 
-            string MenuType = BD.Common.JLRequest.GetQueryString("t");
+            string MenuType = JLRequest.GetQueryString("t");
             List<string> menuCollect = getManuData(SystemName, MenuType);
             if (MenuType != "3") //DA翻开标识手册不需要提示
             {
