@@ -37,3 +37,19 @@ insert into [2015_专业库表] (专业大类代码, 专业大类名称, 专业�
 insert into [2015_专业库表] (专业大类代码, 专业大类名称, 专业小类代码, 专业小类名称, 专业代码, 专业名称) values ('61', N'电子信息大类', '6102', N'计算机类', '610205', N'软件技术')
 insert into [2015_专业库表] (专业大类代码, 专业大类名称, 专业小类代码, 专业小类名称, 专业代码, 专业名称) values ('63', N'财经商贸大类', '6303', N'财务会计类', '630302', N'会计')
 GO
+
+-- 人员基本情况的下拉选项 (人员基本情况的添加、修改与导入)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'民族', N'汉族', N'汉族', 1)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'民族', N'回族', N'回族', 2)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'民族', N'其他', N'其他', 3)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'校内兼课学历', N'研究生', N'研究生', 1)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'校内兼课学历', N'本科', N'本科', 2)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'校内兼课学历', N'专科', N'专科', 3)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'校内兼课学位', N'博士', N'博士', 1)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'校内兼课学位', N'硕士', N'硕士', 2)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'校内兼课学位', N'学士', N'学士', 3)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技术职务等级', N'正高级', N'正高级', 1)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技术职务等级', N'副高级', N'副高级', 2)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技术职务等级', N'中级', N'中级', 3)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技术职务等级', N'初级', N'初级', 4)
+GO

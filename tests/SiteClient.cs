@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 
@@ -79,6 +80,13 @@ namespace DORTELOR.Tests
             file.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
             body.Add(file);
             Last = http.PostAsync(site.Url(path), body).Result;
+            return Html = Last.Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>Calls an ASP.NET AJAX page method of the page at path with JSON arguments and returns the JSON answer ({"d":...}).</summary>
+        public string PageMethod(string path, string method, string json)
+        {
+            Last = http.PostAsync(site.Url(path + "/" + method), new StringContent(json, Encoding.UTF8, "application/json")).Result;
             return Html = Last.Content.ReadAsStringAsync().Result;
         }
     }

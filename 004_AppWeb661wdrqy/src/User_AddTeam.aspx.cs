@@ -34,7 +34,7 @@ public partial class aspx_admin_AddTeam : BasePage
             else
             {
                 base.alert("班级添加成功，您可以继续添加班级");
-                Page.ClientScript.RegisterStartupScript(Page.GetType(), "", "window.location='ManageForTeam.aspx';");
+                Page.ClientScript.RegisterStartupScript(Page.GetType(), "", "window.location='../teacher/ManageForTeam.aspx';", true);
             }
         }
         catch (Exception ex)

@@ -27,7 +27,7 @@ public partial class admin_Authority : BasePage
     /// </summary>
     private void getTeacherList()
     {
-        DA_Authority da = new DA_Authority();
+        LANBEREX.DORTELOR.DA.DA_Authority da = new LANBEREX.DORTELOR.DA.DA_Authority();
         DataSet ds = null;
         string keyWord = "";
         if (this.txtSearch.Text.Trim() != "" && this.txtSearch.Text.Trim() != "请输入关键字")
@@ -88,7 +88,7 @@ public partial class admin_Authority : BasePage
         Button btn = (Button)sender;
         if (btn.CommandArgument != null)
         {
-            Result rs = new DA_Authority().Delete(int.Parse(btn.CommandArgument));
+            Result rs = new LANBEREX.DORTELOR.DA.DA_Authority().Delete(int.Parse(btn.CommandArgument));
 
             if (rs.Success)
             {

@@ -26,12 +26,21 @@
                 <li><a href="/teacher/Shengji.aspx" target="mainFrame">系统升级</a></li>
                 <li><a href="/SQLSummary.aspx" target="mainFrame">数据汇总</a></li>
                 <li><a href="/aspx/admin/SystemInit.aspx" target="mainFrame">系统初始化</a></li>
+                <li><a href="/admin/AddTeacher.aspx" target="mainFrame">添加采集人员</a></li>
+                <li><a href="/admin/AddAuditUser.aspx" target="mainFrame">添加审核人员</a></li>
+                <li><a href="/teacher/ImportSHUser.aspx" target="mainFrame">导入审核人员</a></li>
+                <li><a href="/admin/Authority.aspx" target="mainFrame">角色管理</a></li>
+                <li><a href="/teacher/AdmeasurePurview.aspx" target="mainFrame">分配审核权限</a></li>
+                <li><a href="/teacher/QueryPopedom.aspx" target="mainFrame">权限查询</a></li>
+                <li><a href="/teacher/usermanagerinfo.aspx" target="mainFrame">人员基本情况</a></li>
+                <li><a href="/aspx/teacher/ManageForTeam.aspx" target="mainFrame">班级管理</a></li>
             </ul>
         </div>
         <div id="txt_2" runat="server">
             <h4>常用功能</h4>
             <ul>
                 <li><a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a></li>
+                <li><a href="/aspx/teacher/ManageForTeam.aspx" target="mainFrame">我的班级</a></li>
             </ul>
             <div id="dataauting" runat="server">
                 <h4>数据审核</h4>

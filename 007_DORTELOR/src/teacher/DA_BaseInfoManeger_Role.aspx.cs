@@ -7,12 +7,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
-using Excel;
 
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.Entity;
-using Com.mileFen.Common;
+using LANBEREX.Common;
 using System.Text;
 public partial class teacher_DA_BaseInfoManeger_Role : BasePage
 {
@@ -56,7 +55,7 @@ public partial class teacher_DA_BaseInfoManeger_Role : BasePage
                 Directory.CreateDirectory(Server.MapPath("../UpLoad"));
             }
             #endregion
-            string path = Server.MapPath("../UpLoad") + "\\" + fu_Files.FileName;
+            string path = Server.MapPath("../UpLoad") + "/" + fu_Files.FileName;
             fu_Files.SaveAs(path);
             #region 数据导入
             DataTable dt = ExcelHelper.Import(path);

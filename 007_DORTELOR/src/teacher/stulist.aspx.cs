@@ -46,7 +46,7 @@ public partial class aspx_teacher_stulist : BasePage
         UserBL ubll = new UserBL();
         ds = ubll.GetStudentByTeam(teamId.ToString());
         teamCont.Text = ds.Tables[1].Rows[0][0].ToString();
-        int pageSize = int.Parse(BD.Common.Utils.getConfigValue("pageSize"));
+        int pageSize = int.Parse(LANBEREX.Common.Utils.getConfigValue("pageSize"));
         int pageNum = Convert.ToInt32(litCurrPage.Text) - 1;
         if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
         {

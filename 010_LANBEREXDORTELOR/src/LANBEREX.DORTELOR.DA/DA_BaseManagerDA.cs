@@ -924,14 +924,13 @@ namespace LANBEREX.DORTELOR.DA
         #region 描述岗位数据检验
 
         /// <summary>
-        /// 检验职位(职务+工作机构)是否重复, id 为修改中的角色(不参与比较)
+        /// 检验职位(职务+工作机构, 两者之一可为空)是否重复, id 为修改中的角色(不参与比较)
         /// </summary>
         public int checkFieldIsRepeat(string zw, string gzjg, string id)
         {
-            string commStr = "select count(1) from DA_Authority where isnull(职务,'')=@ZW and isnull(工作机构,'')=@GZJG";
+            string commStr = "select count(1) from DA_Authority where isnull(职务,'')+isnull(工作机构,'')=@Name";
             List<SqlParameter> paras = new List<SqlParameter>();
-            paras.Add(AddSqlParameter("@ZW", zw ?? "", DbType.String));
-            paras.Add(AddSqlParameter("@GZJG", gzjg ?? "", DbType.String));
+            paras.Add(AddSqlParameter("@Name", (zw ?? "") + (gzjg ?? ""), DbType.String));
             if (!string.IsNullOrEmpty(id))
             {
                 commStr += " and 角色<>@ID";
@@ -1068,11 +1067,11 @@ namespace LANBEREX.DORTELOR.DA
         }
 
         /// <summary>
-        /// 全部部门, 列同部门导入模板
+        /// 全部部门, 列同部门导入模板(部门代码, 二级部门院系名称), 及部门名称(人员基本情况的所属系部)
         /// </summary>
         public DataSet Get_DepCode()
         {
-            return ExecuteReturnDS("select 部门代码,部门名称 as 二级部门院系名称 from 部门代码 order by 部门代码");
+            return ExecuteReturnDS("select 部门代码,部门名称 as 二级部门院系名称,部门名称 from 部门代码 order by 部门代码");
         }
 
         /// <summary>
@@ -1098,11 +1097,33 @@ namespace LANBEREX.DORTELOR.DA
         }
 
         /// <summary>
-        /// 角色(角色编号, 职务, 工作机构), 写入导入模板的"角色-附件"工作表
+        /// 角色批量维护表: 角色编号, 角色名称(工作机构), 角色职责描述, 编辑权限(表单编号, 以'、'分隔); 也写入导入模板的"角色-附件"工作表
         /// </summary>
         public DataTable getRoleTable()
         {
-            return ExecuteReturnDS("select 角色,职务,工作机构 from DA_Authority order by 角色").Tables[0];
+            Dictionary<string, string> numbers = new Dictionary<string, string>();
+            foreach (DataRow dr in ExecuteReturnDS("select ID,编号 from DA_FormInfo").Tables[0].Rows)
+            {
+                numbers[dr["ID"].ToString()] = dr["编号"].ToString();
+            }
+            DataTable dt = new DataTable();
+            dt.Columns.Add("角色编号");
+            dt.Columns.Add("角色名称");
+            dt.Columns.Add("角色职责描述");
+            dt.Columns.Add("编辑权限");
+            foreach (DataRow dr in ExecuteReturnDS("select 角色,工作机构,角色职责描述,内容 from DA_Authority order by 角色").Tables[0].Rows)
+            {
+                List<string> forms = new List<string>();
+                foreach (string id in dr["内容"].ToString().Split(','))
+                {
+                    if (numbers.ContainsKey(id.Trim()))
+                    {
+                        forms.Add(numbers[id.Trim()]);
+                    }
+                }
+                dt.Rows.Add(dr["角色"].ToString(), dr["工作机构"].ToString(), dr["角色职责描述"].ToString(), string.Join("、", forms.ToArray()));
+            }
+            return dt;
         }
 
         /// <summary>
@@ -1229,6 +1250,149 @@ namespace LANBEREX.DORTELOR.DA
                     return r;
             }
             return ExecuteNonQuery(commStr);
+        }
+
+        #endregion
+
+        #region 角色批量维护、审核人员导入
+
+        /// <summary>
+        /// 按角色批量维护表(列同 getRoleTable)保存角色: 有角色编号的修改(职务不变), 没有的新增.
+        /// 先检查全部行, 有错时不保存. 返回 "错误信息@新增的角色编号,"; 全部保存时错误信息为空
+        /// </summary>
+        public string setRoleTable(DataTable dt)
+        {
+            Dictionary<string, string> ids = new Dictionary<string, string>();
+            foreach (DataRow dr in ExecuteReturnDS("select ID,编号 from DA_FormInfo").Tables[0].Rows)
+            {
+                string no = dr["编号"].ToString();
+                ids[no] = ids.ContainsKey(no) ? ids[no] + "," + dr["ID"] : dr["ID"].ToString();
+            }
+            DataTable roles = ExecuteReturnDS("select 角色,职务,工作机构 from DA_Authority").Tables[0];
+            System.Text.StringBuilder errors = new System.Text.StringBuilder();
+            List<LANBEREX.DORTELOR.Entity.DA_Authority> models = new List<LANBEREX.DORTELOR.Entity.DA_Authority>();
+            List<string> names = new List<string>();
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                DataRow row = dt.Rows[i];
+                LANBEREX.DORTELOR.Entity.DA_Authority model = new LANBEREX.DORTELOR.Entity.DA_Authority();
+                string roleNo = dt.Columns.Contains("角色编号") ? row["角色编号"].ToString().Trim() : "";
+                model.工作机构 = row["角色名称"].ToString().Trim();
+                model.角色职责描述 = dt.Columns.Contains("角色职责描述") ? row["角色职责描述"].ToString().Trim() : "";
+                if (roleNo == "" && model.工作机构 == "" && model.角色职责描述 == "" && row["编辑权限"].ToString().Trim() == "")
+                {
+                    continue;//空行
+                }
+                int id;
+                if (roleNo != "")
+                {
+                    if (int.TryParse(roleNo, out id) && roles.Select("角色=" + id).Length > 0)
+                    {
+                        model.角色 = id;
+                        model.职务 = roles.Select("角色=" + id)[0]["职务"].ToString();
+                    }
+                    else
+                    {
+                        errors.Append("第" + (i + 1) + "行角色编号" + roleNo + "不存在；");
+                    }
+                }
+                if (model.工作机构 == "")
+                {
+                    errors.Append("第" + (i + 1) + "行角色名称不能为空；");
+                }
+                else if (names.Contains(model.工作机构) || roles.Select("工作机构='" + model.工作机构.Replace("'", "''") + "' and 角色<>" + model.角色).Length > 0)
+                {
+                    errors.Append("第" + (i + 1) + "行角色名称" + model.工作机构 + "重复；");
+                }
+                names.Add(model.工作机构);
+                List<string> content = new List<string>();
+                foreach (string no in row["编辑权限"].ToString().Split('、'))
+                {
+                    if (no.Trim() == "")
+                    {
+                        continue;
+                    }
+                    if (ids.ContainsKey(no.Trim()))
+                    {
+                        content.Add(ids[no.Trim()]);
+                    }
+                    else
+                    {
+                        errors.Append("第" + (i + 1) + "行编辑权限" + no.Trim() + "不存在；");
+                    }
+                }
+                model.职务 = model.职务 ?? "";
+                model.内容 = string.Join(",", content.ToArray());
+                models.Add(model);
+            }
+            if (errors.Length > 0)
+            {
+                return errors.ToString() + "@";
+            }
+            DA_Authority dal = new DA_Authority();
+            System.Text.StringBuilder added = new System.Text.StringBuilder();
+            foreach (LANBEREX.DORTELOR.Entity.DA_Authority model in models)
+            {
+                if (model.角色 > 0)
+                {
+                    dal.Update(model);
+                }
+                else
+                {
+                    dal.Add(model);
+                    SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@Name", model.工作机构, DbType.String) };
+                    added.Append(FirstValue(ExecuteReturnDS("select max(角色) from DA_Authority where 工作机构=@Name", paras)) + ",");
+                }
+            }
+            return "@" + added.ToString();
+        }
+
+        /// <summary>
+        /// 删除全部角色及用户与角色的对应
+        /// </summary>
+        public Result Clear_Role()
+        {
+            return ExecuteNonQuery("delete from DA_RoleConfig;delete from DA_Authority");
+        }
+
+        /// <summary>
+        /// 导入一个审核人员: 登录名已存在时不导入. 一级审核(shType 1)的用户加入工作机构为 gzjg 的角色
+        /// </summary>
+        public Result ImportSHUserInfo(string loginName, string realName, string passWord, string userSate, string userType, string gzjg, string erJiYuanxi, string shType)
+        {
+            if (ExecuteScalarCount("select count(1) from [User] where LoginName=@LoginName", SHUserParas(loginName, realName, passWord, userSate, userType, gzjg, erJiYuanxi, shType)) > 0)
+            {
+                Result r = new Result();
+                r.Success = false;
+                r.Message = "用户名'" + loginName + "'已经存在";
+                return r;
+            }
+            string commStr = "insert into [User] (LoginName,LoginPassWord,UserName,UserNo,TeamID,UserType,UserSate,DepName,ErJiYuanxi,AuditLevel)"
+                + " values (@LoginName,@PassWord,@UserName,'',0,@UserType,@UserSate,@DepName,@ErJiYuanxi,@AuditLevel)";
+            Result result = ExecuteNonQuery(commStr, SHUserParas(loginName, realName, passWord, userSate, userType, gzjg, erJiYuanxi, shType));
+            if (result.Success && shType == "1")
+            {
+                result = ExecuteNonQuery("insert into DA_RoleConfig(教工编号,角色) select (select max(UserID) from [User] where LoginName=@LoginName),"
+                    + "(select max(角色) from DA_Authority where 工作机构=@DepName)", SHUserParas(loginName, realName, passWord, userSate, userType, gzjg, erJiYuanxi, shType));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 审核人员参数(每条命令用一组新的参数)
+        /// </summary>
+        private SqlParameter[] SHUserParas(string loginName, string realName, string passWord, string userSate, string userType, string gzjg, string erJiYuanxi, string shType)
+        {
+            return new SqlParameter[]{
+                                         AddSqlParameter("@LoginName", loginName ?? "", DbType.String),
+                                         AddSqlParameter("@PassWord", passWord ?? "", DbType.String),
+                                         AddSqlParameter("@UserName", realName ?? "", DbType.String),
+                                         AddSqlParameter("@UserType", userType ?? "", DbType.String),
+                                         AddSqlParameter("@UserSate", userSate ?? "", DbType.String),
+                                         AddSqlParameter("@DepName", gzjg ?? "", DbType.String),
+                                         AddSqlParameter("@ErJiYuanxi", erJiYuanxi ?? "", DbType.String),
+                                         AddSqlParameter("@AuditLevel", shType ?? "", DbType.String)
+                                     };
         }
 
         #endregion

@@ -35,5 +35,27 @@ namespace LANBEREX.DORTELOR.DA
         {
             return ExecuteProcNonQuery(procName, new SqlParameter[0]).Success;
         }
+
+        /// <summary>
+        /// 权限查询: mode 1 按用户(姓名或登录名), 2 按表单(编号或名称); 列: 登录名, 姓名, 角色, 表单编号, 表单名称
+        /// </summary>
+        public DataTable QueryPopedom(string mode, string keyword)
+        {
+            string commStr = "select U.LoginName as 登录名,U.UserName as 姓名,case when isnull(A.职务,'')='' then A.工作机构 else A.职务 end as 角色,"
+                + "F.编号 as 表单编号,F.软件显示表单名称 as 表单名称 from [User] U inner join DA_RoleConfig C on C.教工编号=U.UserID"
+                + " inner join DA_Authority A on A.角色=C.角色"
+                + " inner join DA_FormInfo F on CHARINDEX(','+CONVERT(varchar(50),F.ID)+',',','+A.内容+',',0)>0";
+            if (mode == "2")
+            {
+                commStr += " where F.编号 like @Like or F.软件显示表单名称 like @Like or F.表单名称 like @Like";
+            }
+            else
+            {
+                commStr += " where U.UserName like @Like or U.LoginName like @Like";
+            }
+            commStr += " order by U.LoginName,F.orderno";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@Like", "%" + (keyword ?? "") + "%", DbType.String) };
+            return ExecuteReturnDS(commStr, paras).Tables[0];
+        }
     }
 }

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
-using  BD.Common;
+using LANBEREX.Common;
 
 
 public partial class aspx_teacher_CreateMoreStu :BasePage
@@ -48,7 +48,7 @@ public partial class aspx_teacher_CreateMoreStu :BasePage
 
             UserBL BL = new UserBL();
             string msg = null;
-            DataSet ds = BL.AddBatchStudents(begin, sum, tid, ref msg);
+            DataSet ds = BL.AddBatchStudents(begin, sum, tid, out msg);
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
                 this.repStudenList.DataSource = ds.Tables[0].DefaultView;

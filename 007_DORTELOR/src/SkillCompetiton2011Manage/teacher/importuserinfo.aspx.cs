@@ -10,14 +10,11 @@ using System.IO;
 using System.Text;
 using System.Web.SessionState;
 
-using alvabex.DA.core;
-
-using alvabex.DA.log;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.Entity;
 
-using BD.Common;
+using LANBEREX.Common;
 public partial class teacher_importuserinfo : BasePage
 {
     protected System.Web.UI.WebControls.FileUpload fu_Files;

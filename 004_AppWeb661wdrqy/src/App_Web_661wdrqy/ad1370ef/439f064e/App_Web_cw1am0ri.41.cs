@@ -171,7 +171,7 @@ public partial class admin_AuthorityEdit : BasePage {
                 Response.Redirect("Authority.aspx?pageIndex=" + Request.Params["pageIndex"]);
                 return;
             }
-            MessageBox.Show(this, "添加成功", AlertType.Success, "back");
+            global::LANBEREX.Common.MessageBox.Show(this, "添加成功", global::LANBEREX.Common.AlertType.Success, "back");
             return;
         }
         alert("保存失败!-" + result.Message);

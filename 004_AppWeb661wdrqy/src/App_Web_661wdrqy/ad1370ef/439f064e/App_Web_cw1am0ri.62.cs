@@ -247,7 +247,7 @@ public partial class admin_AddAuditUser : BasePage {
         } else {
             message = "用户添加成功！";
         }
-        MessageBox.Show(this, message, AlertType.Success, "SaveCallBack");
+        global::LANBEREX.Common.MessageBox.Show(this, message, global::LANBEREX.Common.AlertType.Success, "SaveCallBack");
     }
 
     protected void btnClose_Click(object sender, global::System.EventArgs e) {

@@ -88,7 +88,7 @@ namespace LANBEREX.DORTELOR.DA
                 result = ExecuteNonQuery(sql, spa);
 
 
-                DataSet ds = GetUserList(user.LoginName);
+                DataSet ds = getdatasetByZiduan("LoginName", user.LoginName);
 
                 if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
@@ -686,7 +686,7 @@ namespace LANBEREX.DORTELOR.DA
                 else
                 {
                     sql += " insert into [User](LoginName, LoginPassWord, UserName, UserType, UserSate, TeamID) values('" + LoginName + "', '63c5947968c4d84f8e9912dd833a2f44', '" +
-                    LoginName + "', 1, 2, " + teamID.ToString() + ");";
+                    LoginName + "', 3, 2, " + teamID.ToString() + ");";
                     loginnames += (loginnames == "" ? "" : ",") + "'" + LoginName + "'";
                 }
             }
@@ -695,7 +695,7 @@ namespace LANBEREX.DORTELOR.DA
             string sql2 = @"select UserID, LoginName, LoginPassWord, UserName, UserNo, UserType, UserSate, 
                 case when UserSate = 1 then '未激活' when UserSate = 2 then '已激活' when UserSate = 3 then '已冻结' end as UserSateName, 
                 TeamID, AppraiseSelf, AppraiseDate from [User] 
-                where LoginName in(" + loginnames + ") and UserType = 1 and UserSate = 2 and TeamID = " + teamID.ToString();
+                where LoginName in(" + loginnames + ") and UserType = 3 and UserSate = 2 and TeamID = " + teamID.ToString();
             Result result = new Result(); DataSet ds = null;
             if (exis != endNo - startNo + 1)
             {

@@ -130,6 +130,9 @@ namespace LANBEREX.DORTELOR.Entity
         无审核权限 = 0,
         一级审核 = 1,
         二级审核 = 2,
+        None = zeroLevel,
+        FirstLevel = firstLevel,
+        SecondLevel = secondLevel,
     }
 
     /// <summary>
@@ -153,6 +156,9 @@ namespace LANBEREX.DORTELOR.Entity
         激活 = active,
         正常 = active,
         冻结 = blocked,
+        wait = inactive,
+        ok = active,
+        no = blocked,
     }
 
     /// <summary>
@@ -202,5 +208,21 @@ namespace LANBEREX.DORTELOR.Entity
         /// </summary>
         访问用户 = 7,
         ESchool_Exit_Result = 访问用户,
+        // 采集人员为学生([User].UserType 3), 审核人员为教师(4)
+        Collector = student,
+        Auditor = teacher,
+        bumenzhuanren = student,
+        zongbuzhuanren = student,
+        superadmin = sadmin,
+    }
+
+    /// <summary>
+    /// [User].UserSate 在数据库中的值: 1 未激活, 2 激活, 3 冻结
+    /// </summary>
+    public enum UserState
+    {
+        未激活 = 1,
+        激活 = 2,
+        冻结 = 3,
     }
 }

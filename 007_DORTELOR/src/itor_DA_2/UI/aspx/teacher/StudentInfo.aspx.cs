@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.Entity;
-using BD.Common;
+using LANBEREX.Common;
 
 public class aspx_teacher_StudentInfo : BasePage, System.Web.SessionState.IRequiresSessionState
 {
@@ -62,27 +62,27 @@ public class aspx_teacher_StudentInfo : BasePage, System.Web.SessionState.IRequi
             txtLoginId.Text = user.LoginName;
             txtRealname.Text = user.UserName;
             txtSchoolNo.Text = user.UserNo;
-            switch (user.UserType.ToString())
+            switch (user.UserType)
             {
-                case "student":
+                case UserTypeEnum.student:
                     ddlUserType.SelectedValue = "1";
                     break;
-                case "teacher":
+                case UserTypeEnum.teacher:
                     ddlUserType.SelectedValue = "2";
                     break;
-                case "admin":
+                case UserTypeEnum.admin:
                     ddlUserType.SelectedValue = "3";
                     break;
             }
-            switch (user.UserSate.ToString())
+            switch (user.UserSate)
             {
-                case "active":
+                case UserSateEnum.active:
                     ddlUserState.SelectedValue = "2";
                     break;
-                case "inactive":
+                case UserSateEnum.inactive:
                     ddlUserState.SelectedValue = "1";
                     break;
-                case "blocked":
+                case UserSateEnum.blocked:
                     ddlUserState.SelectedValue = "3";
                     break;
             }

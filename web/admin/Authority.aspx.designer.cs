@@ -1,0 +1,14 @@
+public partial class admin_Authority
+{
+    protected global::System.Web.UI.WebControls.TextBox txtSearch;
+    protected global::System.Web.UI.WebControls.Repeater repStudenList;
+    protected global::System.Web.UI.WebControls.Literal litCurrPage;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtCurrPage;
+    protected global::System.Web.UI.WebControls.Label endPage;
+    protected global::System.Web.UI.WebControls.Literal litPageSize;
+    protected global::System.Web.UI.WebControls.Literal litAllCount;
+    protected global::System.Web.UI.WebControls.LinkButton btnFirstPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnPerPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnNextPage;
+    protected global::System.Web.UI.WebControls.LinkButton btnLastPage;
+}

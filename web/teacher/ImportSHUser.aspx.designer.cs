@@ -1,0 +1,4 @@
+public partial class teacher_ImportSHUser
+{
+    protected global::System.Web.UI.WebControls.FileUpload fu_Files;
+}
