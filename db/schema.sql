@@ -160,6 +160,11 @@ create table DA_FormInfo (
 )
 GO
 
+-- 数据表单的设置(采集员的数据填报页): CellCount2 导入导出的列数(自 CellStartIndex2 起); 行级管理 1 单行表单每个录入人一行, 0 全校一行;
+-- OrderWidth、UserWidth 列表中 序号、录入人 列的宽度(px); 读取数据sql 为 读取基本数据 时执行的语句
+alter table DA_FormInfo add CellCount2 int, 行级管理 nvarchar(10), OrderWidth nvarchar(10), UserWidth nvarchar(10), 读取数据sql nvarchar(max)
+GO
+
 -- 角色; 内容 为 DA_FormInfo.ID 的逗号列表
 create table DA_Authority (
     角色 int identity(1,1) primary key,
@@ -981,5 +986,62 @@ create table DB_DateTime (
     名称 nvarchar(50),
     statrtime nvarchar(50),
     endtime nvarchar(50)
+)
+GO
+
+-- 数据表单 学校概况 (单行: 表单类型 0; 全校一行). 各数据表单有公共列 序号(行的主键)、学校代码、学年、录入人(用户ID)、二级院系;
+-- 不可空的列在 Excel 导入时不能为空
+create table 学校概况 (
+    序号 int identity(1,1) primary key,
+    学校代码 nvarchar(20),
+    学年 nvarchar(10),
+    录入人 nvarchar(50),
+    二级院系 nvarchar(50),
+    学校名称 nvarchar(100) not null,
+    举办者类型 nvarchar(50),
+    建校年份 nvarchar(10)
+)
+GO
+
+-- 学校概况 导入时出错的行; Yanzheng 为错误
+create table 学校概况_Lin (
+    序号 int identity(1,1) primary key,
+    学校代码 nvarchar(20),
+    学年 nvarchar(10),
+    录入人 nvarchar(50),
+    二级院系 nvarchar(50),
+    学校名称 nvarchar(100),
+    举办者类型 nvarchar(50),
+    建校年份 nvarchar(10),
+    Yanzheng nvarchar(max)
+)
+GO
+
+-- 数据表单 培训项目 (多行: 表单类型 1); 列表的统计行对数值列 培训人数 求和
+create table 培训项目 (
+    序号 int identity(1,1) primary key,
+    学校代码 nvarchar(20),
+    学年 nvarchar(10),
+    录入人 nvarchar(50),
+    二级院系 nvarchar(50),
+    项目名称 nvarchar(100) not null,
+    培训类型 nvarchar(50),
+    培训人数 int,
+    负责人 nvarchar(50)
+)
+GO
+
+-- 培训项目 导入时出错的行; Yanzheng 为错误
+create table 培训项目_Lin (
+    序号 int identity(1,1) primary key,
+    学校代码 nvarchar(20),
+    学年 nvarchar(10),
+    录入人 nvarchar(50),
+    二级院系 nvarchar(50),
+    项目名称 nvarchar(100),
+    培训类型 nvarchar(50),
+    培训人数 nvarchar(50),
+    负责人 nvarchar(50),
+    Yanzheng nvarchar(max)
 )
 GO

@@ -53,3 +53,48 @@ insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技
 insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技术职务等级', N'中级', N'中级', 3)
 insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'专业技术职务等级', N'初级', N'初级', 4)
 GO
+
+-- 数据表单: 学校概况 (单行), 培训项目 (多行). Excel 模板为 web/ExcelTemplate/A<编号> <tablename>.xls, 工作表 <tablename>,
+-- 第 2 行为列名, 数据自第 3 行第 1 列(序号)起; toexamine0~4 为 1 时列表显示 添加、查看、编辑、导入、全部删除
+insert into DA_FormInfo (表单名称, 编号, 软件显示表单名称, tablename, SheelName, RowStartIndex, CellStartIndex, CellCount, RowStartIndex2, CellStartIndex2, CellCount2,
+    表单类型, 行级管理, ExceRead, ExcelImport, 导入导出忽略列, 导入导出忽略列2, orderasc, orderno, RoleDisplay, toexamine0, toexamine1, toexamine2, toexamine3, toexamine4,
+    OrderWidth, UserWidth, 读取基本数据)
+values (N'学校概况', '1.1', N'学校概况', N'学校概况', N'A1-1学校概况', 3, 1, 4, 3, 1, 4,
+    '0', '0', '1', '1', N'[学校代码],[学年],[录入人],[二级院系]', N'[学校代码],[学年],[录入人],[二级院系]', 1, 1, 'block', '1', '1', '1', '1', '1',
+    '60', '80', '0')
+GO
+
+insert into DA_FormInfo (表单名称, 编号, 软件显示表单名称, tablename, SheelName, RowStartIndex, CellStartIndex, CellCount, RowStartIndex2, CellStartIndex2, CellCount2,
+    表单类型, 行级管理, ExceRead, ExcelImport, 导入导出忽略列, 导入导出忽略列2, orderasc, orderno, RoleDisplay, toexamine0, toexamine1, toexamine2, toexamine3, toexamine4,
+    OrderWidth, UserWidth, 读取基本数据)
+values (N'培训项目', '2.1', N'培训项目', N'培训项目', N'A2-1培训项目', 3, 1, 5, 3, 1, 5,
+    '1', '0', '1', '1', N'[学校代码],[学年],[录入人],[二级院系]', N'[学校代码],[学年],[录入人],[二级院系]', 2, 2, 'block', '1', '1', '1', '1', '1',
+    '60', '80', '0')
+GO
+
+-- 表单的下拉选项 (Types 为 列名 或 表单名称+列名)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'举办者类型', N'公办', N'公办', 1)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'举办者类型', N'民办', N'民办', 2)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'培训项目培训类型', N'社会培训', N'社会培训', 1)
+insert into 下拉选择数据 (Types, Keys, Value, OrderNo) values (N'培训项目培训类型', N'企业培训', N'企业培训', 2)
+GO
+
+-- 表单树: 左侧菜单中的分组
+insert into FromTree (IDS, BH, FTabelName)
+select convert(varchar(50), A.ID) + ',' + convert(varchar(50), B.ID), '1', N'学校基本信息'
+from DA_FormInfo A, DA_FormInfo B where A.表单名称 = N'学校概况' and B.表单名称 = N'培训项目'
+GO
+
+-- 采集员 collector, 密码 123456 (学生类用户: 采集员框架), 其角色可填报两个数据表单
+insert into [User] (LoginName, LoginPassWord, UserName, UserNo, TeamID, UserType, UserSate, DepName, ErJiYuanxi, AuditLevel, Question, Answer)
+values (N'collector', '14e1b600b1fd579f47433b88e8d85291', N'数据采集员', '', 0, 3, 2, '', '', 0, N'我的学校', N'职业学院')
+GO
+
+insert into DA_Authority (职务, 工作机构, 内容, 角色职责描述)
+select N'数据采集员', N'教务处', ',' + convert(varchar(50), A.ID) + ',' + convert(varchar(50), B.ID) + ',', N'填报学校概况、培训项目'
+from DA_FormInfo A, DA_FormInfo B where A.表单名称 = N'学校概况' and B.表单名称 = N'培训项目'
+GO
+
+insert into DA_RoleConfig (教工编号, 角色)
+select U.UserID, A.角色 from [User] U, DA_Authority A where U.LoginName = N'collector' and A.职务 = N'数据采集员' and A.工作机构 = N'教务处'
+GO

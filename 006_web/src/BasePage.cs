@@ -13,6 +13,7 @@ using System.IO;
 using System.Data.OleDb;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.DA;
+using LANBEREX.Common;
 
 #endregion
 
@@ -373,7 +374,7 @@ public class student_PermissionListMX : BasePage
             else
             {
                 //记录总数目
-                _allrecord = int.Parse(BD.Common.Utils.getConfigValue("pageSize"));
+                _allrecord = int.Parse(LANBEREX.Common.Utils.getConfigValue("pageSize"));
                 txtPageSize.Text = _allrecord.ToString();
             }
 
@@ -623,8 +624,8 @@ public class student_PermissionListMX : BasePage
 
                         styleHtml = "style=\"background:red;\"";
                     }
-                    int StrTitleLenth = BD.Common.Utils.GetStringLength(dt2.Columns[j].ColumnName);
-                    if (BD.Common.Utils.GetStringLength(strtext) > StrTitleLenth)
+                    int StrTitleLenth = LANBEREX.Common.Utils.GetStringLength(dt2.Columns[j].ColumnName);
+                    if (LANBEREX.Common.Utils.GetStringLength(strtext) > StrTitleLenth)
                     {
                         if (columnCount <= 10)
                         {
@@ -794,7 +795,9 @@ public class student_PermissionListMX : BasePage
         List<ExcelTable> listexceltable = new List<ExcelTable>();
         string tablename = Request.Params["table"];
 
-        string path = Server.MapPath(@"../") + "\\ExcelTemplate\\Upload\\";
+        string path = Server.MapPath(@"../") + "ExcelTemplate/Upload/";
+        if (!Directory.Exists(path))
+            Directory.CreateDirectory(path);
 
         string m_strFilePath = path + FileImport.FileName.ToLower();
 
@@ -1159,12 +1162,12 @@ public class student_PermissionListMX : BasePage
 
             string downpath = @"/ExcelTemplate/Down/";
 
-            if (!Directory.Exists(downpath))
+            if (!Directory.Exists(Server.MapPath(downpath)))
             {
-                Directory.CreateDirectory(downpath);
+                Directory.CreateDirectory(Server.MapPath(downpath));
             }
 
-            WinZipHelper.DeleteDirectory(downpath);
+            WinZipHelper.DeleteDirectory(Server.MapPath(downpath));
             string userloginName = this.getUser().LoginName;
             string curSchool2 = impport.getCurrentSchool();
             if (curSchool2 == "")
@@ -1361,7 +1364,7 @@ public class student_PermissionListMX : BasePage
                 biaoDanMingChen = sheelName + " " + biaoDanMingCheb;
             }
 
-            string path1 = Server.MapPath("").ToString();
+            string path1 = Server.MapPath("~/").ToString();
 
             string path = path1 + "/ExcelTemplate/Down/";
 

@@ -7,6 +7,7 @@
         <h4>我的角色</h4>
         <div><asp:Literal ID="Menu" runat="server" /></div>
         <asp:Literal ID="Literal1" runat="server" Visible="false" Text="没有可填报的表单" />
+        <p><a href="PermissionList.aspx" target="mainFrame">我的表单</a></p>
         <h4>数据填报</h4>
         <div id="tree"></div>
     </form>

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.IO;
 using NPOI.SS.UserModel;
@@ -6,7 +7,7 @@ using NPOI.SS.Util;
 namespace ExcelHelp
 {
     /// <summary>
-    /// 读入一个 Excel 文件(.xls/.xlsx), 写入数据后另存
+    /// 读入一个 Excel 文件(.xls/.xlsx): 读出一块区域, 或写入数据后另存
     /// </summary>
     public class ReadOrWriteExcel
     {
@@ -18,6 +19,60 @@ namespace ExcelHelp
             {
                 workbook = WorkbookFactory.Create(fs);
             }
+        }
+
+        /// <summary>
+        /// 列号(从 1 起)的字母: 1 为 A, 27 为 AA
+        /// </summary>
+        public string getZiMu(int col)
+        {
+            return CellReference.ConvertNumToColString(col - 1);
+        }
+
+        /// <summary>
+        /// 读取工作表中 startCell 到 endCell 的区域, 每行一个数据行(单元格的文字).
+        /// endCell 只有列字母(如 E)时读到第一个全空的行为止, 有行号(如 E3)时读到该行
+        /// </summary>
+        /// <param name="startCell">起始单元格, 如 A3</param>
+        /// <param name="endCell">结束列(如 E)或结束单元格(如 E3)</param>
+        /// <param name="sheetName">工作表名</param>
+        /// <returns>列为 F1, F2, ... 的表</returns>
+        public DataTable BeginRead(string startCell, string endCell, string sheetName)
+        {
+            ISheet sheet = workbook.GetSheet(sheetName);
+            if (sheet == null)
+                throw new ArgumentException("工作表 " + sheetName + " 不存在");
+            CellReference start = new CellReference(startCell);
+            bool toRow = char.IsDigit(endCell[endCell.Length - 1]);
+            CellReference end = new CellReference(toRow ? endCell : endCell + "1");
+            int lastRow = toRow ? end.Row : sheet.LastRowNum;
+
+            DataTable dt = new DataTable(sheetName);
+            for (int c = start.Col; c <= end.Col; c++)
+                dt.Columns.Add("F" + (c - start.Col + 1));
+            DataFormatter formatter = new DataFormatter();
+            for (int r = start.Row; r <= lastRow; r++)
+            {
+                IRow row = sheet.GetRow(r);
+                DataRow dr = dt.NewRow();
+                bool empty = true;
+                for (int c = start.Col; c <= end.Col; c++)
+                {
+                    ICell cell = row == null ? null : row.GetCell(c);
+                    string value = cell == null ? "" : formatter.FormatCellValue(cell).Trim();
+                    dr[c - start.Col] = value;
+                    if (value != "")
+                        empty = false;
+                }
+                if (empty)
+                {
+                    if (toRow)
+                        continue;
+                    break;
+                }
+                dt.Rows.Add(dr);
+            }
+            return dt;
         }
 
         /// <summary>

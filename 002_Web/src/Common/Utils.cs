@@ -31,5 +31,16 @@ namespace LANBEREX.Common
                 return sb.ToString();
             }
         }
+
+        /// <summary>
+        /// 字符串的显示长度: 双字节字符(汉字等)算 2, 其余算 1
+        /// </summary>
+        public static int GetStringLength(string str)
+        {
+            int len = 0;
+            foreach (char c in str ?? "")
+                len += c > 255 ? 2 : 1;
+            return len;
+        }
     }
 }

@@ -11,7 +11,7 @@ using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
 using log4net;
-using BD.Common;
+using LANBEREX.Common;
 using System.IO;
 using System.Collections.Generic;
 public partial class student_datalist : BasePage
@@ -598,7 +598,7 @@ public partial class student_datalist : BasePage
             base.alert("数据被管理员冻结，暂时不能导入数据!");
             return;
         }
-        string path = Server.MapPath("../") + "\\ExcelTemplate\\Upload\\";
+        string path = Server.MapPath("../") + "ExcelTemplate/Upload/";
         if (!Directory.Exists(path))
         {
             Directory.CreateDirectory(path);
@@ -934,11 +934,11 @@ public partial class student_datalist : BasePage
 
             string path = Server.MapPath("../").ToString();//获取当前工作路径
             string saveFileDirectory = @"/ExcelTemplate/Down/";//获取表单路径
-            if (!Directory.Exists(saveFileDirectory))
+            if (!Directory.Exists(Server.MapPath(saveFileDirectory)))
             {
-                Directory.CreateDirectory(saveFileDirectory);
+                Directory.CreateDirectory(Server.MapPath(saveFileDirectory));
             }
-            WinZipHelper.DeleteDirectory(saveFileDirectory);
+            WinZipHelper.DeleteDirectory(Server.MapPath(saveFileDirectory));
             string LoginName = base.getUser().LoginName;
             string schoolStr = iae.getCurrentSchool();
             if (schoolStr == "")
@@ -1115,7 +1115,7 @@ public partial class student_datalist : BasePage
             }
 
 
-            string path = Server.MapPath("").ToString();//获取当前工作路径
+            string path = Server.MapPath("~/").ToString();//获取当前工作路径
             string saveFileDirectory = path + @"/ExcelTemplate/Down/";//获取表单路径
 
             if (!Directory.Exists(saveFileDirectory))

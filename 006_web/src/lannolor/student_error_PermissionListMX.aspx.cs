@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Web.UI;
-using BD.Common;
+using LANBEREX.Common;
 using LANBEREX.DORTELOR.DA;
 using ExcelHelp;
 using LANBEREX.DORTELOR.BL;
@@ -68,8 +68,8 @@ public partial class student_error_PermissionListMX : BasePage
 
 
         txtYear.Value = year;
-        LANBEREX.DORTELOR.Entity.CurYearMess curYearMess = new LANBEREX.DORTELOR.BL.DA_BaseManagerBL().Get_CurrentInfo();
-        int currentYear = curYearMess.currentYear;
+        LANBEREX.DORTELOR.Entity.CurrentSchool curYearMess = new LANBEREX.DORTELOR.BL.DA_BaseManagerBL().Get_CurrentInfo();
+        int currentYear = int.Parse(curYearMess.currentYear);
 
 
         LANBEREX.DORTELOR.DA.GetEditPermissionDA myTable = new LANBEREX.DORTELOR.DA.GetEditPermissionDA();
@@ -84,7 +84,7 @@ public partial class student_error_PermissionListMX : BasePage
 
         #region 判断表中的记录是多行还是单行 分类表 B表等
         string isMultirowTable = myTable.getIsMultirowTable(table);//判断表中的记录是分类表 B表
-        int isRowUserTalbe = myTable.getISRowUserTable(table);//是否行级管理
+        string isRowUserTalbe = myTable.getISRowUserTable(table);//是否行级管理
         #endregion
 
 
@@ -516,8 +516,8 @@ public partial class student_error_PermissionListMX : BasePage
                             if (!string.IsNullOrEmpty(editID))
                             {
 
-                                string other = "DA_InfoCollect.aspx?year=" + year + "&table=" + table + "&id=" + editID + "&url=PermissionListMX.aspx";
-                                htmlContainer.Append("<td align='center' clss='action'><a href='" + other + "&&flag=view' target=\"mainFrame\" data-id='" + editID + "' name='view'>查看</a>|<a href='" + other + "&&flag=update'  data-id='" + editID + "' target=\"mainFrame\" name='eidt'>编辑</a>|<a href='javascript:void(0);' onclick=\"ondelete(" + editID + ")\" data-id='" + editID + "' name='delete' target=\"mainFrame\">删除</a></td>");
+                                string other = "../DA_InfoCollect.aspx?year=" + year + "&table=" + table + "&id=" + editID + "&url=PermissionListMX.aspx";
+                                htmlContainer.Append("<td align='center' clss='action'><a href='" + other + "&&flag=view' target=\"mainFrame\" data-id='" + editID + "' name='view'>查看</a>|<a href='" + other + "&&flag=update'  data-id='" + editID + "' target=\"mainFrame\" name='eidt'>编辑</a>|<a href='javascript:void(0);' onclick=\"ondelete('" + editID + "')\" data-id='" + editID + "' name='delete' target=\"mainFrame\">删除</a></td>");
                             }
                             else
                             {
@@ -554,7 +554,7 @@ public partial class student_error_PermissionListMX : BasePage
         string year = Request.Params["year"];
 
 
-        string otherUrl = "DA_InfoCollect.aspx?" + "year=" + year + "&flag=add&table=" + table + "&js=" + js + "&url=PermissionListMX.aspx&id=-1";
+        string otherUrl = "../DA_InfoCollect.aspx?" + "year=" + year + "&flag=add&table=" + table + "&js=" + js + "&url=PermissionListMX.aspx&id=-1";
         Response.Redirect(otherUrl);
 
 
@@ -568,7 +568,7 @@ public partial class student_error_PermissionListMX : BasePage
         string year = Request.Params["year"];
 
 
-        string otherUrl = "PermissionList.aspx?" + "year=" + year + "&js=" + js;
+        string otherUrl = "../PermissionList.aspx?" + "year=" + year + "&js=" + js;
         Response.Redirect(otherUrl);
     }
 
@@ -773,11 +773,11 @@ public partial class student_error_PermissionListMX : BasePage
 
 
 
-            string path = Server.MapPath("../").ToString();
+            string path = Server.MapPath("~/").ToString();
             string outpath = @"/ExcelTemplate/Down/";
-            if (!Directory.Exists(outpath))
-                Directory.CreateDirectory(outpath);
-            WinZipHelper.DeleteDirectory(outpath);
+            if (!Directory.Exists(Server.MapPath(outpath)))
+                Directory.CreateDirectory(Server.MapPath(outpath));
+            WinZipHelper.DeleteDirectory(Server.MapPath(outpath));
 
             string currentUserName = this.getUser().LoginName;
             string CurrentSchoolID = dalIE.getCurrentSchool();
@@ -954,7 +954,7 @@ public partial class student_error_PermissionListMX : BasePage
                 BiaodanNumberName = BiaodanNumber + " " + tablename;
             }
 
-            string path = Server.MapPath("").ToString();
+            string path = Server.MapPath("~/").ToString();
 
             string outpath = path + @"/ExcelTemplate/Down/";
             if (!Directory.Exists(outpath))

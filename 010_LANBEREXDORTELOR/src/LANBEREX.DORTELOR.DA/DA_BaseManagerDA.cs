@@ -869,6 +869,15 @@ namespace LANBEREX.DORTELOR.DA
         }
 
         /// <summary>
+        /// 表单(表单名称)的设置: toexamine0~4, 读取基本数据, 读取数据sql 等
+        /// </summary>
+        public DataSet Get_DaForminfobytablename(string tableName)
+        {
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@TableName", tableName ?? "", DbType.String) };
+            return ExecuteReturnDS("select * from DA_FormInfo where 表单名称=@TableName", paras);
+        }
+
+        /// <summary>
         /// 按编号/名称查询表单; UserID 不为空时只取该用户所属角色的表单
         /// </summary>
         public DataSet Get_AllForm(string formName, string UserID)

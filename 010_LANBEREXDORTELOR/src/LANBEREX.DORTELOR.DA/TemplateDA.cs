@@ -709,5 +709,36 @@ namespace LANBEREX.DORTELOR.DA
         {
             return ExecuteScalarCount("select count(1) from " + tableName + " where 1=1 " + strWhere) > 0;
         }
+
+        #region 数据表单列表
+        /// <summary>
+        /// 表单在当前学校、学年已审核(审核类型不为空)的行数; 表单没有 审核类型 列时为 0
+        /// </summary>
+        public int GetShenhezhuangtaiByTableName(string tableName)
+        {
+            if (!GetFields(tableName).Contains("审核类型"))
+                return 0;
+            return ExecuteScalarCount("select count(1) from " + Tb(tableName) + " where isnull(审核类型,'')<>''"
+                + " and 学校代码=(select top 1 CurrentSchoolID from 当前学校) and 学年=(select top 1 CurrentYear from 当前学校)");
+        }
+
+        /// <summary>
+        /// 列表中表单列的标题: 表中有此列时为列名, 否则为空
+        /// </summary>
+        public string gettableTableFieldName(string tableName, string columnName)
+        {
+            string field = FindField(GetFields(tableName), columnName ?? "");
+            return field ?? string.Empty;
+        }
+
+        /// <summary>
+        /// 表单在当前学校、学年的行的录入人(列 录入人)
+        /// </summary>
+        public DataSet getTableHaveList(string tableName)
+        {
+            return ExecuteReturnDS("select 录入人 from " + Tb(tableName)
+                + " where 学校代码=(select top 1 CurrentSchoolID from 当前学校) and 学年=(select top 1 CurrentYear from 当前学校) order by " + KeyField);
+        }
+        #endregion
     }
 }

@@ -6,7 +6,7 @@ using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
 using System.Data;
 using LANBEREX.DORTELOR.DA;
-using Com.mileFen.Common;
+using LANBEREX.Common;
 
 public partial class student_Default : BasePage
 {

@@ -44,6 +44,14 @@ namespace LANBEREX.DORTELOR.BL
         }
 
         /// <summary>
+        /// 按部门代码取部门(列: 部门代码, 部门名称)
+        /// </summary>
+        public DataSet getBumenDatsetByID(string ID)
+        {
+            return dal.getBumenDatsetByID(ID);
+        }
+
+        /// <summary>
         /// 是否为角色的工作机构
         /// </summary>
         public bool IsGZJG(string name)

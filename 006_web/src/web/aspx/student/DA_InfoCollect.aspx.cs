@@ -11,7 +11,7 @@ using System.Web.UI.HtmlControls;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
-using BD.Common;
+using LANBEREX.Common;
 
 public partial class student_DA_InfoCollect : BasePage
 {
@@ -33,6 +33,8 @@ public partial class student_DA_InfoCollect : BasePage
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Request.HttpMethod == "POST" && Request.Form["hidden_OperateType"] != null && SaveData())
+            return;
         if (!IsPostBack && Request["flag"] != null && Request["table"] != null && Request["url"] != null && Request["year"] != null)
         {
             LANBEREX.DORTELOR.BL.FormConfigBL bl = new LANBEREX.DORTELOR.BL.FormConfigBL();
@@ -57,13 +59,13 @@ public partial class student_DA_InfoCollect : BasePage
             switch (flag)
             {
                 case "add":
-                    node = tplbl.GetHtml(OperateTypeEnum.添加, table, keyvalue, (Session["user"] as Users).SchoolID.ToString().Trim(),year);
+                    node = tplbl.GetHtml(OperateTypeEnum.Add, table, keyvalue, (Session["user"] as Users).SchoolID.ToString().Trim(),year);
                     break;
                 case "view":
-                    node = tplbl.GetHtml(OperateTypeEnum.浏览, table, keyvalue, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
+                    node = tplbl.GetHtml(OperateTypeEnum.View, table, keyvalue, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
                     break;
                 case "update":
-                    node = tplbl.GetHtml(OperateTypeEnum.修改, table, keyvalue, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
+                    node = tplbl.GetHtml(OperateTypeEnum.Edit, table, keyvalue, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
                     break;
                 default:
                     break;
@@ -71,6 +73,38 @@ public partial class student_DA_InfoCollect : BasePage
             node = Page_Init(node, copydata);
             Response.Write(node);
         }
+    }
+
+    /// <summary>
+    /// 保存 Template/TemplateForm.html 表单回发到本页的数据(flag 为 add 时添加, update 时修改), 成功后回到列表页;
+    /// 停止采集时不保存, 如列表页的导入、删除
+    /// </summary>
+    /// <returns>保存成功为 true; 否则写出提示, 仍显示表单</returns>
+    private bool SaveData()
+    {
+        Users user = getUser();
+        if (Request["flag"] != "add" && Request["flag"] != "update")
+            return false;
+        if (new DA_BaseManagerBL().Get_CurrentInfo().readOnly == "r")
+        {
+            Response.Write("<script>alert('数据被管理员冻结，暂时不能保存数据!');</script>");
+            return false;
+        }
+        System.Collections.Hashtable data = new System.Collections.Hashtable();
+        foreach (string key in Request.Form.AllKeys)
+        {
+            if (key != null)
+                data[key] = Request.Form[key];
+        }
+        OperateTypeEnum operate = Request["flag"] == "add" ? OperateTypeEnum.Add : OperateTypeEnum.Edit;
+        Result r = new TemplateBL().SubmitData(operate, Request["table"], user.SchoolID, data, Request["id"] ?? "-1", user.UserID.ToString(), Request["year"]);
+        if (!r.Success)
+        {
+            Response.Write("<script>alert('保存失败!" + HttpUtility.JavaScriptStringEncode(r.Message) + "');</script>");
+            return false;
+        }
+        Response.Redirect(Request["url"] + "?year=" + Server.UrlEncode(Request["year"]) + "&table=" + Server.UrlEncode(Request["table"]));
+        return true;
     }
 
     private string Page_Init(string formHtml,string coypdata="")
