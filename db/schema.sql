@@ -730,19 +730,14 @@ begin
     update CourseReport set Score = @Score, Comment = @Comment, IsJudge = 1 where ReportID = @ReportID
 end
 GO
-
--- 提交记录所属类型的每个表单一个结果集 (按 TypesForm.ID 排列): 老师的标准数据 (场景的 DataID)
-create procedure P_SubmitRecord_TEACHER
-    @SubmitRecordID int
+-- 提交记录所属类型 @TypesID 的每个表单一个结果集 (按 TypesForm.ID 排列): 表中 ID 为 @DataID 的行
+create procedure P_SubmitRecord_Forms
+    @TypesID int,
+    @DataID nvarchar(50)
 as
 begin
-    declare @DataID nvarchar(50)
-    declare @TypesID int
-    declare @SceneID int
     declare @FormID int
     declare @TableName nvarchar(100)
-    select @TypesID = 分类ID, @SceneID = 情景ID from SubmitRecord where 提交记录ID = @SubmitRecordID
-    select @DataID = DataID from Scene where ID = @SceneID
     set @DataID = isnull(@DataID, '')
     set @FormID = 0
     while exists (select 1 from TypesForm where TypesID = @TypesID and ID > @FormID)
@@ -750,6 +745,18 @@ begin
         select top 1 @FormID = ID, @TableName = TableName from TypesForm where TypesID = @TypesID and ID > @FormID order by ID
         exec ('select * from [' + @TableName + '] where ID = ''' + replace(@DataID, '''', '''''') + '''')
     end
+end
+GO
+
+-- 提交记录的各表单数据: 老师的标准数据 (场景的 DataID)
+create procedure P_SubmitRecord_TEACHER
+    @SubmitRecordID int
+as
+begin
+    declare @TypesID int
+    declare @DataID nvarchar(50)
+    select @TypesID = 分类ID, @DataID = (select DataID from Scene where ID = 情景ID) from SubmitRecord where 提交记录ID = @SubmitRecordID
+    exec P_SubmitRecord_Forms @TypesID, @DataID
 end
 GO
 
@@ -758,18 +765,10 @@ create procedure P_SubmitRecord_Corp
     @SubmitRecordID int
 as
 begin
-    declare @DataID nvarchar(50)
     declare @TypesID int
-    declare @FormID int
-    declare @TableName nvarchar(100)
-    select @DataID = 表单数据ID, @TypesID = 分类ID from SubmitRecord where 提交记录ID = @SubmitRecordID
-    set @DataID = isnull(@DataID, '')
-    set @FormID = 0
-    while exists (select 1 from TypesForm where TypesID = @TypesID and ID > @FormID)
-    begin
-        select top 1 @FormID = ID, @TableName = TableName from TypesForm where TypesID = @TypesID and ID > @FormID order by ID
-        exec ('select * from [' + @TableName + '] where ID = ''' + replace(@DataID, '''', '''''') + '''')
-    end
+    declare @DataID nvarchar(50)
+    select @TypesID = 分类ID, @DataID = 表单数据ID from SubmitRecord where 提交记录ID = @SubmitRecordID
+    exec P_SubmitRecord_Forms @TypesID, @DataID
 end
 GO
 
@@ -778,18 +777,10 @@ create procedure P_SubmitRecord_Audit
     @SubmitRecordID int
 as
 begin
-    declare @DataID nvarchar(50)
     declare @TypesID int
-    declare @FormID int
-    declare @TableName nvarchar(100)
-    select @DataID = 审核ID, @TypesID = 分类ID from SubmitRecord where 提交记录ID = @SubmitRecordID
-    set @DataID = isnull(@DataID, '')
-    set @FormID = 0
-    while exists (select 1 from TypesForm where TypesID = @TypesID and ID > @FormID)
-    begin
-        select top 1 @FormID = ID, @TableName = TableName from TypesForm where TypesID = @TypesID and ID > @FormID order by ID
-        exec ('select * from [' + @TableName + '] where ID = ''' + replace(@DataID, '''', '''''') + '''')
-    end
+    declare @DataID nvarchar(50)
+    select @TypesID = 分类ID, @DataID = 审核ID from SubmitRecord where 提交记录ID = @SubmitRecordID
+    exec P_SubmitRecord_Forms @TypesID, @DataID
 end
 GO
 
@@ -798,18 +789,10 @@ create procedure P_SubmitRecord_Accept
     @SubmitRecordID int
 as
 begin
-    declare @DataID nvarchar(50)
     declare @TypesID int
-    declare @FormID int
-    declare @TableName nvarchar(100)
-    select @DataID = 受理ID, @TypesID = 分类ID from SubmitRecord where 提交记录ID = @SubmitRecordID
-    set @DataID = isnull(@DataID, '')
-    set @FormID = 0
-    while exists (select 1 from TypesForm where TypesID = @TypesID and ID > @FormID)
-    begin
-        select top 1 @FormID = ID, @TableName = TableName from TypesForm where TypesID = @TypesID and ID > @FormID order by ID
-        exec ('select * from [' + @TableName + '] where ID = ''' + replace(@DataID, '''', '''''') + '''')
-    end
+    declare @DataID nvarchar(50)
+    select @TypesID = 分类ID, @DataID = 受理ID from SubmitRecord where 提交记录ID = @SubmitRecordID
+    exec P_SubmitRecord_Forms @TypesID, @DataID
 end
 GO
 
