@@ -730,6 +730,7 @@ begin
     update CourseReport set Score = @Score, Comment = @Comment, IsJudge = 1 where ReportID = @ReportID
 end
 GO
+
 -- 提交记录所属类型 @TypesID 的每个表单一个结果集 (按 TypesForm.ID 排列): 表中 ID 为 @DataID 的行
 create procedure P_SubmitRecord_Forms
     @TypesID int,
