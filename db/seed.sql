@@ -98,3 +98,29 @@ GO
 insert into DA_RoleConfig (教工编号, 角色)
 select U.UserID, A.角色 from [User] U, DA_Authority A where U.LoginName = N'collector' and A.职务 = N'数据采集员' and A.工作机构 = N'教务处'
 GO
+
+-- 数据填报情况页 (/teacher/Data_Search.aspx): Sign 为 组-号 的行是母表单(分组), 组-号-号 的行是其子表单; 两个表单是一组的子表单.
+-- 审核列不导入导出; toexamine0~4 存其序号(0~4), 该页的复选框按此显示 新建、查看、更新、导入、删除
+update DA_FormInfo set Sign = N'1-1-1',
+    导入导出忽略列 = 导入导出忽略列 + N',[审核人],[审核状态],[审核类型]', 导入导出忽略列2 = 导入导出忽略列2 + N',[审核人],[审核状态],[审核类型]',
+    toexamine0 = '0', toexamine2 = '2', toexamine3 = '3', toexamine4 = '4'
+where 表单名称 in (N'学校概况', N'培训项目')
+GO
+
+-- 采集员角色的 内容 写成 ID,ID (角色管理页写入的形式): 填报查询 (UserDA.SearchUserData) 以 id in (内容) 读取角色的表单
+update DA_Authority set 内容 = (select convert(varchar(50), A.ID) + ',' + convert(varchar(50), B.ID)
+    from DA_FormInfo A, DA_FormInfo B where A.表单名称 = N'学校概况' and B.表单名称 = N'培训项目')
+where 职务 = N'数据采集员' and 工作机构 = N'教务处'
+GO
+
+-- 数据校验规则 (/teacher/notbaseinfo.aspx 依次执行, 列出其查出的行): 当前学年采集的数据中与基础数据不相符的行
+insert into ErrorSql (tableName, Sqls, message) values (N'校内专任教师基本情况',
+    N'select 序号, 教工号, 姓名 from 校内专任教师基本情况 where 学年 in (select CurrentYear from 当前学校) and isnull(教工号, '''') not in (select 教工号 from 人员基本情况信息表 where 教工号 is not null)',
+    N'教工号不在人员基本情况信息表中')
+insert into ErrorSql (tableName, Sqls, message) values (N'开设专业',
+    N'select 序号, 专业代码, 专业名称 from 开设专业 where 学年 in (select CurrentYear from 当前学校) and isnull(专业代码, '''') not in (select 专业代码 from DA_DisciplineInfo where 专业代码 is not null)',
+    N'专业代码不在专业代码维护中')
+insert into ErrorSql (tableName, Sqls, message) values (N'课程设置',
+    N'select 序号, 专业代码, 课程代码, 课程名称 from 课程设置 where 学年 in (select CurrentYear from 当前学校) and isnull(课程代码, '''') not in (select 课程代码 from DA_LessionInfo where 课程代码 is not null)',
+    N'课程代码不在课程代码维护中')
+GO

@@ -58,7 +58,10 @@ namespace DORTELOR.Tests
                 if (name.Success) form[name.Groups[1].Value] = HttpUtility.HtmlDecode(value.Groups[1].Value);
             }
             foreach (var kv in values) form[kv.Key] = kv.Value;
-            Last = http.PostAsync(site.Url(path), new FormUrlEncodedContent(form)).Result;
+            // FormUrlEncodedContent refuses a value longer than 65519 characters (a long __VIEWSTATE), so the body is encoded here
+            var body = new StringBuilder();
+            foreach (var kv in form) body.Append((body.Length > 0 ? "&" : "") + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value));
+            Last = http.PostAsync(site.Url(path), new StringContent(body.ToString(), Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
             return Html = Last.Content.ReadAsStringAsync().Result;
         }
 

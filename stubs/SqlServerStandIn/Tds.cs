@@ -343,7 +343,7 @@ namespace SqlServerStandIn
             {
                 // an expression without an alias has no column name, as in SQL Server
                 string name = rs.Names[c] ?? "";
-                if (string.IsNullOrEmpty(rs.Types[c]) && !System.Text.RegularExpressions.Regex.IsMatch(name, @"^[\p{L}_#@][\p{L}\p{N}_#@$]*$")) name = "";
+                if (string.IsNullOrEmpty(rs.Types[c]) && !System.Text.RegularExpressions.Regex.IsMatch(name, @"^(?!\d+$)[\p{L}\p{N}_#@][\p{L}\p{N}_#@$]*$")) name = "";
                 I32(0); U16(1); TypeInfo(kinds[c]); BVar(name);
             }
             foreach (var row in rs.Rows) { B(0xD1); for (int c = 0; c < n; c++) Value(kinds[c], row[c]); }

@@ -34,6 +34,17 @@
                 <li><a href="/teacher/QueryPopedom.aspx" target="mainFrame">权限查询</a></li>
                 <li><a href="/teacher/usermanagerinfo.aspx" target="mainFrame">人员基本情况</a></li>
                 <li><a href="/aspx/teacher/ManageForTeam.aspx" target="mainFrame">班级管理</a></li>
+                <li><a href="/teacher/Data_Search.aspx" target="mainFrame">数据填报情况</a></li>
+                <li><a href="/teacher/tianbaochaxun.aspx" target="mainFrame">填报查询</a></li>
+                <li><a href="/teacher/anlifxi.aspx?anli=1" target="mainFrame">案例分析</a></li>
+                <li><a href="/teacher/relationaldata.aspx" target="mainFrame">数据关系</a></li>
+                <li><a href="/teacher/datadetection.aspx" target="mainFrame">数据检测</a></li>
+                <li><a href="/teacher/notbaseinfo.aspx" target="mainFrame">与基础数据不符的数据</a></li>
+                <li><a href="/jiance1.aspx" target="mainFrame">教工号与基础数据不相符</a></li>
+                <li><a href="/teacher/coursesettingtable.aspx" target="mainFrame">课程设置表未填课程</a></li>
+                <li><a href="/teacher/nolessioncheck.aspx" target="mainFrame">授课信息表未开课程</a></li>
+                <li><a href="/teacher/CountSql.aspx" target="mainFrame">统计SQL</a></li>
+                <li><a href="/teacher/FormsManage.aspx" target="mainFrame">表单管理</a></li>
             </ul>
         </div>
         <div id="txt_2" runat="server">
@@ -44,6 +55,9 @@
             </ul>
             <div id="dataauting" runat="server">
                 <h4>数据审核</h4>
+                <ul>
+                    <li><a href="/teacher/Data_Search.aspx" target="mainFrame">数据审核</a></li>
+                </ul>
             </div>
         </div>
         <div id="shujuguanli" runat="server">

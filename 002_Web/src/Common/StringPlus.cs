@@ -16,6 +16,16 @@ namespace LANBEREX.Common
         }
 
         /// <summary>
+        /// 截取前 length 个字符, 截去了字符时在后面加 tail(如 ...)
+        /// </summary>
+        public static string CutString(string str, int length, string tail)
+        {
+            if (str == null || str.Length <= length)
+                return str ?? "";
+            return str.Substring(0, length) + tail;
+        }
+
+        /// <summary>
         /// 去掉换行符、制表符和两端空白
         /// </summary>
         public static string Zhuanghangfu(string str)

@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
+using LANBEREX.Common;
 
 
 public class teacher_datadetection : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {

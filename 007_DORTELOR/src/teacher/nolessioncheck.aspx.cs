@@ -2,7 +2,7 @@ using System;
 using System.Data.OleDb;
 using System.Data;
 using System.Text;
-using Com.mileFen.Common;
+using LANBEREX.Common;
 using System.Data.SqlClient;
 using LANBEREX.DORTELOR.BL;
 public partial class teacher_nolessioncheck : System.Web.UI.Page
@@ -46,8 +46,8 @@ public partial class teacher_nolessioncheck : System.Web.UI.Page
                             if (ds.Tables[0].Columns[j].ColumnName != "角色")
                             {
                                 string cols = ds.Tables[0].Rows[i][j].ToString().Trim();
-                                int lehs = Com.mileFen.Common.Utils.GetStringLength(ds.Tables[0].Columns[j].ColumnName);
-                                if (Com.mileFen.Common.Utils.GetStringLength(cols) > lehs)
+                                int lehs = LANBEREX.Common.Utils.GetStringLength(ds.Tables[0].Columns[j].ColumnName);
+                                if (LANBEREX.Common.Utils.GetStringLength(cols) > lehs)
                                 {
                                     if (ds.Tables[0].Columns.Count <= 10)
                                     { lehs = lehs * 2; }

@@ -928,6 +928,75 @@ namespace LANBEREX.DORTELOR.DA
             return ExecuteReturnDS("select count(1) as 人数 from [" + (table ?? "").Replace("]", "]]") + "]" + CurrentSchoolWhere());
         }
 
+        /// <summary>
+        /// 表单在当前学校、学年的行, where 为附加条件(以 and 开头, 可为空)
+        /// </summary>
+        public DataSet gettablerecord(string tableName, string where)
+        {
+            return OneTable(ExecuteReturnDS("select * from [" + (tableName ?? "").Replace("]", "]]") + "]" + CurrentSchoolWhere() + where));
+        }
+
+        /// <summary>
+        /// 一组子表单(Sign 相同)的 ID, 编号, 表单名称
+        /// </summary>
+        public DataSet getbiaodanlist(string sign)
+        {
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@Sign", sign ?? "", DbType.String) };
+            return ExecuteReturnDS("select ID,编号,表单名称 from DA_FormInfo where Sign=@Sign order by orderno", paras);
+        }
+
+        /// <summary>
+        /// 应填写表单(DA_FormInfo.ID)的用户: 所属角色可填报该表单的用户(审核人员除外), 列 UserName, LoginName;
+        /// flag 为 xiazai(下载)时列为 姓名, 用户名. 二级审核人员(admin 不为 admin)只取其二级院系的用户
+        /// </summary>
+        /// <param name="count">用户数</param>
+        public DataSet getTableEditUserCount(string formID, string erji, string admin, UserLevelEnum level, ref int count, string flag)
+        {
+            List<SqlParameter> paras = new List<SqlParameter>();
+            paras.Add(AddSqlParameter("@ID", formID ?? "", DbType.String));
+            string commStr = "select distinct U.UserName as " + (flag == "xiazai" ? "姓名" : "UserName") + ",U.LoginName as " + (flag == "xiazai" ? "用户名" : "LoginName")
+                + " from [User] U inner join DA_RoleConfig C on C.教工编号=U.UserID inner join DA_Authority A on A.角色=C.角色"
+                + " where charindex(','+@ID+',',','+A.内容+',')>0 and U.UserType<>4" + ErJiWhere(erji, admin, level, paras) + " order by U.LoginName";
+            DataSet ds = OneTable(ExecuteReturnDS(commStr, paras.ToArray()));
+            count = ds.Tables[0].Rows.Count;
+            return ds;
+        }
+
+        /// <summary>
+        /// 已填写表单(表单名称)的用户: 当前学校、学年 year 中各录入人的行数, 列 cou, UserName, LoginName;
+        /// flag 为 xiazai(下载)时列为 填写数据量, 姓名, 用户名. 二级审核人员只取其二级院系的用户
+        /// </summary>
+        /// <param name="count">用户数</param>
+        public DataSet getTableEdited(string tableName, string year, string erji, string admin, UserLevelEnum level, ref int count, string flag)
+        {
+            bool xiazai = flag == "xiazai";
+            List<SqlParameter> paras = new List<SqlParameter>();
+            paras.Add(AddSqlParameter("@Year", year ?? "", DbType.String));
+            string commStr = "select count(1) as " + (xiazai ? "填写数据量" : "cou") + ",U.UserName as " + (xiazai ? "姓名" : "UserName") + ",U.LoginName as " + (xiazai ? "用户名" : "LoginName")
+                + " from [" + (tableName ?? "").Replace("]", "]]") + "] T inner join [User] U on convert(nvarchar(50),U.UserID)=T.录入人"
+                + " where T.学校代码=(select top 1 CurrentSchoolID from 当前学校) and T.学年=@Year" + ErJiWhere(erji, admin, level, paras)
+                + " group by U.UserName,U.LoginName order by U.LoginName";
+            DataSet ds = OneTable(ExecuteReturnDS(commStr, paras.ToArray()));
+            count = ds.Tables[0].Rows.Count;
+            return ds;
+        }
+
+        /// <summary>
+        /// 未填写的用户: 应填写(getTableEditUserCount)而未填写(getTableEdited)的用户, 按 LoginName 比较
+        /// </summary>
+        public DataSet getTableNoEdit(DataSet should, DataSet edited)
+        {
+            return NotIn(should, edited, "LoginName");
+        }
+
+        /// <summary>
+        /// 未填写的用户(下载的列: 姓名, 用户名), 按 用户名 比较
+        /// </summary>
+        public DataSet getTableNoEditxiazai(DataSet should, DataSet edited)
+        {
+            return NotIn(should, edited, "用户名");
+        }
+
         #endregion
 
         #region 描述岗位数据检验
@@ -1530,6 +1599,58 @@ namespace LANBEREX.DORTELOR.DA
                 return ds.Tables[0].Rows[0][0].ToString();
             }
             return string.Empty;
+        }
+
+        /// <summary>
+        /// 二级审核人员(admin 不为 admin, 审核级别为二级审核, 二级院系不为空)只看其二级院系的用户: 条件 and U.ErJiYuanxi=@ErJi
+        /// </summary>
+        private string ErJiWhere(string erji, string admin, UserLevelEnum level, List<SqlParameter> paras)
+        {
+            if (admin == "admin" || level != UserLevelEnum.二级审核 || string.IsNullOrEmpty(erji))
+            {
+                return string.Empty;
+            }
+            paras.Add(AddSqlParameter("@ErJi", erji, DbType.String));
+            return " and U.ErJiYuanxi=@ErJi";
+        }
+
+        /// <summary>
+        /// 查询出错(如表不存在)时没有结果集, 补一个空表
+        /// </summary>
+        private DataSet OneTable(DataSet ds)
+        {
+            if (ds.Tables.Count == 0)
+            {
+                ds.Tables.Add(new DataTable());
+            }
+            return ds;
+        }
+
+        /// <summary>
+        /// all 中 key 列的值不在 some 的 key 列中的行
+        /// </summary>
+        private DataSet NotIn(DataSet all, DataSet some, string key)
+        {
+            DataSet ds = all.Clone();
+            List<string> keys = new List<string>();
+            if (some != null && some.Tables.Count > 0 && some.Tables[0].Columns.IndexOf(key) > -1)
+            {
+                foreach (DataRow dr in some.Tables[0].Rows)
+                {
+                    keys.Add(dr[key].ToString());
+                }
+            }
+            if (all.Tables.Count > 0)
+            {
+                foreach (DataRow dr in all.Tables[0].Rows)
+                {
+                    if (!keys.Contains(dr[key].ToString()))
+                    {
+                        ds.Tables[0].ImportRow(dr);
+                    }
+                }
+            }
+            return ds;
         }
 
         /// <summary>

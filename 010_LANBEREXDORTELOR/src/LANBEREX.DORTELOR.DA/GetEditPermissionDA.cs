@@ -327,6 +327,133 @@ namespace LANBEREX.DORTELOR.DA
             return ExecuteReturnDS(commStr, paras).Tables[0];
         }
 
+        /// <summary>
+        /// 当前采集年度(当前学校.CurrentYear)
+        /// </summary>
+        public string getCurrentYear()
+        {
+            return Value("select top 1 CurrentYear from 当前学校");
+        }
+
+        /// <summary>
+        /// 表单的名称(软件显示表单名称)
+        /// </summary>
+        public string getTableMingcheng(string table)
+        {
+            return FormValue("软件显示表单名称", table);
+        }
+
+        /// <summary>
+        /// 表单类型: 0 单行, 1 多行
+        /// </summary>
+        public string getTableTypebyTableName(string table)
+        {
+            return FormValue("表单类型", table);
+        }
+
+        /// <summary>
+        /// 表单是否读取人员基本数据(读取基本数据: 1 是)
+        /// </summary>
+        public string getMoRen(string table)
+        {
+            return FormValue("读取基本数据", table);
+        }
+
+        /// <summary>
+        /// 单行表单在当前学校、学年是否已有行: 按录入人管理时为该用户的行, 否则为全校的行
+        /// </summary>
+        public bool getIsEditTable(string table, string userID)
+        {
+            if (getISRowUserTable(table) == "1")
+            {
+                return getCountIsEditTableByUser(table, userID) > 0;
+            }
+            return getCountIsEditTable(table) > 0;
+        }
+
+        /// <summary>
+        /// 表单的行(含全部列), 不限录入人
+        /// </summary>
+        /// <param name="schoolID">学校代码</param>
+        /// <param name="table">表名; 以 _Lin 结尾时读 表名_Lin</param>
+        /// <param name="year">学年</param>
+        /// <param name="where">条件(不含 where), 可用表的列, 及录入人的 [User] 列(如 ErJiYuanxi)</param>
+        /// <param name="order">排序, 如 排序 或 表名.列 desc; 为空时按 序号</param>
+        public DataTable getDataBySchoolAndTableName(string schoolID, string table, int year, string where, string order)
+        {
+            string name = table ?? "";
+            string alias = name.EndsWith("_Lin") ? name.Substring(0, name.Length - 4) : name;
+            string commStr = "select " + Col(alias) + ".* from " + Tb(name) + " as " + Col(alias)
+                + " left join [User] U on convert(nvarchar(50),U.UserID)=" + Col(alias) + ".录入人"
+                + " where " + Col(alias) + ".学校代码=@SchoolID and " + Col(alias) + ".学年=@Year";
+            if (!string.IsNullOrEmpty(where))
+            {
+                commStr += " and (" + where + ")";
+            }
+            commStr += " order by " + (string.IsNullOrEmpty(order) ? Col(alias) + ".序号" : order);
+            return Table(commStr, AddSqlParameter("@SchoolID", schoolID ?? "", DbType.String), AddSqlParameter("@Year", year.ToString(), DbType.String));
+        }
+
+        /// <summary>
+        /// 删除所选的行(序号的逗号列表)
+        /// </summary>
+        /// <param name="table">表名(或 表名_Lin)</param>
+        /// <param name="ids">序号的逗号列表</param>
+        /// <param name="userID">删除人</param>
+        /// <returns>删除了行时为 true</returns>
+        public bool delPiliangData(string table, string ids, string userID)
+        {
+            List<string> keys = new List<string>();
+            foreach (string id in (ids ?? "").Split(','))
+            {
+                int n;
+                if (int.TryParse(id.Trim(), out n))
+                {
+                    keys.Add(n.ToString());
+                }
+            }
+            if (keys.Count == 0)
+            {
+                return false;
+            }
+            return ExecuteSql("delete from " + Tb(table) + " where 序号 in (" + string.Join(",", keys.ToArray()) + ")") > 0;
+        }
+
+        /// <summary>
+        /// 删除列表中的行(dt 的 序号 列), 如全部删除时的当前列表
+        /// </summary>
+        /// <returns>删除成功为 true; dt 没有行时为 false</returns>
+        public bool deletaDatasource(string table, DataTable dt)
+        {
+            if (dt == null || dt.Columns.IndexOf("序号") < 0 || dt.Rows.Count == 0)
+            {
+                return false;
+            }
+            List<string> ids = new List<string>();
+            foreach (DataRow dr in dt.Rows)
+            {
+                ids.Add(dr["序号"].ToString());
+            }
+            return delPiliangData(table, string.Join(",", ids.ToArray()), "");
+        }
+
+        /// <summary>
+        /// 管理员的全部删除: 删除列表中的行, 同 deletaDatasource
+        /// </summary>
+        public bool deletaDatasourceall(string table, DataTable dt)
+        {
+            return deletaDatasource(table, dt);
+        }
+
+        /// <summary>
+        /// 修改一行的排序(列 排序)
+        /// </summary>
+        public bool Updatetableorderbyid(string table, string id, string value)
+        {
+            return ExecuteSql("update " + Tb(table) + " set 排序=@Value where 序号=@ID",
+                AddSqlParameter("@Value", value ?? "", DbType.String), AddSqlParameter("@ID", id ?? "", DbType.String)) > 0;
+        }
+
         #region 辅助
 
         /// <summary>

@@ -657,6 +657,60 @@ namespace LANBEREX.DORTELOR.DA
         }
         #endregion
 
+        #region 数据检测、数据关系
+        /// <summary>
+        /// 数据校验规则(表 ErrorSql): isn 规则号, tableName 表单, Sqls 查出出错行的语句, message 错误信息; 按规则号
+        /// </summary>
+        public DataSet getErrorsqlme()
+        {
+            return ExecuteReturnDS("select isn, tableName, Sqls, message from ErrorSql order by isn");
+        }
+
+        /// <summary>
+        /// 列的标题宽度(TableField 列名, TitileWidth 宽度 px), 表中没有此列时没有行
+        /// </summary>
+        public DataSet getdatasetTableFieldName(string tableName, string columnName)
+        {
+            SqlParameter[] pms = {
+                AddSqlParameter("@Table", tableName ?? "", DbType.String),
+                AddSqlParameter("@Column", columnName ?? "", DbType.String)
+            };
+            return ExecuteReturnDS("select COLUMN_NAME as TableField,'80' as TitileWidth from INFORMATION_SCHEMA.COLUMNS where TABLE_NAME=@Table and COLUMN_NAME=@Column", pms);
+        }
+
+        /// <summary>
+        /// 教工号与基础数据(人员基本情况信息表)不相符的行(视图 教工号与基础数据不相符): 表名, 序号, 教工号, 姓名
+        /// </summary>
+        public DataSet getErrorxialasqljiaogonghao()
+        {
+            return ExecuteReturnDS("select 表名, 序号, 教工号, 姓名 from 教工号与基础数据不相符 order by init");
+        }
+
+        /// <summary>
+        /// 数据关系: 专业（方向）数(视图 View_Relationaldata, 一行)
+        /// </summary>
+        public DataSet getTableView_Relationaldata()
+        {
+            return ExecuteReturnDS("select * from View_Relationaldata");
+        }
+
+        /// <summary>
+        /// 数据关系: 学生人数(视图 View_Relational_men_data, 一行)
+        /// </summary>
+        public DataSet getTableView_Relational_men_data()
+        {
+            return ExecuteReturnDS("select * from View_Relational_men_data");
+        }
+
+        /// <summary>
+        /// 数据关系: 经费(视图 View_Relational_Jingfei, 一行)
+        /// </summary>
+        public DataSet getTableView_Relational_Jingfei()
+        {
+            return ExecuteReturnDS("select * from View_Relational_Jingfei");
+        }
+        #endregion
+
         #region 数据库汇总
         /// <summary>
         /// 同一服务器上的其他用户数据库(name)
@@ -709,6 +763,83 @@ namespace LANBEREX.DORTELOR.DA
         {
             return ExecuteScalarCount("select count(1) from " + tableName + " where 1=1 " + strWhere) > 0;
         }
+
+        /// <summary>
+        /// 表单在当前学校、学年的行数
+        /// </summary>
+        public int getCountByTable(string tableName)
+        {
+            return ExecuteScalarCount("select count(1) from " + Tb(tableName)
+                + " where 学校代码=(select top 1 CurrentSchoolID from 当前学校) and 学年=(select top 1 CurrentYear from 当前学校)");
+        }
+
+        #region 审核
+        /// <summary>
+        /// 行的审核类型(一级审核、二级审核、管理员审核; 未审核为空)
+        /// </summary>
+        /// <param name="ids">序号, 或其逗号列表(取第一个)</param>
+        /// <param name="tableName">表名</param>
+        public string getShenHeLeixing(string ids, string tableName)
+        {
+            string id = (ids ?? "").Split(',')[0].Trim();
+            if (id == "" || !GetFields(tableName).Contains("审核类型"))
+                return "";
+            SqlParameter[] pms = { AddSqlParameter("@ID", id, DbType.String) };
+            DataSet ds = ExecuteReturnDS("select isnull(审核类型,'') from " + Tb(tableName) + " where " + KeyField + "=@ID", pms);
+            return ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 ? ds.Tables[0].Rows[0][0].ToString() : "";
+        }
+
+        /// <summary>
+        /// 审核开关(数据填报情况页): 表单在当前学校、学年的全部行的审核状态设为 state(未审核/已审核), 审核类型设为 type(关闭审核时为 一级审核, 开启时为空), 审核人设为 user
+        /// </summary>
+        public bool UpdateTableShenHe(string tableName, string state, string type, string user)
+        {
+            SqlParameter[] pms = {
+                AddSqlParameter("@State", state ?? "", DbType.String),
+                AddSqlParameter("@Type", type ?? "", DbType.String),
+                AddSqlParameter("@User", user ?? "", DbType.String)
+            };
+            return ExecuteNonQuery("update " + Tb(tableName) + " set 审核状态=@State,审核类型=@Type,审核人=@User"
+                + " where 学校代码=(select top 1 CurrentSchoolID from 当前学校) and 学年=(select top 1 CurrentYear from 当前学校)", pms).Success;
+        }
+
+        /// <summary>
+        /// 审核一行: 审核类型设为 shlx, 审核状态为 已审核, 审核人为 user, 并记入审核日志(ShenHeLog)
+        /// </summary>
+        /// <returns>审核了该行时为 true</returns>
+        public bool UpdateTableShenhe(string tableName, string user, string shlx, string id)
+        {
+            SqlParameter[] pms = { AddSqlParameter("@ID", id ?? "", DbType.String) };
+            DataSet ds = ExecuteReturnDS("select 录入人 from " + Tb(tableName) + " where " + KeyField + "=@ID", pms);
+            if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                return false;
+            SqlParameter[] sets = {
+                AddSqlParameter("@Type", shlx ?? "", DbType.String),
+                AddSqlParameter("@User", user ?? "", DbType.String),
+                AddSqlParameter("@ID", id ?? "", DbType.String)
+            };
+            if (!ExecuteNonQuery("update " + Tb(tableName) + " set 审核类型=@Type,审核状态='已审核',审核人=@User where " + KeyField + "=@ID", sets).Success)
+                return false;
+            new SHenhe().addlog(user, tableName, id, ds.Tables[0].Rows[0][0].ToString());
+            return true;
+        }
+
+        /// <summary>
+        /// 审核列表中的行(dt 的 序号 列), 同 UpdateTableShenhe
+        /// </summary>
+        /// <returns>列表有行且都已审核时为 true</returns>
+        public bool UpdateTableShenheByTableName(string tableName, string user, string shlx, DataTable dt)
+        {
+            if (dt == null || dt.Columns.IndexOf(KeyField) < 0 || dt.Rows.Count == 0)
+                return false;
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (!UpdateTableShenhe(tableName, user, shlx, dr[KeyField].ToString()))
+                    return false;
+            }
+            return true;
+        }
+        #endregion
 
         #region 数据表单列表
         /// <summary>

@@ -6,11 +6,11 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Threading;
-using NorlaVan._2019Backup;
+using LANBEREX.DORTELOR.Entity;
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO.Compression;
-using LANBEREX.NPOIHelper;
-using Epplus3.Example;
+using LANBEREX.Common;
+using ExcelHelp;
 
 namespace NorlaVan
 {
@@ -82,8 +82,6 @@ namespace NorlaVan
                     getExcelWangluo();
                     if (importAndExport.getImportTotalList().Rows.Count == 0 || importAndExport.getImportTotalList() == null)
                     {
-                        string updataSql = "delete from UserExcelPort";
-                        importAndExport.updatauserexcelstate(updataSql);
                         string zipPath = ServerPath + "/UpLoad/Excel/";
                         if (!System.IO.Directory.Exists(zipPath))
                         {
@@ -91,6 +89,8 @@ namespace NorlaVan
                         }
                         string zipName = System.DateTime.Now.ToString("yyyy-MM-dd") + "_WLB_" + schoolID + ".zip";
                         WinZipHelper.ZipFile(zipPath, zipPath + zipName);
+                        string updataSql = "delete from UserExcelPort";//压缩包写完后才结束导出, 页面此后才提供下载
+                        importAndExport.updatauserexcelstate(updataSql);
                         Console.WriteLine("执行完成");
                         return;
                     }

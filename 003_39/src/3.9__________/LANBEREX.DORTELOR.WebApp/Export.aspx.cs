@@ -11,7 +11,7 @@ using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.Entity;
 using Wuqi.Webdiyer;
-using BD.Common;
+using LANBEREX.Common;
 using System.IO;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -152,6 +152,7 @@ public partial class ExportExcel : BasePage
                                divWFlo.Attributes.Add("style", "position: absolute; left: 41%;");
                            }
                            //压缩包链接
+                           Directory.CreateDirectory(Server.MapPath("~/UpLoad/Excel/"));
                            String[] file = Directory.GetFiles(Server.MapPath("~/UpLoad/Excel/"));
                            if (file.Length > 0)
                            {
@@ -188,7 +189,6 @@ public partial class ExportExcel : BasePage
             s.CreateNoWindow = false; //不创建窗口
             s.RedirectStandardError = false;
             p.StartInfo = s;
-            p.Start();
 
 
             string sqlmodel = "update DA_FormInfo set ExcelImportUserID=convert(varchar,ExcelImportUserID)+'," + UserID.Replace("'", "''") + "' where ExcelImport='1'";
@@ -204,6 +204,7 @@ public partial class ExportExcel : BasePage
                     AddSqlParameter("@AddDate", DateTime.Now, DbType.DateTime)
                 };
             importAndExport.Add_UserExcelPort(sqlmodel, sqlParam);
+            p.Start();
 
             hidTime.Value = UserID;//id
 
@@ -364,7 +365,6 @@ public partial class ExportExcel : BasePage
             s.CreateNoWindow = false; //不创建窗口
             s.RedirectStandardError = false;
             p.StartInfo = s;
-            p.Start();
 
 
             //将要导出的5白表状态变为正在导出
@@ -380,6 +380,7 @@ public partial class ExportExcel : BasePage
                     AddSqlParameter("@AddDate", DateTime.Now, DbType.DateTime)
                 };
             importAndExport.Add_UserExcelPort(sqlmodel, sqlParam);
+            p.Start();
                         
             hidTime.Value = "excel";//id
 
@@ -450,7 +451,8 @@ public partial class ExportExcel : BasePage
             // 获取有该进程名的进程 
             foreach (Process Proc in thisproc)
             {
-                if (Proc.ProcessName.Contains("NorlaVan"))
+                string cmdline = "/proc/" + Proc.Id + "/cmdline";//Mono 中托管程序的进程名为 mono-sgen, 程序名在命令行中
+                if (Proc.ProcessName.Contains("NorlaVan") || (File.Exists(cmdline) && File.ReadAllText(cmdline).Contains(processName)))
                 {
                     //杀死进程
                     Proc.Kill();
@@ -504,7 +506,6 @@ public partial class ExportExcel : BasePage
             s.CreateNoWindow = false; //不创建窗口
             s.RedirectStandardError = false;
             p.StartInfo = s;
-            p.Start();
 
 
             string sqlmodel = "update DA_FormInfo set ExcelImportUserID=convert(varchar,ExcelImportUserID)+'," + UserID.Replace("'", "''") + "' where ExcelImport='1'";
@@ -520,6 +521,7 @@ public partial class ExportExcel : BasePage
                     AddSqlParameter("@AddDate", DateTime.Now, DbType.DateTime)
                 };
             importAndExport.Add_UserExcelPort(sqlmodel, sqlParam);
+            p.Start();
 
             hidTime.Value = UserID;//id
 

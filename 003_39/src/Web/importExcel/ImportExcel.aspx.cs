@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.Globalization;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.Entity;
+using LANBEREX.Common;
 
 public partial class ImportExcel : BasePage
 {
@@ -50,7 +51,7 @@ public partial class ImportExcel : BasePage
     {
         try
         {
-            string patch = Server.MapPath("") + "\\";
+            string patch = Server.MapPath("") + "/";
             if (!Directory.Exists(patch))
             {
                 Directory.CreateDirectory(patch);
@@ -78,6 +79,7 @@ public partial class ImportExcel : BasePage
         Response.AddHeader("Content-Disposition", "attachment;filename=ExcelTemplate.zip");
         var file = Server.MapPath("") + @"/ExcelTemplate/ExcelTemplate.zip";
         Response.TransmitFile(file);
+        Response.End();
     }
 
     //上传sql脚本并在本机数据库执行

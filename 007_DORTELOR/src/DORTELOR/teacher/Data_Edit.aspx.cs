@@ -50,6 +50,8 @@ public partial class teacher_Data_Edit : BasePage
             }
         }
         #endregion
+        if (Request.HttpMethod == "POST" && Request.Form["hidden_OperateType"] != null && SaveData())
+            return;
 
         if (!Page.IsPostBack)//判断页面是否多次加载
         {            
@@ -78,13 +80,13 @@ public partial class teacher_Data_Edit : BasePage
                 switch (this.flag)
                 {
                     case "add":
-                        html = templateBL.GetHtml(OperateTypeEnum.create, this.table, id, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
+                        html = templateBL.GetHtml(OperateTypeEnum.Add, this.table, id, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
                         break;
                     case "update":
-                        html = templateBL.GetHtml(OperateTypeEnum.update, this.table, id, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
+                        html = templateBL.GetHtml(OperateTypeEnum.Edit, this.table, id, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
                         break;
                     case "view": //查阅
-                        html = templateBL.GetHtml(OperateTypeEnum.view, this.table, id, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
+                        html = templateBL.GetHtml(OperateTypeEnum.View, this.table, id, (Session["user"] as Users).SchoolID.ToString().Trim(), year);
                         break;
                     default:
                         break;
@@ -94,6 +96,38 @@ public partial class teacher_Data_Edit : BasePage
             }
         }
     }
+
+    /// <summary>
+    /// 保存表单回发的数据(flag 为 add 时添加, update 时修改), 成功后回到数据列表; 停止采集时只有指定的用户(IsAppoint)能保存
+    /// </summary>
+    /// <returns>保存成功为 true; 否则写出提示, 仍显示表单</returns>
+    private bool SaveData()
+    {
+        Users user = this.getUser();
+        if (Request["flag"] != "add" && Request["flag"] != "update")
+            return false;
+        if (new DA_BaseManagerBL().Get_CurrentInfo().readOnly == "r" && !user.IsAppoint)
+        {
+            Response.Write("<script>alert('数据被管理员冻结，暂时不能保存数据!');</script>");
+            return false;
+        }
+        System.Collections.Hashtable data = new System.Collections.Hashtable();
+        foreach (string key in Request.Form.AllKeys)
+        {
+            if (key != null)
+                data[key] = Request.Form[key];
+        }
+        OperateTypeEnum operate = Request["flag"] == "add" ? OperateTypeEnum.Add : OperateTypeEnum.Edit;
+        Result r = new TemplateBL().SubmitData(operate, Request["table"], user.SchoolID, data, Request["id"] ?? "-1", user.UserID.ToString(), Request["year"]);
+        if (!r.Success)
+        {
+            Response.Write("<script>alert('保存失败!" + HttpUtility.JavaScriptStringEncode(r.Message) + "');</script>");
+            return false;
+        }
+        Response.Redirect("Data_LookFor.aspx?year=" + Server.UrlEncode(Request["year"]) + "&table=" + Server.UrlEncode(Request["table"]) + "&pageIndex=1");
+        return true;
+    }
+
     /// <summary>
     /// 初始化页面
     /// </summary>
@@ -121,7 +155,7 @@ public partial class teacher_Data_Edit : BasePage
             formHtml = formHtml.Replace("{$Erjiyuanxi$}", "");
             formHtml = formHtml.Replace("{$username$}", "");
         }
-        if (user.UserType.ToString() == "admin2" && this.flag != "add")//二级用户审核
+        if (user.UserType == UserTypeEnum.admin2 && this.flag != "add")//二级用户审核
         {
             formHtml = formHtml.Replace("{$usertype$}", "4");
             formHtml = formHtml.Replace("{$dataID$}", shenheshujuID);

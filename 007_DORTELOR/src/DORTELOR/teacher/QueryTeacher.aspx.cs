@@ -9,7 +9,7 @@ using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.BL;
 using System.Data;
-using BD.Common;
+using LANBEREX.Common;
 
 public partial class teacher_QueryTeacher : BasePage
 {

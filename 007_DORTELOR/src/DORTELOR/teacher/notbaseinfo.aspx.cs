@@ -13,7 +13,7 @@ using LANBEREX.DORTELOR.BL;
 using System.Text;
 using System.Data.SqlClient;
 using log4net;
-using BD.Common;
+using LANBEREX.Common;
 public partial class teacher_notbaseinfo : BasePage
 {
     protected void Page_Load(object sender, EventArgs e)

@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using BD.Common;
+using LANBEREX.Common;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.Entity;
@@ -123,10 +123,10 @@ public partial class teacher_Data_Search : BasePage
                 sSN.Append(m_id + ",");
             }
             DataTable dt = new DataTable();
-            int PageSize = int.Parse(BD.Common.Utils.getConfigValue("pageSize"));
+            int PageSize = int.Parse(LANBEREX.Common.Utils.getConfigValue("pageSize"));
             if (Session["Resolution"] != null && Session["Resolution"].ToString() != "" && int.Parse(Session["Resolution"].ToString()) < 700 && PageSize > 10)
             {
-                PageSize = int.Parse(BD.Common.Utils.getConfigValue("pageSize"));
+                PageSize = int.Parse(LANBEREX.Common.Utils.getConfigValue("pageSize"));
             }
             int index = 0;
             if (litCurrPage.Text != "")

@@ -48,8 +48,8 @@ public partial class teacher_coursesettingtable : System.Web.UI.Page
                             if (ds.Tables[0].Columns[z].ColumnName != "角色")
                             {
                                 string content = ds.Tables[0].Rows[j][z].ToString().Trim();
-                                int a = Com.mileFen.Common.Utils.GetStringLength(ds.Tables[0].Columns[z].ColumnName);
-                                if (Com.mileFen.Common.Utils.GetStringLength(content) > a)
+                                int a = LANBEREX.Common.Utils.GetStringLength(ds.Tables[0].Columns[z].ColumnName);
+                                if (LANBEREX.Common.Utils.GetStringLength(content) > a)
                                 {
                                     if (ds.Tables[0].Columns.Count <= 10)
                                     {

@@ -15,7 +15,7 @@ namespace LANBEREX.DORTELOR.BL
         /// <summary>
         /// 系统填写的公共列, 不生成控件
         /// </summary>
-        private static readonly string[] CommonFields = { "序号", "学校代码", "学年", "录入人", "二级院系", "角色", "审核类型" };
+        private static readonly string[] CommonFields = { "序号", "学校代码", "学年", "录入人", "二级院系", "角色", "审核类型", "审核状态", "审核人" };
 
         /// <summary>
         /// 按表的列生成表单的字段HTML: 每列一行, 列名作标签;

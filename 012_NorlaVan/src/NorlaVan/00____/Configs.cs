@@ -13,7 +13,7 @@ namespace NorlaVan
         /// 
         public static void Init()
         {
-            String configRealPath = System.AppDomain.CurrentDomain.BaseDirectory + "../web.config";
+            String configRealPath = System.AppDomain.CurrentDomain.BaseDirectory + "../Web.config";
             System.Data.DataSet ds = new System.Data.DataSet();
             ds.ReadXml(configRealPath);
             if (ds != null && ds.Tables[0].Rows.Count > 0)

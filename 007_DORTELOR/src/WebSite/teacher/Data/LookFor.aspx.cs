@@ -8,6 +8,7 @@ using LANBEREX.DORTELOR.DA;
 using log4net;
 using System.Data;
 using LANBEREX.Common;
+using ExtendFunctions;
 using LANBEREX.DORTELOR.Entity;
 using System.Text;
 using System.Reflection;
@@ -369,12 +370,12 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                     delAllBtn.Attributes.Add("style", "display:none");
                     DelBtn.Attributes.Add("style", "display:none");
                 }
-                if (use.AuditLevel.ToString() == "secondLevel")
+                if (use.AuditLevel == UserLevelEnum.secondLevel)
                 {
                     btShenhe.Visible = false;
                 }
                 //检查授权
-                DA_Authority Authority = new DA_Authority();
+                LANBEREX.DORTELOR.DA.DA_Authority Authority = new LANBEREX.DORTELOR.DA.DA_Authority();
                 string depStr = use.DepName;//取出登陆者所属部门
                 string erjiYuanxi = use.ErJiYuanxi;
                 if (!String.IsNullOrEmpty(depStr))
@@ -1027,7 +1028,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                 }
                 else
                 {
-                    new GetEditPermissionDA().deletaDatasource(deltable, dataDelte);
+                    sqlTxt = new GetEditPermissionDA().deletaDatasource(deltable, dataDelte);
                 }
 
                 if (sqlTxt)
@@ -1179,11 +1180,11 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
             string path = Server.MapPath("../").ToString();
             string tempPath = "/ExcelTemplate/Down/";
 
-            if (!System.IO.Directory.Exists(tempPath))
+            if (!System.IO.Directory.Exists(Server.MapPath(tempPath)))
             {
-                System.IO.Directory.CreateDirectory(tempPath);
+                System.IO.Directory.CreateDirectory(Server.MapPath(tempPath));
             }
-            WinZipHelper.DeleteDirectory(tempPath);
+            WinZipHelper.DeleteDirectory(Server.MapPath(tempPath));
             //同时导出很多个表的数据
             string cu_user = getUser().LoginName;
             string str = Importss.getCurrentSchool();
@@ -1247,7 +1248,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                             break;
                     }
                 }
-                else if (yonghuleixing == "admin2")
+                else if (getUser().UserType == UserTypeEnum.admin2)
                 {
                     Users ues = getUser();
                     string ErJiDepstr=ues.ErJiYuanxi;
@@ -1416,7 +1417,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
             base.alert("数据被管理员冻结，暂时不能导入数据!");
             return;
         }
-        string path = Server.MapPath("../") + "\\ExcelTemplate\\Upload\\";
+        string path = Server.MapPath("../") + "ExcelTemplate/Upload/";
         if (!System.IO.Directory.Exists(path))
         {
             System.IO.Directory.CreateDirectory(path);
@@ -1507,7 +1508,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                     //判断是追加还是重复
                     if (repete == "1")
                     {
-                        DA_Authority authority = new DA_Authority();
+                        LANBEREX.DORTELOR.DA.DA_Authority authority = new LANBEREX.DORTELOR.DA.DA_Authority();
                         Users loginIndex = getUser();
                         string depnamess = loginIndex.DepName;
                         string ErJiDepstr = loginIndex.ErJiYuanxi;
@@ -1810,12 +1811,12 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
 
         if (use.UserType == LANBEREX.DORTELOR.Entity.UserTypeEnum.Operator)
         {
-            if (use.AuditLevel.ToString() == "secondLevel")
+            if (use.AuditLevel == UserLevelEnum.secondLevel)
             {
                 btShenhe.Visible = false;
             }
             //检查授权
-            DA_Authority Authority = new DA_Authority();
+            LANBEREX.DORTELOR.DA.DA_Authority Authority = new LANBEREX.DORTELOR.DA.DA_Authority();
             string depStr = use.DepName;//取出登陆者所属部门
             string erjiYuanxi = use.ErJiYuanxi;
             if (!String.IsNullOrEmpty(depStr))

@@ -133,6 +133,9 @@ namespace LANBEREX.DORTELOR.Entity
         None = zeroLevel,
         FirstLevel = firstLevel,
         SecondLevel = secondLevel,
+        // 数据填报情况页(Data_Search): 一级 为一级审核, 审核员 为按二级院系审核的二级审核
+        一级 = firstLevel,
+        审核员 = secondLevel,
     }
 
     /// <summary>
@@ -214,6 +217,10 @@ namespace LANBEREX.DORTELOR.Entity
         bumenzhuanren = student,
         zongbuzhuanren = student,
         superadmin = sadmin,
+        // 审核人员(教师, [User].UserType 4) 在数据查看、审核页中的名称
+        Operator = teacher,
+        二级院系用户 = teacher,
+        CollegeAdmin = teacher,
     }
 
     /// <summary>

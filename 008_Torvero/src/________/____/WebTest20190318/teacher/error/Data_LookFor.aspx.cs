@@ -8,9 +8,6 @@ using System.Web.Services;
 using System.Data;
 using System.Text;
 using LANBEREX.Common;
-using LANBEREX.DA.Entity;
-using LANBEREX.DA.BL;
-using LANBEREX.DA.DA;
 using LANBEREX.DORTELOR.DA;
 using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.BL;
@@ -141,7 +138,7 @@ public partial class teacher_error_Data_LookFor : BasePage
 
         if (user.UserType == UserTypeEnum.CollegeAdmin)
         {
-            DA_Authority AQYsql = new DA_Authority();
+            LANBEREX.DORTELOR.DA.DA_Authority AQYsql = new LANBEREX.DORTELOR.DA.DA_Authority();
             string UserDeptName = user.DepName;//系统管理员所属处级单位
 
             string UserInsideDeptName = user.ErJiYuanxi;//系统管理员所属二级院系
@@ -149,7 +146,7 @@ public partial class teacher_error_Data_LookFor : BasePage
             if (!string.IsNullOrEmpty(UserDeptName))//非科技二处的管理员
             {
                 string role = string.Empty;
-                role = AQYsql.getRoleByDepName(UserDeptName);//角色名称
+                AQYsql.getRoleByDepName(UserDeptName);//角色名称
             }
             if (!string.IsNullOrEmpty(UserInsideDeptName))//科技二处的管理员
             {
@@ -729,11 +726,11 @@ public partial class teacher_error_Data_LookFor : BasePage
 
             string rootPath = this.Server.MapPath("../").ToString();
             string virtualPath = "/ExcelTemplate/Down/";
-            if (!Directory.Exists(virtualPath))
+            if (!Directory.Exists(Server.MapPath(virtualPath)))
             {
-                Directory.CreateDirectory(virtualPath);
+                Directory.CreateDirectory(Server.MapPath(virtualPath));
             }
-            WinZipHelper.DeleteDirectory(virtualPath);
+            WinZipHelper.DeleteDirectory(Server.MapPath(virtualPath));
             string loginName = getUser().LoginName;//获取当前登陆用户
             string schoolCode = dataBll.getCurrentSchool();
             if (schoolCode == "")
@@ -770,7 +767,7 @@ public partial class teacher_error_Data_LookFor : BasePage
                 {
                     //如果是管理部门级别的用户导出时需要进行部门权限控制
                     string usertype = getUser().UserType.ToString();
-                    if (usertype == "admin2")//判断是否是部门级别人员的权限控制
+                    if (getUser().UserType == UserTypeEnum.admin2)//判断是否是部门级别人员的权限控制
                     {
                         Users users = getUser();
                         string userInsideDeptName = users.ErJiYuanxi;//系统管理员所属二级院系

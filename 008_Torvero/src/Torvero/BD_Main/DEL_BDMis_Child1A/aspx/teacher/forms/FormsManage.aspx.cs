@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using LANBEREX.DORTELOR.BL;
-using BD.DA.BL;
 using LANBEREX.DORTELOR.Entity;
 
 
@@ -43,7 +42,7 @@ public partial class teacher_FormsManage : System.Web.UI.Page
         }
         int pageSize = 0;
 
-        pageSize = int.Parse(BD.Common.Utils.getConfigValue("pageSize"));
+        pageSize = int.Parse(LANBEREX.Common.Utils.getConfigValue("pageSize"));
 
         ds.Tables[0].Columns.Add("class", Type.GetType("System.String"));
         for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -56,7 +55,7 @@ public partial class teacher_FormsManage : System.Web.UI.Page
 
         if (Session["Resolution"] != null && Session["Resolution"].ToString() != "" && int.Parse(Session["Resolution"].ToString()) < 700 && pageSize > 10)
         {
-            pageSize = int.Parse(BD.Common.Utils.getConfigValue("pageSize"));
+            pageSize = int.Parse(LANBEREX.Common.Utils.getConfigValue("pageSize"));
         }
         int iCurrPage = 0;
 

@@ -1,0 +1,4 @@
+public partial class jiance1
+{
+    protected global::System.Web.UI.WebControls.Repeater rplist;
+}

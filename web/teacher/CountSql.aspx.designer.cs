@@ -1,0 +1,4 @@
+public partial class teacher_CountSql
+{
+    protected global::System.Web.UI.WebControls.Repeater repForm;
+}

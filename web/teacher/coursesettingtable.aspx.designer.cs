@@ -1,0 +1,4 @@
+public partial class teacher_coursesettingtable
+{
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl zwsj;
+}

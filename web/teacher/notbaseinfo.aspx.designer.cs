@@ -1,0 +1,4 @@
+public partial class teacher_notbaseinfo
+{
+    protected global::System.Web.UI.WebControls.Literal tableContainer;
+}
