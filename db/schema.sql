@@ -548,6 +548,14 @@ create table UserExcelPort (
 )
 GO
 
+-- 导出页 (/ExportExcel.aspx) 每次打开时执行: 刷新表单 复转军人及退役士兵情况 的统计; 本库的数据表单中没有该表单, 无事可做
+create procedure proc_update_复转军人及退役士兵情况
+as
+begin
+    return 0
+end
+GO
+
 -- 汇总报表; Sql 为报表语句 ([where] 由代码替换)
 create table 汇总报表SQL (
     Sql nvarchar(max),

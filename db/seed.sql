@@ -124,3 +124,10 @@ insert into ErrorSql (tableName, Sqls, message) values (N'课程设置',
     N'select 序号, 专业代码, 课程代码, 课程名称 from 课程设置 where 学年 in (select CurrentYear from 当前学校) and isnull(课程代码, '''') not in (select 课程代码 from DA_LessionInfo where 课程代码 is not null)',
     N'课程代码不在课程代码维护中')
 GO
+
+-- Excel 导出 (/ExportExcel.aspx 与 NorlaVan): DA_FormInfo.ExcelImportUserID 为正在导出的用户的 ',<UserID>' 列表 (导出时接在其后, 故为空串而非 null);
+-- ImportTotal 为网络版填报包中的表单 (TableName 为 表单名称), 导出时 ImportType 置 1, 导出一个置回 0
+update DA_FormInfo set ExcelImportUserID = '' where 表单名称 in (N'学校概况', N'培训项目')
+insert into ImportTotal (TableName, ImportType) values (N'学校概况', 0)
+insert into ImportTotal (TableName, ImportType) values (N'培训项目', 0)
+GO

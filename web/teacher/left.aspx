@@ -24,6 +24,8 @@
                 <li><a href="/teacher/LookData.aspx" target="mainFrame">上传备份还原</a></li>
                 <li><a href="/teacher/OtherSchoolData.aspx" target="mainFrame">服务器备份还原</a></li>
                 <li><a href="/teacher/Shengji.aspx" target="mainFrame">系统升级</a></li>
+                <li><a href="/teacher/menu.aspx?t=2" target="mainFrame">导出Excel</a></li>
+                <li><a href="/teacher/menu.aspx?t=1" target="mainFrame">导入更新包与SQL脚本</a></li>
                 <li><a href="/SQLSummary.aspx" target="mainFrame">数据汇总</a></li>
                 <li><a href="/aspx/admin/SystemInit.aspx" target="mainFrame">系统初始化</a></li>
                 <li><a href="/admin/AddTeacher.aspx" target="mainFrame">添加采集人员</a></li>

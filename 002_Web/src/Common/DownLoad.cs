@@ -18,6 +18,14 @@ namespace LANBEREX.Common
         }
 
         /// <summary>
+        /// 发送站点中的文件 path(虚拟路径), 附件名为 fileName (同 DownLoadFile2)
+        /// </summary>
+        public void DownLoadFile(string fileName, string path)
+        {
+            DownLoadFile2(fileName, path);
+        }
+
+        /// <summary>
         /// 发送站点中的文件 path(虚拟路径), 附件名为 fileName
         /// </summary>
         public void DownLoadFile2(string fileName, string path)

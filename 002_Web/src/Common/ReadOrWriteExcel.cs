@@ -3,21 +3,31 @@ using System.Data;
 using System.IO;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
+using OfficeOpenXml;
 
 namespace ExcelHelp
 {
     /// <summary>
-    /// 读入一个 Excel 文件(.xls/.xlsx): 读出一块区域, 或写入数据后另存
+    /// 读入一个 Excel 文件: 读出一块区域, 或写入数据后另存.
+    /// .xls 用 NPOI; .xlsx/.xlsm 用 EPPlus, 另存时保留工作簿中的宏
     /// </summary>
     public class ReadOrWriteExcel
     {
         private IWorkbook workbook;
+        private ExcelPackage package;
 
         public ReadOrWriteExcel(string file)
         {
+            string ext = Path.GetExtension(file).ToLower();
             using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
             {
-                workbook = WorkbookFactory.Create(fs);
+                if (ext == ".xlsx" || ext == ".xlsm")
+                {
+                    package = new ExcelPackage();
+                    package.Load(fs);
+                }
+                else
+                    workbook = WorkbookFactory.Create(fs);
             }
         }
 
@@ -39,13 +49,14 @@ namespace ExcelHelp
         /// <returns>列为 F1, F2, ... 的表</returns>
         public DataTable BeginRead(string startCell, string endCell, string sheetName)
         {
-            ISheet sheet = workbook.GetSheet(sheetName);
-            if (sheet == null)
+            ISheet sheet = workbook == null ? null : workbook.GetSheet(sheetName);
+            ExcelWorksheet ws = package == null ? null : package.Workbook.Worksheets[sheetName];
+            if (sheet == null && ws == null)
                 throw new ArgumentException("工作表 " + sheetName + " 不存在");
             CellReference start = new CellReference(startCell);
             bool toRow = char.IsDigit(endCell[endCell.Length - 1]);
             CellReference end = new CellReference(toRow ? endCell : endCell + "1");
-            int lastRow = toRow ? end.Row : sheet.LastRowNum;
+            int lastRow = toRow ? end.Row : ws == null ? sheet.LastRowNum : ws.Dimension == null ? -1 : ws.Dimension.End.Row - 1;
 
             DataTable dt = new DataTable(sheetName);
             for (int c = start.Col; c <= end.Col; c++)
@@ -53,13 +64,13 @@ namespace ExcelHelp
             DataFormatter formatter = new DataFormatter();
             for (int r = start.Row; r <= lastRow; r++)
             {
-                IRow row = sheet.GetRow(r);
+                IRow row = sheet == null ? null : sheet.GetRow(r);
                 DataRow dr = dt.NewRow();
                 bool empty = true;
                 for (int c = start.Col; c <= end.Col; c++)
                 {
                     ICell cell = row == null ? null : row.GetCell(c);
-                    string value = cell == null ? "" : formatter.FormatCellValue(cell).Trim();
+                    string value = ws != null ? ws.Cells[r + 1, c + 1].Text.Trim() : cell == null ? "" : formatter.FormatCellValue(cell).Trim();
                     dr[c - start.Col] = value;
                     if (value != "")
                         empty = false;
@@ -80,8 +91,16 @@ namespace ExcelHelp
         /// </summary>
         public void BeginWrite(DataTable dt, string sheetName, string startCell)
         {
-            ISheet sheet = workbook.GetSheet(sheetName) ?? workbook.CreateSheet(sheetName);
             CellReference start = new CellReference(startCell);
+            if (package != null)
+            {
+                ExcelWorksheet ws = package.Workbook.Worksheets[sheetName] ?? package.Workbook.Worksheets.Add(sheetName);
+                for (int i = 0; i < dt.Rows.Count; i++)
+                    for (int j = 0; j < dt.Columns.Count; j++)
+                        ws.Cells[start.Row + i + 1, start.Col + j + 1].Value = dt.Rows[i][j].ToString();
+                return;
+            }
+            ISheet sheet = workbook.GetSheet(sheetName) ?? workbook.CreateSheet(sheetName);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 IRow row = sheet.GetRow(start.Row + i) ?? sheet.CreateRow(start.Row + i);
@@ -98,6 +117,11 @@ namespace ExcelHelp
         /// </summary>
         public void SavePath(string path)
         {
+            if (package != null)
+            {
+                package.SaveAs(new FileInfo(path));
+                return;
+            }
             using (FileStream fs = new FileStream(path, FileMode.Create, FileAccess.Write))
             {
                 workbook.Write(fs);

@@ -43,5 +43,21 @@ namespace LANBEREX.Common
                 }
             }
         }
+
+        /// <summary>
+        /// 把 zip 文件解压到文件夹 dir (保留其中的子文件夹, 同名文件被覆盖); 不是 zip 文件或解压失败时返回 false
+        /// </summary>
+        public static bool UnZipFile(string zipFile, string dir)
+        {
+            try
+            {
+                new FastZip().ExtractZip(zipFile, dir, "");
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -871,5 +871,14 @@ namespace LANBEREX.DORTELOR.DA
                 + " where 学校代码=(select top 1 CurrentSchoolID from 当前学校) and 学年=(select top 1 CurrentYear from 当前学校) order by " + KeyField);
         }
         #endregion
+
+        /// <summary>
+        /// 用户最后一次点击导出(UserExcelPort 中其请求)的时间; 没有请求时为空表
+        /// </summary>
+        public DataSet getUserExcelTime(string userID)
+        {
+            return ExecuteReturnDS("select AddDate from UserExcelPort where UserID=@UserID",
+                new SqlParameter[] { AddSqlParameter("@UserID", userID ?? "", DbType.String) });
+        }
     }
 }

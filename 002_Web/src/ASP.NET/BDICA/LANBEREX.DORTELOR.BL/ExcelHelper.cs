@@ -278,7 +278,7 @@ public partial class ExcelHelper
             }
         }
         sheet.ForceFormulaRecalculation = true;
-        using (System.IO.FileStream file = new FileStream(rootPath + "/UpLoad/excel/" + tablename + ".xls", FileMode.Create))
+        using (System.IO.FileStream file = new FileStream(rootPath + "/UpLoad/Excel/" + tablename + ".xls", FileMode.Create))
         {
             try
             {
