@@ -765,10 +765,17 @@ namespace SqlServerStandIn
 
         // ---------- catalogue ----------
 
+        // which catalogue table holds which schema (database, schema_version, procedure count): refilled only when it changed
+        readonly Dictionary<string, string> catalogFilled = new Dictionary<string, string>();
+
         void FillCatalog(string which)
         {
             const string user = "from main.sqlite_master m where m.type in ('table','view') and m.name not like 'sqlite!_%' escape '!' and m.name <> '__procs'";
             bool procs = Exists("__procs");
+            string key = Db + ":" + Scalar("pragma main.schema_version") + ":" + (procs ? Scalar("select count(*) from main.__procs") : 0);
+            string filled;
+            if (catalogFilled.TryGetValue(which, out filled) && filled == key) return;
+            catalogFilled[which] = key;
             switch (which)
             {
                 case "sysobjects":
