@@ -123,6 +123,25 @@ public class BasePage : System.Web.UI.Page
         Str.AppendFormat("window.alert(\"{0}\");", msg);
         Page.ClientScript.RegisterStartupScript(Page.GetType(), "alert", Str.ToString(), true);
     }
+    /// <summary>
+    /// 保存 Template/TemplateForm.html 表单回发的数据(flag 为 add 时添加, update 时修改); 失败时写出提示
+    /// </summary>
+    protected bool SubmitTemplateForm()
+    {
+        Users user = getUser();
+        System.Collections.Hashtable data = new System.Collections.Hashtable();
+        foreach (string key in Request.Form.AllKeys)
+        {
+            if (key != null)
+                data[key] = Request.Form[key];
+        }
+        OperateTypeEnum operate = Request["flag"] == "add" ? OperateTypeEnum.Add : OperateTypeEnum.Edit;
+        Result r = new TemplateBL().SubmitData(operate, Request["table"], user.SchoolID, data, Request["id"] ?? "-1", user.UserID.ToString(), Request["year"]);
+        if (!r.Success)
+            Response.Write("<script>alert('保存失败!" + HttpUtility.JavaScriptStringEncode(r.Message) + "');</script>");
+        return r.Success;
+    }
+
     protected void GoLogin()
     {
         StringBuilder phtml = new StringBuilder();

@@ -111,19 +111,8 @@ public partial class teacher_Data_Edit : BasePage
             Response.Write("<script>alert('数据被管理员冻结，暂时不能保存数据!');</script>");
             return false;
         }
-        System.Collections.Hashtable data = new System.Collections.Hashtable();
-        foreach (string key in Request.Form.AllKeys)
-        {
-            if (key != null)
-                data[key] = Request.Form[key];
-        }
-        OperateTypeEnum operate = Request["flag"] == "add" ? OperateTypeEnum.Add : OperateTypeEnum.Edit;
-        Result r = new TemplateBL().SubmitData(operate, Request["table"], user.SchoolID, data, Request["id"] ?? "-1", user.UserID.ToString(), Request["year"]);
-        if (!r.Success)
-        {
-            Response.Write("<script>alert('保存失败!" + HttpUtility.JavaScriptStringEncode(r.Message) + "');</script>");
+        if (!SubmitTemplateForm())
             return false;
-        }
         Response.Redirect("Data_LookFor.aspx?year=" + Server.UrlEncode(Request["year"]) + "&table=" + Server.UrlEncode(Request["table"]) + "&pageIndex=1");
         return true;
     }

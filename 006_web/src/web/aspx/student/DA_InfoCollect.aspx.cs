@@ -82,7 +82,6 @@ public partial class student_DA_InfoCollect : BasePage
     /// <returns>保存成功为 true; 否则写出提示, 仍显示表单</returns>
     private bool SaveData()
     {
-        Users user = getUser();
         if (Request["flag"] != "add" && Request["flag"] != "update")
             return false;
         if (new DA_BaseManagerBL().Get_CurrentInfo().readOnly == "r")
@@ -90,19 +89,8 @@ public partial class student_DA_InfoCollect : BasePage
             Response.Write("<script>alert('数据被管理员冻结，暂时不能保存数据!');</script>");
             return false;
         }
-        System.Collections.Hashtable data = new System.Collections.Hashtable();
-        foreach (string key in Request.Form.AllKeys)
-        {
-            if (key != null)
-                data[key] = Request.Form[key];
-        }
-        OperateTypeEnum operate = Request["flag"] == "add" ? OperateTypeEnum.Add : OperateTypeEnum.Edit;
-        Result r = new TemplateBL().SubmitData(operate, Request["table"], user.SchoolID, data, Request["id"] ?? "-1", user.UserID.ToString(), Request["year"]);
-        if (!r.Success)
-        {
-            Response.Write("<script>alert('保存失败!" + HttpUtility.JavaScriptStringEncode(r.Message) + "');</script>");
+        if (!SubmitTemplateForm())
             return false;
-        }
         Response.Redirect(Request["url"] + "?year=" + Server.UrlEncode(Request["year"]) + "&table=" + Server.UrlEncode(Request["table"]));
         return true;
     }
