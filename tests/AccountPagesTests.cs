@@ -15,18 +15,12 @@ namespace DORTELOR.Tests
         readonly SiteFixture site;
         public AccountPagesTests(SiteFixture site) { this.site = site; }
 
-        static string Md5(string s)
-        {
-            var sb = new StringBuilder();
-            foreach (byte b in MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s))) sb.Append(b.ToString("x2"));
-            return sb.ToString();
-        }
 
         /// <summary>Adds an active user with password 123456 and the question 颜色/蓝色.</summary>
         void AddUser(string loginName, int userType)
         {
             site.Sql("insert into [User] (LoginName, LoginPassWord, UserName, UserType, UserSate, Question, Answer) values (@n, @p, N'测试', @t, 2, N'颜色', N'蓝色')",
-                new SqlParameter("@n", loginName), new SqlParameter("@p", Md5(Md5("123456"))), new SqlParameter("@t", userType));
+                new SqlParameter("@n", loginName), new SqlParameter("@p", SiteFixture.Md5(SiteFixture.Md5("123456"))), new SqlParameter("@t", userType));
         }
 
         string PassWord(string loginName)
@@ -56,7 +50,7 @@ namespace DORTELOR.Tests
             c.PostBack("/aspx/teacher/Modifyinformation.aspx", new Dictionary<string, string> {
                 { "oldpwd", "123456" }, { "newpwd", "abc789" }, { "suerpwd", "abc789" }, { "txtQuestion", "城市" }, { "txtAnswer", "北京" }, { "subpwd", "修改" } });
             Assert.Contains("恭喜！您的密码修改成功，请牢记！", c.Html);
-            Assert.Equal(Md5(Md5("abc789")), PassWord("pwstaff1"));
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("abc789")), PassWord("pwstaff1"));
             var row = site.Sql("select Question, Answer from [User] where LoginName = 'pwstaff1'").Rows[0];
             Assert.Equal("城市", row[0]);
             Assert.Equal("北京", row[1]);
@@ -74,7 +68,7 @@ namespace DORTELOR.Tests
             c.PostBack("/aspx/teacher/Modifyinformation.aspx", new Dictionary<string, string> {
                 { "oldpwd", "123456" }, { "newpwd", "abc789" }, { "suerpwd", "abc780" }, { "subpwd", "修改" } });
             Assert.Contains("您两次输入的密码不匹配，请重新输入！", c.Html);
-            Assert.Equal(Md5(Md5("123456")), PassWord("pwstaff2"));
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("123456")), PassWord("pwstaff2"));
         }
 
         [Fact]
@@ -87,7 +81,7 @@ namespace DORTELOR.Tests
             c.PostBack("/aspx/student/ManagePerson.aspx", new Dictionary<string, string> {
                 { "txtOldPwd", "123456" }, { "txtNewPwd", "abc789" }, { "txtConfirmPwd", "abc789" }, { "txtQuestion", "城市" }, { "txtAnswer", "北京" }, { "btnSubmit", "修改" } });
             Assert.Contains("密码修改成功，请牢记", c.Html);
-            Assert.Equal(Md5(Md5("abc789")), PassWord("pwcollector1"));
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("abc789")), PassWord("pwcollector1"));
             Assert.Equal("北京", site.Sql("select Answer from [User] where LoginName = 'pwcollector1'").Rows[0][0]);
         }
 
@@ -103,7 +97,7 @@ namespace DORTELOR.Tests
             c.PostBack("/aspx/student/ManagePerson.aspx", new Dictionary<string, string> {
                 { "txtOldPwd", "123456" }, { "txtNewPwd", "abc789" }, { "txtConfirmPwd", "abc780" }, { "btnSubmit", "修改" } });
             Assert.Contains("两次输入的密码不一致", c.Html);
-            Assert.Equal(Md5(Md5("123456")), PassWord("pwcollector2"));
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("123456")), PassWord("pwcollector2"));
         }
 
         [Fact]

@@ -12,12 +12,6 @@ namespace DORTELOR.Tests
         readonly SiteFixture site;
         public AccountTests(SiteFixture site) { this.site = site; }
 
-        static string Md5(string s)
-        {
-            var sb = new StringBuilder();
-            foreach (byte b in MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s))) sb.Append(b.ToString("x2"));
-            return sb.ToString();
-        }
 
         [Fact]
         public void GetPassWordResetsThePasswordOnTheRightAnswer()
@@ -28,7 +22,7 @@ namespace DORTELOR.Tests
             c.PostBack("/GetPassWord.aspx", new Dictionary<string, string> { { "txtloginname", "reset1" }, { "txtAnswer", "蓝色" }, { "btnConfirm", "确定" } });
             string pw = Regex.Match(c.Html, "你的新密码是：(\\d+)").Groups[1].Value;
             Assert.True(int.Parse(pw) >= 100000);
-            Assert.Equal(Md5(Md5(pw)), site.Sql("select LoginPassWord from [User] where LoginName = 'reset1'").Rows[0][0]);
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5(pw)), site.Sql("select LoginPassWord from [User] where LoginName = 'reset1'").Rows[0][0]);
         }
 
         [Fact]

@@ -19,12 +19,6 @@ namespace DORTELOR.Tests
 
         const string Pw123456 = "14e1b600b1fd579f47433b88e8d85291";
 
-        static string Md5(string s)
-        {
-            var sb = new StringBuilder();
-            foreach (byte b in MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(s))) sb.Append(b.ToString("x2"));
-            return sb.ToString();
-        }
 
         string Scalar(string sql) { return site.Sql(sql).Rows[0][0].ToString(); }
 
@@ -109,7 +103,7 @@ namespace DORTELOR.Tests
             Assert.Equal("2", u["UserSate"].ToString());
             Assert.Equal("ar教务处", u["DepName"]);
             Assert.Equal("ar信息系", u["ErJiYuanxi"]);
-            Assert.Equal(Md5(Md5("123123")), u["LoginPassWord"]);
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("123123")), u["LoginPassWord"]);
             Assert.Equal(role, Scalar("select 角色 from DA_RoleConfig where 教工编号 = " + u["UserID"]));
             Assert.Equal("/student/index.aspx", site.Client().SignIn("arcollect1", "123123").Last.Headers.Location.ToString());
         }
@@ -140,7 +134,7 @@ namespace DORTELOR.Tests
             Assert.Equal("4", u["UserType"].ToString());
             Assert.Equal("1", u["AuditLevel"].ToString());
             Assert.Equal("ar审核角色", u["DepName"]);
-            Assert.Equal(Md5(Md5("123123")), u["LoginPassWord"]);
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("123123")), u["LoginPassWord"]);
             Assert.Equal(role, Scalar("select 角色 from DA_RoleConfig where 教工编号 = " + u["UserID"]));
 
             c.Get("/admin/AddAuditUser.aspx");
@@ -332,7 +326,7 @@ namespace DORTELOR.Tests
             DataRow u = site.Sql("select * from [User] where LoginName = 'arimport1'").Rows[0];
             Assert.Equal("4", u["UserType"].ToString());
             Assert.Equal("1", u["AuditLevel"].ToString());
-            Assert.Equal(Md5(Md5("123123")), u["LoginPassWord"]);
+            Assert.Equal(SiteFixture.Md5(SiteFixture.Md5("123123")), u["LoginPassWord"]);
             Assert.Equal(role, Scalar("select 角色 from DA_RoleConfig where 教工编号 = " + u["UserID"]));
             u = site.Sql("select * from [User] where LoginName = 'arimport2'").Rows[0];
             Assert.Equal("2", u["AuditLevel"].ToString());

@@ -32,11 +32,6 @@ namespace DORTELOR.Tests
             return id;
         }
 
-        /// <summary>Starts (w) or stops (r) the collection.</summary>
-        void Collect(bool running)
-        {
-            site.Sql("update 当前学校 set ReadOnly = '" + (running ? "w" : "r") + "'");
-        }
 
         void AddTraining(int user, string year, string name, string type, int count)
         {
@@ -90,7 +85,7 @@ namespace DORTELOR.Tests
             AddTraining(user, "2023", "往年项目二", "企业培训", 20);
             site.Sql("insert into 学校概况 (学校代码, 学年, 录入人, 学校名称) values ('10000', '2023', '" + user + "', N'往年学校')");
             string formID = site.Sql("select ID from DA_FormInfo where 表单名称 = N'培训项目'").Rows[0][0].ToString();
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = site.Client().SignIn("dc_copy", "123456");
@@ -106,7 +101,7 @@ namespace DORTELOR.Tests
             }
             finally
             {
-                Collect(false);
+                site.Collect(false);
                 site.Sql("delete from 学校概况 where 录入人 = '" + user + "'");
             }
         }
@@ -119,7 +114,7 @@ namespace DORTELOR.Tests
             c.Get("/student/PermissionList.aspx");
             Assert.Contains("数据被管理员冻结准备导出，暂时无法操作！", c.Html);
             Assert.Matches("name=\"CopyDataBtn\"[^>]*disabled=\"disabled\"", c.Html);
-            Collect(true);
+            site.Collect(true);
             try
             {
                 c.Get("/student/PermissionList.aspx");
@@ -127,14 +122,14 @@ namespace DORTELOR.Tests
                 Assert.Contains("复制[2024]年 数据到[2024]年", c.Html);
                 Assert.Matches("name=\"CopyDataBtn\"[^>]*disabled=\"disabled\"", c.Html);
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]
         public void InfoCollectAddsViewsAndUpdatesARowThroughTheForm()
         {
             int user = AddCollector("dc_form");
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = site.Client().SignIn("dc_form", "123456");
@@ -165,7 +160,7 @@ namespace DORTELOR.Tests
                 Assert.Equal("改过的项目", site.Sql("select 项目名称 from 培训项目 where 序号 = " + id).Rows[0][0]);
                 Assert.Equal(1, Count("select count(*) from 培训项目 where 录入人 = '" + user + "'"));
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]
@@ -247,7 +242,7 @@ namespace DORTELOR.Tests
         {
             int user = AddCollector("dc_import");
             AddTraining(user, "2024", "原有的项目", "社会培训", 1);
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = site.Client().SignIn("dc_import", "123456");
@@ -284,7 +279,7 @@ namespace DORTELOR.Tests
                 Assert.Equal(2, Count("select count(*) from 培训项目 where 录入人 = '" + user + "'"));
                 Assert.Equal(0, Count("select count(*) from 培训项目 where 录入人 = '" + user + "' and 项目名称 = N'原有的项目'"));
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]
@@ -298,7 +293,7 @@ namespace DORTELOR.Tests
             c.Get(list);
             c.PostBackFile(list, new Dictionary<string, string> { { "btnAll", "导入(追加)" } }, "FileImport", "stopped.xls", file);
             Assert.Contains("数据被管理员冻结，暂时不能导入数据!", c.Html);
-            Collect(true);
+            site.Collect(true);
             try
             {
                 c.Get(list);
@@ -324,7 +319,7 @@ namespace DORTELOR.Tests
             }
             finally
             {
-                Collect(false);
+                site.Collect(false);
                 site.Sql("delete from 学校概况 where 录入人 = '" + other + "'");
             }
         }
@@ -362,7 +357,7 @@ namespace DORTELOR.Tests
         {
             int user = AddCollector("dc_mx");
             AddTraining(user, "2024", "明细的项目", "社会培训", 6);
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = site.Client().SignIn("dc_mx", "123456");
@@ -386,7 +381,7 @@ namespace DORTELOR.Tests
                 c.PostBack(list, new Dictionary<string, string> { { "BatchImportBtn", "导入(覆盖)" } });
                 Assert.Contains("请上传正确Excel表", c.Html);
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]
@@ -397,7 +392,7 @@ namespace DORTELOR.Tests
             site.Sql("insert into 培训项目_Lin (学校代码, 学年, 录入人, 项目名称, 培训类型, 培训人数, Yanzheng) values ('10000', '2024', '" + user + "', N'错的项目二', N'错类型', '4', N'培训类型的值不在下拉选项中;')");
             AddTraining(user, "2024", "正常的项目", "社会培训", 5);
             string id = site.Sql("select min(序号) from 培训项目_Lin where 录入人 = '" + user + "'").Rows[0][0].ToString();
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = site.Client().SignIn("dc_error", "123456");
@@ -429,7 +424,7 @@ namespace DORTELOR.Tests
                 Assert.Equal(0, Count("select count(*) from 培训项目_Lin where 录入人 = '" + user + "'"));
                 Assert.Equal(1, Count("select count(*) from 培训项目 where 录入人 = '" + user + "'"));
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]

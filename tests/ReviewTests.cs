@@ -26,8 +26,6 @@ namespace DORTELOR.Tests
 
         SiteClient Admin() { return site.Client().SignIn("admin", "123456"); }
 
-        /// <summary>Starts (w) or stops (r) the collection.</summary>
-        void Collect(bool running) { site.Sql("update 当前学校 set ReadOnly = '" + (running ? "w" : "r") + "'"); }
 
         /// <summary>Creates the data form name: its table (名称 not null, 数量 int, the audit columns) and name_Lin, its DA_FormInfo row
         /// (编号 no, Sign sign, 表单类型 type; Excel columns 序号, 名称, 数量 from row 3) and a role (工作机构 name) that fills it; returns its ID.</summary>
@@ -244,7 +242,7 @@ namespace DORTELOR.Tests
             template.CreateSheet("查看导入表").CreateRow(1).CreateCell(0).SetCellValue("序号");
             using (var fs = File.Create(Path.Combine(site.WebDir, "ExcelTemplate", "A9-4 查看导入表.xls"))) template.Write(fs);
             string admin = site.Sql("select UserID from [User] where LoginName = 'admin'").Rows[0][0].ToString();
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = Admin();
@@ -271,7 +269,7 @@ namespace DORTELOR.Tests
                 Assert.Equal(1, Count("select count(*) from 查看导入表"));
                 Assert.Contains(">覆盖的行</span>", c.Html);
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]
@@ -285,7 +283,7 @@ namespace DORTELOR.Tests
             c.Get(list);
             c.PostBackFile(list, new Dictionary<string, string> { { "btnAll", "导入(追加)" } }, "FileImport", "stopped.xls", file);
             Assert.Contains("数据被管理员冻结，暂时不能导入数据!", c.Html);
-            Collect(true);
+            site.Collect(true);
             try
             {
                 c.Get(list);
@@ -301,7 +299,7 @@ namespace DORTELOR.Tests
                 Assert.Contains("该表已经存在数据!", c.Html);
                 Assert.Equal(1, Count("select count(*) from 查看单行表"));
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]
@@ -411,7 +409,7 @@ namespace DORTELOR.Tests
         {
             AddForm("编辑表", "9.9", "9-9-1");
             string admin = site.Sql("select UserID from [User] where LoginName = 'admin'").Rows[0][0].ToString();
-            Collect(true);
+            site.Collect(true);
             try
             {
                 var c = Admin();
@@ -438,7 +436,7 @@ namespace DORTELOR.Tests
                 Assert.Equal("改过的行", site.Sql("select 名称 from 编辑表 where 序号 = " + id).Rows[0][0]);
                 Assert.Matches("value=\"改过的行\" name=\"名称\"[^>]*readonly", c.Get("/teacher/Data_Edit.aspx?year=2024&flag=view&table=" + Q("编辑表") + "&url=Data_Edit.aspx&id=" + id));
             }
-            finally { Collect(false); }
+            finally { site.Collect(false); }
         }
 
         [Fact]

@@ -56,6 +56,20 @@ namespace DORTELOR.Tests
             }
         }
 
+        /// <summary>Starts (w) or stops (r) the data collection.</summary>
+        public void Collect(bool running)
+        {
+            Sql("update 当前学校 set ReadOnly = '" + (running ? "w" : "r") + "'");
+        }
+
+        /// <summary>MD5 as the site computes it (lower-case hex of the UTF-8 bytes); passwords are stored as Md5(Md5(pw)).</summary>
+        public static string Md5(string s)
+        {
+            var sb = new System.Text.StringBuilder();
+            foreach (byte b in System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(s))) sb.Append(b.ToString("x2"));
+            return sb.ToString();
+        }
+
         public SiteClient Client() { return new SiteClient(this); }
 
         static int FreePort()
