@@ -3,7 +3,8 @@ insert into [User] (LoginName, LoginPassWord, UserName, UserNo, TeamID, UserType
 values (N'admin', '14e1b600b1fd579f47433b88e8d85291', N'管理员', '', 0, 1, 2, '', '', 0, N'我的学校', N'职业学院')
 GO
 
-insert into 当前学校 (CurrentSchoolID, CurrentYear, ReadOnly, Bulletin) values ('10000', '2024', 'r', '')
+-- 学校代码为空: 管理员在 /teacher/SchoolInfo_Manager.aspx 首次保存时填写, 之后锁定
+insert into 当前学校 (CurrentSchoolID, CurrentYear, ReadOnly, Bulletin) values ('', '2024', 'r', '')
 GO
 
 insert into 版本记录 (version, webversion, 更新内容) values ('2.19', '2.19', N'状态数据采集系统')
@@ -130,4 +131,9 @@ GO
 update DA_FormInfo set ExcelImportUserID = '' where 表单名称 in (N'学校概况', N'培训项目')
 insert into ImportTotal (TableName, ImportType) values (N'学校概况', 0)
 insert into ImportTotal (TableName, ImportType) values (N'培训项目', 0)
+GO
+
+-- 模板表单 (/TemplateForm.aspx?TypesFormID=1&OperateType=Add|Edit|View): 类型 Types 下的表单 TypesForm, Url 为 web/ 下的 GB2312 静态页面
+insert into Types (TypesName, InOut, SubTypesName, Part, TypesNameOrder, SubTypesNameOrderNo, FlashUrl) values (N'数据表单', '', N'培训项目', '', 1, 1, '')
+insert into TypesForm (TypesID, TableName, FormName, Url, OrderNo) select max(TypesID), N'培训项目', N'培训项目', N'Template/培训项目.html', 1 from Types
 GO

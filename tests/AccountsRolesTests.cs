@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -119,6 +120,86 @@ namespace DORTELOR.Tests
             c.PostBack("/admin/AddTeacher.aspx", V("txtLoginId", "admin", "txtRealname", "重名", "txtUserType", "2", "ddlUserState", "2", "btnSave", "保存"));
             Assert.Contains("用户名'admin'已经存在", c.Html);
             Assert.Equal("1", Scalar("select count(1) from [User] where LoginName = 'admin'"));
+        }
+
+        [Fact]
+        public void TeacherListShowsCollectorsOrAuditorsAndSearchesPagesSwitchesAndDeletes()
+        {
+            User("tlcollect1", "列表采集甲", 3);
+            site.Sql("insert into [User] (LoginName, LoginPassWord, UserName, UserType, UserSate, AuditLevel, TeamID) values (N'tlaudit1', '" + Pw123456 + "', N'列表审核甲', 4, 2, 1, 0)");
+            var c = Admin();
+            string list = "/admin/TeacherList.aspx?status=0";
+            c.Get("/admin/TeacherList.aspx?status=1");
+            Assert.Contains("审核人员信息维护", c.Html);
+            c.PostBack("/admin/TeacherList.aspx?status=1", V("txtSearchWord", "列表", "SearchBtn", "搜索"));
+            Assert.Contains("tlaudit1", c.Html);
+            Assert.DoesNotContain("tlcollect1", c.Html);
+            c.Get(list);
+            Assert.Contains("采集人员信息维护", c.Html);
+            c.PostBack(list, V("txtSearchWord", "列表", "SearchBtn", "搜索"));
+            Assert.Contains("tlcollect1", c.Html);
+            Assert.DoesNotContain("tlaudit1", c.Html);
+            c.PostBack(list, V("__EVENTTARGET", Target(c.Html, "tlcollect1", "btnState"), "__EVENTARGUMENT", ""));
+            Assert.Equal("3", Scalar("select UserSate from [User] where LoginName = 'tlcollect1'"));
+            c.PostBack(list, V("txtSearchWord", "列表", "SearchBtn", "搜索"));
+            c.PostBack(list, V("__EVENTTARGET", Target(c.Html, "tlcollect1", "btnState"), "__EVENTARGUMENT", ""));
+            Assert.Equal("2", Scalar("select UserSate from [User] where LoginName = 'tlcollect1'"));
+            c.PostBack(list, V("txtSearchWord", "列表", "SearchBtn", "搜索"));
+            c.PostBack(list, V("__EVENTTARGET", Target(c.Html, "tlcollect1", "btnDel"), "__EVENTARGUMENT", ""));
+            Assert.Equal("0", Scalar("select count(1) from [User] where LoginName = 'tlcollect1'"));
+
+            for (int i = 1; i <= 16; i++) User("tlpage" + i.ToString("00"), "分页采集", 3);
+            c.Get(list);
+            string pages = Regex.Match(c.Html, "/(\\d+)页").Groups[1].Value;
+            Assert.NotEqual("1", pages);
+            c.PostBack(list, V("__EVENTTARGET", "btnLastPage", "__EVENTARGUMENT", ""));
+            Assert.Contains("第" + pages + "/" + pages + "页", c.Html);
+        }
+
+        [Fact]
+        public void TeacherInfoEditsAnAccountRefusesAnEmptyNameAndResetsThePassword()
+        {
+            Role("ar编辑角色");
+            site.Sql("insert into [User] (LoginName, LoginPassWord, UserName, UserType, UserSate, AuditLevel, TeamID) values (N'tiedit1', 'x', N'编辑前', 3, 2, 0, 0)");
+            var c = Admin();
+            c.Get("/admin/TeacherList.aspx?status=0");
+            c.PostBack("/admin/TeacherList.aspx?status=0", V("txtSearchWord", "tiedit1", "SearchBtn", "搜索"));
+            string edit = Regex.Match(c.Html, "href='(TeacherInfo.aspx\\?login=tiedit1[^']*)'").Groups[1].Value.Replace("&amp;", "&");
+            Assert.Equal("TeacherInfo.aspx?login=tiedit1&status=0", edit);
+            c.Get("/admin/" + edit);
+            Assert.Contains("编辑前", c.Html);
+            c.PostBack("/admin/" + edit, V("txtRealname", "", "ddl_jg", "ar编辑角色", "ddlUserState", "2", "btnSave", "保存"));
+            Assert.Contains("真实姓名不能为空", c.Html);
+            Assert.Equal("编辑前", Scalar("select UserName from [User] where LoginName = 'tiedit1'"));
+            c.PostBack("/admin/" + edit, V("txtRealname", "编辑后", "ddl_jg", "ar编辑角色", "ddlUserState", "3", "btnSave", "保存"));
+            Assert.Contains("信息修改成功", c.Html);
+            DataRow u = site.Sql("select * from [User] where LoginName = 'tiedit1'").Rows[0];
+            Assert.Equal("编辑后", u["UserName"]);
+            Assert.Equal("ar编辑角色", u["DepName"]);
+            Assert.Equal("3", u["UserSate"].ToString());
+
+            site.Sql("update [User] set UserSate = 2 where LoginName = 'tiedit1'");
+            c.Get("/admin/" + edit);
+            c.PostBack("/admin/" + edit, V("btnReset", "重置密码"));
+            Assert.Contains("密码重置成功，新密码为：123456", c.Html);
+            Assert.Equal("/student/index.aspx", site.Client().SignIn("tiedit1", "123456").Last.Headers.Location.ToString());
+        }
+
+        [Fact]
+        public void TheLinksToTeacherListLandOnTheList()
+        {
+            var c = Admin();
+            string top = c.Get("/aspx/teacher/top.aspx");
+            string link = Regex.Match(top, "href=\"([^\"]*TeacherList.aspx)\"[^>]*>教师管理").Groups[1].Value;
+            Assert.Equal("/admin/TeacherList.aspx", new Uri(new Uri("http://h/aspx/teacher/top.aspx"), link).AbsolutePath);
+            foreach (var page in new[] { "/admin/AddTeacher.aspx", "/admin/AddAuditUser.aspx", "/admin/AddShareFile.aspx", "/teacher/DA_BaseInfoManeger_Batch.aspx?type=4&status=1" })
+            {
+                c.Get(page);
+                c.PostBack(page, V("btnClose", "x"));
+                Uri to = new Uri(new Uri("http://h" + page), c.Last.Headers.Location);
+                Assert.Equal("/admin/TeacherList.aspx", to.AbsolutePath);
+                Assert.Contains("<h3>", c.Get(to.PathAndQuery));
+            }
         }
 
         [Fact]
@@ -403,36 +484,32 @@ namespace DORTELOR.Tests
         [Fact]
         public void RolesAreKeptThroughAnXls()
         {
-            string form = Form("表11.8.4", "ar批量表");
+            string f1 = Scalar("select ID from DA_FormInfo where 表单名称 = N'学校概况'"), f2 = Scalar("select ID from DA_FormInfo where 表单名称 = N'培训项目'");
+            string role = Role("ar往返角色", "," + f1 + "," + f2 + ",");
+            string page = "/teacher/DA_BaseInfoManeger_Role.aspx";
+            string[] header = { "角色编号", "角色名称", "角色职责描述", "编辑权限" };
             var c = Admin();
-            c.Get("/teacher/DA_BaseInfoManeger_Role.aspx");
+            c.Get(page);
             Assert.Contains("href=\"/Template/角色批量维护.xls\"", c.Html);
-            c.PostBackFile("/teacher/DA_BaseInfoManeger_Role.aspx", V("btnSave", "导入"), "fu_Files", "roles.xls",
-                Xls(new[] { "角色编号", "角色名称", "角色职责描述", "编辑权限" }, new[] { "", "ar批量角色", "批量描述", "表11.8.4" }));
-            Assert.Contains("数据导入成功", c.Html);
-            DataRow r = site.Sql("select * from DA_Authority where 工作机构 = N'ar批量角色'").Rows[0];
-            Assert.Equal(form, r["内容"]);
-
-            c.PostBack("/teacher/DA_BaseInfoManeger_Role.aspx", V("__EVENTTARGET", "LinkButton1", "__EVENTARGUMENT", ""));
+            c.PostBack(page, V("__EVENTTARGET", "LinkButton1", "__EVENTARGUMENT", ""));
             Assert.Equal("application/vnd.ms-excel", c.Last.Content.Headers.ContentType.MediaType);
             ISheet sheet = new HSSFWorkbook(new MemoryStream(c.Last.Content.ReadAsByteArrayAsync().Result)).GetSheetAt(0);
-            bool found = false;
+            string[] exported = null;
             for (int i = 1; i <= sheet.LastRowNum; i++)
-                if (sheet.GetRow(i).GetCell(1).ToString() == "ar批量角色")
-                {
-                    found = true;
-                    Assert.Equal(r["角色"].ToString(), sheet.GetRow(i).GetCell(0).ToString());
-                    Assert.Equal("表11.8.4", sheet.GetRow(i).GetCell(3).ToString());
-                }
-            Assert.True(found);
+                if (sheet.GetRow(i).GetCell(1).ToString() == "ar往返角色")
+                    exported = new[] { sheet.GetRow(i).GetCell(0).ToString(), "ar往返角色", sheet.GetRow(i).GetCell(2).ToString(), sheet.GetRow(i).GetCell(3).ToString() };
+            Assert.Equal(new[] { role, "ar往返角色", "描述", "表1.1、表2.1" }, exported);
 
-            c.Get("/teacher/DA_BaseInfoManeger_Role.aspx");
-            c.PostBackFile("/teacher/DA_BaseInfoManeger_Role.aspx", V("btnSave", "导入"), "fu_Files", "roles.xls",
-                Xls(new[] { "角色编号", "角色名称", "角色职责描述", "编辑权限" }, new[] { r["角色"].ToString(), "ar批量角色", "改过的描述", "" }));
+            site.Sql("update DA_Authority set 内容 = '' where 角色 = " + role);
+            c.Get(page);
+            c.PostBackFile(page, V("btnSave", "导入"), "fu_Files", "roles.xls", Xls(header, exported));
             Assert.Contains("数据导入成功", c.Html);
-            r = site.Sql("select * from DA_Authority where 角色 = " + r["角色"]).Rows[0];
-            Assert.Equal("改过的描述", r["角色职责描述"]);
-            Assert.Equal("", r["内容"]);
+            Assert.Equal(f1 + "," + f2, Scalar("select 内容 from DA_Authority where 角色 = " + role));
+
+            c.Get(page);
+            c.PostBackFile(page, V("btnSave", "导入"), "fu_Files", "roles.xls", Xls(header, new[] { "", "ar批量角色", "批量描述", "表2.1" }));
+            Assert.Contains("数据导入成功", c.Html);
+            Assert.Equal(f2, Scalar("select 内容 from DA_Authority where 工作机构 = N'ar批量角色'"));
         }
 
         [Fact]
@@ -615,6 +692,7 @@ namespace DORTELOR.Tests
             c.PostBack(page, V("beginCont", "9001", "sumCont", "9003", "btnCreate", "生成"));
             Assert.Contains("成功生成3个学生，有0个登录号已经存在", c.Html);
             Assert.Contains("stu9003", c.Html);
+            Assert.Equal("/student/index.aspx", site.Client().SignIn("stu9001", "123456").Last.Headers.Location.ToString());
             DataTable t = site.Sql("select * from [User] where TeamID = " + team);
             Assert.Equal(3, t.Rows.Count);
             Assert.Equal("3", t.Rows[0]["UserType"].ToString());

@@ -87,6 +87,8 @@ namespace DORTELOR.Tests
         [Fact]
         public void SecondLevelDepartmentIsAddedAndEdited()
         {
+            site.Sql("insert into DA_TwoDepartment (二级代码, 二级院系) values ('', N'机电工程学院')");
+            string other = site.Sql("select max(ID) from DA_TwoDepartment").Rows[0][0].ToString();
             var c = Admin();
             Assert.Contains("DA_TwoDepartmentAdd.aspx?flag=add", c.Get("/teacher/DA_TwoDepartment.aspx"));
             c.Get("/teacher/DA_TwoDepartmentAdd.aspx?flag=add");
@@ -95,6 +97,8 @@ namespace DORTELOR.Tests
             Assert.Contains("window.location='DA_TwoDepartment.aspx", c.Html);
             string id = site.Sql("select ID from DA_TwoDepartment where 二级院系 = N'新增院系' and 二级代码 = 'XZ'").Rows[0][0].ToString();
 
+            // an earlier row whose 二级代码 holds the edited row's ID
+            site.Sql("update DA_TwoDepartment set 二级代码 = '1" + id + "' where ID = " + other);
             string edit = "/teacher/DA_TwoDepartmentAdd.aspx?flag=edit&id=" + id;
             Assert.Contains("value=\"新增院系\"", c.Get(edit));
             c.PostBack(edit, Values("txtName", "改名院系", "btnEdit", "修改"));
@@ -404,29 +408,31 @@ namespace DORTELOR.Tests
         }
 
         [Fact]
-        public void SchoolCodeIsLockedOnceSetAndTheYearSaved()
+        public void SchoolCodeIsSetOnceThenLockedAndTheYearSaved()
         {
             string year = DateTime.Now.Year.ToString();
             var c = Admin();
             try
             {
+                site.Sql("update 当前学校 set CurrentSchoolID = ''");
                 Assert.Contains("/teacher/SchoolInfo_Manager.aspx", c.Get("/teacher/left.aspx"));
                 c.Get("/teacher/SchoolInfo_Manager.aspx");
-                Assert.Contains("已维护学校代码,禁止再次修改", c.Html);
-                Assert.Contains("readonly", Regex.Match(c.Html, "<input[^>]*name=\"txtID\"[^>]*>").Value, StringComparison.OrdinalIgnoreCase);
-                c.PostBack("/teacher/SchoolInfo_Manager.aspx", Values("txtID", "77777", "ddlYear", year, "btnSave", "保存"));
+                Assert.DoesNotContain("禁止再次修改", c.Html);
+                c.PostBack("/teacher/SchoolInfo_Manager.aspx", Values("txtID", "13579", "ddlYear", year, "btnSave", "保存"));
                 Assert.Contains("学校信息已经保存", c.Html);
                 var row = site.Sql("select CurrentSchoolID, CurrentYear from 当前学校").Rows[0];
-                Assert.Equal("10000", row[0]);
+                Assert.Equal("13579", row[0]);
                 Assert.Equal(year, row[1]);
 
-                site.Sql("update 当前学校 set CurrentSchoolID = ''");
                 c.Get("/teacher/SchoolInfo_Manager.aspx");
-                Assert.DoesNotContain("禁止再次修改", c.Html);
-                c.PostBack("/teacher/SchoolInfo_Manager.aspx", Values("txtID", "10000", "ddlYear", "2024", "btnSave", "保存"));
+                Assert.Contains("已维护学校代码,禁止再次修改", c.Html);
+                string box = Regex.Match(c.Html, "<input[^>]*name=\"txtID\"[^>]*>").Value;
+                Assert.Contains("value=\"13579\"", box);
+                Assert.Contains("readonly", box, StringComparison.OrdinalIgnoreCase);
+                c.PostBack("/teacher/SchoolInfo_Manager.aspx", Values("txtID", "77777", "ddlYear", "2024", "btnSave", "保存"));
                 Assert.Contains("学校信息已经保存", c.Html);
                 row = site.Sql("select CurrentSchoolID, CurrentYear from 当前学校").Rows[0];
-                Assert.Equal("10000", row[0]);
+                Assert.Equal("13579", row[0]);
                 Assert.Equal("2024", row[1]);
             }
             finally

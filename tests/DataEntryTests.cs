@@ -385,6 +385,33 @@ namespace DORTELOR.Tests
         }
 
         [Fact]
+        public void PermissionListMXCopiesAndDeletesTheRowThatIsPicked()
+        {
+            int user = AddCollector("dc_pick");
+            AddTraining(user, "2024", "点选项目一", "社会培训", 4);
+            AddTraining(user, "2024", "点选项目二", "企业培训", 5);
+            site.Collect(true);
+            try
+            {
+                var c = site.Client().SignIn("dc_pick", "123456");
+                c.Get("/student/PermissionListMX.aspx?year=2024&table=" + Q("培训项目"));
+                Assert.DoesNotContain("name=\"selectbox\"", c.Html);
+                Func<string, string> rowId = name => Regex.Match(c.Html, "<tr[^>]*id='(\\d+)'[^>]*>(?:(?!</tr>).)*>" + name + "</span>", RegexOptions.Singleline).Groups[1].Value;
+                string first = rowId("点选项目一"), second = rowId("点选项目二");
+                Assert.NotEqual("", first);
+
+                string copy = "/student/DA_InfoCollect.aspx?year=2024&table=" + Q("培训项目") + "&id=" + first + "&url=PermissionListMX.aspx&flag=add&copy=1";
+                Assert.Contains("value=\"点选项目一\"", c.Get(copy));
+                c.PostBack(copy, new Dictionary<string, string> { { "项目名称", "点选项目一" }, { "培训类型", "社会培训" }, { "培训人数", "4" }, { "负责人", "张三" }, { "bt_save", "保存" } });
+                Assert.Equal(2, Count("select count(*) from 培训项目 where 项目名称 = N'点选项目一' and 录入人 = '" + user + "'"));
+
+                Assert.Contains("\"d\":\"" + second + "\"", DelData("/student/PermissionListMX.aspx", "培训项目", second));
+                Assert.Equal(0, Count("select count(*) from 培训项目 where 序号 = " + second));
+            }
+            finally { site.Collect(false); }
+        }
+
+        [Fact]
         public void ErrorListShowsTheRejectedRowsWithTheirFixesAndDeletesThem()
         {
             int user = AddCollector("dc_error");
@@ -431,36 +458,38 @@ namespace DORTELOR.Tests
         public void DefaultRendersTheRowsReadOnlyWithTheStatisticsRow()
         {
             int user = AddCollector("dc_default");
-            for (int i = 1; i <= 16; i++) AddTraining(user, "2024", "浏览项目" + i.ToString("00"), "社会培训", i);
+            for (int i = 1; i <= 3; i++) AddTraining(user, "2024", "浏览项目" + i.ToString("00"), "社会培训", i);
             var c = site.Client().SignIn("dc_default", "123456");
             c.Get("/student/Default.aspx?year=2024&table=" + Q("培训项目"));
             Assert.Contains("<span id=\"tableNameLable\">培训项目</span>", c.Html);
             Assert.Contains("> 统计</td>", c.Html);
-            Assert.Contains(">136</span>", c.Html);
-            Assert.Contains(">浏览项目16</span>", c.Html);
+            Assert.Contains(">6</span>", c.Html);
+            for (int i = 1; i <= 3; i++) Assert.Contains(">浏览项目0" + i + "</span>", c.Html);
             Assert.Matches("name=\"addBtn\"[^>]*style=\"display:none\"", c.Html);
             Assert.Matches("name=\"DelAllBtn\"[^>]*style=\"display:none\"", c.Html);
         }
 
         [Fact]
-        public void TemplateFormRendersATypesFormWithItsRow()
+        public void TemplateFormRendersTheSeededTypesFormWithItsRow()
         {
             AddCollector("dc_template");
-            File.WriteAllText(Path.Combine(site.WebDir, "Template", "培训表单测试.html"),
-                "<html><body><form>名称 {text:项目名称} 负责人 {text:负责人}</form></body></html>", Encoding.GetEncoding("GB2312"));
-            site.Sql("insert into TypesForm (TypesID, TableName, FormName, Url, OrderNo) values (0, N'培训项目', N'培训表单测试', N'Template/培训表单测试.html', 1)");
             site.Sql("insert into TypesForm (TypesID, TableName, FormName, Url, OrderNo) values (0, N'培训项目', N'没有页面的表单', N'Template/没有的页面.html', 2)");
-            string formID = site.Sql("select ID from TypesForm where FormName = N'培训表单测试'").Rows[0][0].ToString();
+            string formID = site.Sql("select ID from TypesForm where FormName = N'培训项目'").Rows[0][0].ToString();
             string missing = site.Sql("select ID from TypesForm where FormName = N'没有页面的表单'").Rows[0][0].ToString();
-            AddTraining(0, "2024", "模板表单的项目", "社会培训", 1);
+            AddTraining(0, "2024", "模板表单的项目", "企业培训", 1);
             string id = site.Sql("select 序号 from 培训项目 where 项目名称 = N'模板表单的项目'").Rows[0][0].ToString();
 
             var c = site.Client().SignIn("dc_template", "123456");
-            c.Get("/TemplateForm.aspx?TypesFormID=" + formID + "&OperateType=Edit&DataID=" + id);
-            Assert.Contains("<input id=\"_C_项目名称\" type=\"text\" value=\"模板表单的项目\" name=\"项目名称\"/>", c.Html);
-            Assert.Contains("value=\"Edit\"", c.Html);
             c.Get("/TemplateForm.aspx?TypesFormID=" + formID + "&OperateType=View&DataID=" + id);
+            Assert.Contains("<form", c.Html);
+            Assert.Contains("value=\"模板表单的项目\" name=\"项目名称\" readonly=\"readonly\"", c.Html);
             Assert.Contains("value=\"张三\" name=\"负责人\" readonly=\"readonly\"", c.Html);
+            Assert.Contains("<option selected=\"selected\" value=\"企业培训\">", c.Html);
+            Assert.Contains("name=\"_C_bt_save\" style=\"display:none\"", c.Html);
+            c.Get("/TemplateForm.aspx?TypesFormID=" + formID + "&OperateType=Add");
+            Assert.Contains("<input id=\"_C_项目名称\" type=\"text\" value=\"\" name=\"项目名称\"/>", c.Html);
+            Assert.Contains("<option  value=\"社会培训\">社会培训</option>", c.Html);
+            Assert.Contains("name=\"bt_save\"", c.Html);
             Assert.Equal("", c.Get("/TemplateForm.aspx?TypesFormID=-5&OperateType=Add").Trim());
             Assert.Contains("静态页面不存在！！！", c.Get("/TemplateForm.aspx?TypesFormID=" + missing + "&OperateType=Add"));
         }

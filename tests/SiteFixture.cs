@@ -37,6 +37,8 @@ namespace DORTELOR.Tests
             // the library classes, called in this process, read their connection string from MyConfig
             typeof(LANBEREX.DORTELOR.Entity.MyConfig).GetField("table", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, new Hashtable { { "ConnectionString", ConnectionString } });
+            // a fresh site has no school code until the administrator saves one; the tests' rows carry 10000
+            Sql("update 当前学校 set CurrentSchoolID = '10000'");
         }
 
         public string ConnectionString { get { return "Data Source=127.0.0.1," + DbPort + ";Initial Catalog=DA;User ID=sa;Password=sa"; } }

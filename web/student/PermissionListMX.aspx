@@ -14,20 +14,34 @@
         var boxes = document.getElementsByName('selectbox');
         for (var i = 0; i < boxes.length; i++) boxes[i].checked = box.checked;
     }
-    // 复制添加所选的一行
-    function copyChecked() {
+    // 单击一行选中它: 有数字列的表单各行没有复选框, 行的 id 为其序号 (name 为录入人, SHLX 为审核类型)
+    var pickedRow = null;
+    document.onclick = function (e) {
+        var tr = (e || window.event).target || (e || window.event).srcElement;
+        while (tr && tr.tagName != 'TR') tr = tr.parentNode;
+        if (!tr || !tr.id || tr.id.charAt(0) == '_') return;
+        if (pickedRow) pickedRow.style.background = '';
+        pickedRow = tr;
+        tr.style.background = '#ffe08a';
+    };
+    // 所选的行: 勾选的复选框, 没有时为单击选中的行
+    function pickedIds() {
         var ids = [];
         var boxes = document.getElementsByName('selectbox');
         for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value);
+        if (ids.length == 0 && pickedRow) ids.push(pickedRow.id);
+        return ids;
+    }
+    // 复制添加所选的一行
+    function copyChecked() {
+        var ids = pickedIds();
         if (ids.length != 1) { alert('请选择一行'); return; }
         location.href = 'DA_InfoCollect.aspx?year=' + document.getElementById('txtYear').value + '&table=' + encodeURIComponent(document.getElementById('txtTable').value)
             + '&id=' + ids[0] + '&url=PermissionListMX.aspx&flag=add&copy=1';
     }
     // 删除所选的行(页面方法 DelData)
     function deleteChecked() {
-        var ids = [];
-        var boxes = document.getElementsByName('selectbox');
-        for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value);
+        var ids = pickedIds();
         if (ids.length == 0 || !confirm('确定删除所选的行?')) return;
         var left = ids.length;
         for (var i = 0; i < ids.length; i++)

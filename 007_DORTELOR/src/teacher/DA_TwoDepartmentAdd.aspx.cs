@@ -40,7 +40,7 @@ public partial class teacher_DA_TwoDepartmentAdd : BasePage
             DA_BaseManagerBL aBll = new DA_BaseManagerBL();
             DA_TwoDepartemtBL dptBll = new DA_TwoDepartemtBL();
             DataSet ds = null;
-            ds = dptBll.Get_TwoDepartemt(Request["id"].ToString());
+            ds = new LANBEREX.DORTELOR.DA.DA_TwoDepartemtDA().getDatsetByID(Request["id"].ToString());
             if (ds != null && ds.Tables.Count != 0 &&ds.Tables[0].Rows.Count!=0)
             {
                 txtID.Text = ds.Tables[0].Rows[0]["二级代码"].ToString();

@@ -19,7 +19,7 @@ namespace LANBEREX.DORTELOR.DA
         /// <summary>
         /// 默认密码(与 UserDA 重置密码相同)
         /// </summary>
-        private const string DefaultPassWord = "63c5947968c4d84f8e9912dd833a2f44";
+        private const string DefaultPassWord = "14e1b600b1fd579f47433b88e8d85291";
 
         #region 专业
 
@@ -1175,14 +1175,14 @@ namespace LANBEREX.DORTELOR.DA
         }
 
         /// <summary>
-        /// 角色批量维护表: 角色编号, 角色名称(工作机构), 角色职责描述, 编辑权限(表单编号, 以'、'分隔); 也写入导入模板的"角色-附件"工作表
+        /// 角色批量维护表: 角色编号, 角色名称(工作机构), 角色职责描述, 编辑权限('表'+表单编号, 以'、'分隔, 如 表1.1); 也写入导入模板的"角色-附件"工作表
         /// </summary>
         public DataTable getRoleTable()
         {
             Dictionary<string, string> numbers = new Dictionary<string, string>();
             foreach (DataRow dr in ExecuteReturnDS("select ID,编号 from DA_FormInfo").Tables[0].Rows)
             {
-                numbers[dr["ID"].ToString()] = dr["编号"].ToString();
+                numbers[dr["ID"].ToString()] = "表" + dr["编号"];
             }
             DataTable dt = new DataTable();
             dt.Columns.Add("角色编号");
@@ -1343,7 +1343,7 @@ namespace LANBEREX.DORTELOR.DA
             Dictionary<string, string> ids = new Dictionary<string, string>();
             foreach (DataRow dr in ExecuteReturnDS("select ID,编号 from DA_FormInfo").Tables[0].Rows)
             {
-                string no = dr["编号"].ToString();
+                string no = "表" + dr["编号"];
                 ids[no] = ids.ContainsKey(no) ? ids[no] + "," + dr["ID"] : dr["ID"].ToString();
             }
             DataTable roles = ExecuteReturnDS("select 角色,职务,工作机构 from DA_Authority").Tables[0];

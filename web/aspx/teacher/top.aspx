@@ -7,7 +7,7 @@
         <b><%= SystemTitle %></b>
         <asp:Label ID="labUserName" runat="server" />
         <a href="/teacher/index.aspx" target="_top">首页</a>
-        <a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a>
+        <ul><%= menuHtml %></ul>
         <a href="/LoginOut.aspx" target="_top">退出</a>
     </form>
 </body>

@@ -15,7 +15,7 @@ using LANBEREX.DORTELOR.BL;
 
 
 
-public partial class aspx_teacher_stulist : BasePage
+public partial class admin_TeacherList : BasePage
 {
     string sqlWhere = string.Empty;
 
@@ -86,7 +86,7 @@ public partial class aspx_teacher_stulist : BasePage
                 switch (auditLevel)
                 {
                     case "0":
-                        if (usertype == "2")
+                        if (usertype == "3")
                         {
                             ds.Tables[0].Rows[i]["UserLeixing"] = "采集人员";
                         }
@@ -292,6 +292,31 @@ public partial class aspx_teacher_stulist : BasePage
                     break;
             }
         }
+    }
+    /// <summary>
+    /// 激活/冻结、删除一行的用户(CommandArgument 为其登录名)
+    /// </summary>
+    /// <param name="source"></param>
+    /// <param name="e"></param>
+    protected void repStudenList_ItemCommand(object source, RepeaterCommandEventArgs e)
+    {
+        UserBL bl = new UserBL();
+        string loginName = e.CommandArgument.ToString();
+        Result result;
+        if (e.CommandName == "del")
+        {
+            result = bl.DelUser(loginName);
+        }
+        else if (((Label)e.Item.FindControl("oprate")).Text == "激活")
+        {
+            result = bl.ActiveUser(loginName);
+        }
+        else
+        {
+            result = bl.BlockUser(loginName);
+        }
+        alert(result.Success ? "操作成功" : result.Message);
+        this.getTeacherList(getSqlWhereLevel());
     }
     /// <summary>
     /// 按搜索关键字查询用户

@@ -199,7 +199,7 @@ public partial class student_Default : BasePage
 
         DataTable data = new LANBEREX.DORTELOR.DA.GetEditPermissionDA().getDataBySchoolAndTableName(user.SchoolID, TableName, userwhere, year, Search);
         TableName = TableName.Replace("_Lin", "").ToString();
-        int year1 = Convert.ToInt32(2) - 1;
+        int year1 = Convert.ToInt32(1) - 1;
 
         //去除多余字段
         data.Columns.Remove("学校代码");

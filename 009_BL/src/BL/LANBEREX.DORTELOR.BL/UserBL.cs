@@ -235,7 +235,10 @@ namespace LANBEREX.DORTELOR.BL
         /// <returns></returns>
         public Result EditTeacher(Users user)
         {
-            return userDA.EditTeacher(user);
+            Result r = CheckData(user);
+            if (r.Success)
+                r = userDA.EditTeacher(user);
+            return r;
         }
         public Boolean EditSelf(Users user)
         {

@@ -7,7 +7,7 @@
 /// 自动生成的字段。
 /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
 /// </remarks>
-public partial class aspx_teacher_StudentInfo : BasePage {
+public partial class admin_TeacherInfo : BasePage {
     
     /// <summary>
     /// txtLoginId 控件。
@@ -179,14 +179,14 @@ public partial class aspx_teacher_StudentInfo : BasePage {
         txtLoginId.Text = user.LoginName;
         txtRealname.Text = user.UserName;
 
-        switch (user.UserSate.ToString()) {
-            case "active":
+        switch (user.UserSate) {
+            case global::LANBEREX.DORTELOR.Entity.UserSateEnum.active:
                 ddlUserState.SelectedValue = "2";
                 break;
-            case "inactive":
+            case global::LANBEREX.DORTELOR.Entity.UserSateEnum.inactive:
                 ddlUserState.SelectedValue = "1";
                 break;
-            case "blocked":
+            case global::LANBEREX.DORTELOR.Entity.UserSateEnum.blocked:
                 ddlUserState.SelectedValue = "3";
                 break;
         }
@@ -313,7 +313,7 @@ public partial class aspx_teacher_StudentInfo : BasePage {
                 }
             }
             alert("信息修改成功" + roleMessage);
-            MessageBox.Show(this, "信息修改成功", AlertType.Success, "SaveCallBack");
+            global::LANBEREX.Common.MessageBox.Show(this, "信息修改成功", global::LANBEREX.Common.AlertType.Success, "SaveCallBack");
             return;
         }
         alert(result.Message);

@@ -185,7 +185,7 @@ namespace LANBEREX.DORTELOR.DA
 
         public void ChangePassWord()
         {
-            string updateSql = "update [User] set LoginPassWord = '63c5947968c4d84f8e9912dd833a2f44' where (LoginName ='admin' or LoginName='sadmin' or LoginName='radmin' )";
+            string updateSql = "update [User] set LoginPassWord = '14e1b600b1fd579f47433b88e8d85291' where (LoginName ='admin' or LoginName='sadmin' or LoginName='radmin' )";
             ExecuteNonQuery(updateSql, new SqlParameter[0]);
         }
 
@@ -685,7 +685,7 @@ namespace LANBEREX.DORTELOR.DA
                     exis++;
                 else
                 {
-                    sql += " insert into [User](LoginName, LoginPassWord, UserName, UserType, UserSate, TeamID) values('" + LoginName + "', '63c5947968c4d84f8e9912dd833a2f44', '" +
+                    sql += " insert into [User](LoginName, LoginPassWord, UserName, UserType, UserSate, TeamID) values('" + LoginName + "', '14e1b600b1fd579f47433b88e8d85291', '" +
                     LoginName + "', 3, 2, " + teamID.ToString() + ");";
                     loginnames += (loginnames == "" ? "" : ",") + "'" + LoginName + "'";
                 }
@@ -1110,7 +1110,7 @@ namespace LANBEREX.DORTELOR.DA
         /// </summary>
         public Result ResetPass(string Loginid)
         {
-            string sql = "update [User] set LoginPassWord='63c5947968c4d84f8e9912dd833a2f44' where LoginName = @LoginName";
+            string sql = "update [User] set LoginPassWord='14e1b600b1fd579f47433b88e8d85291' where LoginName = @LoginName";
             SqlParameter[] spa = new SqlParameter[1];
             SqlParameter sp = new SqlParameter();
             sp.ParameterName = "@LoginName";
@@ -1208,7 +1208,7 @@ namespace LANBEREX.DORTELOR.DA
                 str = " and UserType= " + userType;
             }
 
-            string sqlstr = "select *,case UserSate when 1 then '未激活' when 2 then '激活' when 3 then '冻结' end as UserSateName from [User] where UserType <>3 " + str + " and (loginname like @SearchWord or username like @SearchWord) " + sql ?? "";
+            string sqlstr = "select *,case UserSate when 1 then '未激活' when 2 then '激活' when 3 then '冻结' end as UserSateName from [User] where (UserType <>3 or AuditLevel=0) " + str + " and (loginname like @SearchWord or username like @SearchWord) " + sql ?? "";
             SqlParameter[] spa = new SqlParameter[1];
 
             SqlParameter sp2 = new SqlParameter();

@@ -13,6 +13,7 @@ public partial class aspx_teacher_top : BasePage
     public string cssClass = "nav1";
     protected string SystemTitle = MyConfig.SystemTitle;
     protected string MenuText = MyConfig.MenuText;
+    protected string menuHtml = string.Empty;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -22,6 +23,7 @@ public partial class aspx_teacher_top : BasePage
             {
                 
                 this.labUserName.Text = "欢迎您:" + getUser().UserName + "&nbsp;";
+                loadMenu();
             }
             else
             {
@@ -48,11 +50,12 @@ public partial class aspx_teacher_top : BasePage
             sb.AppendFormat("<li><a href=\"{0}\" target=\"mainFrame\">{1}</a></li>", "Modifyinformation.aspx", "个人信息管理");
             if (u.UserType == UserTypeEnum.Admin)
             {
-                sb.AppendFormat("<li><a href=\"{0}\" target=\"mainFrame\">{1}</a></li>", "../admin/TeacherList.aspx", "教师管理"); 
+                sb.AppendFormat("<li><a href=\"{0}\" target=\"mainFrame\">{1}</a></li>", "../../admin/TeacherList.aspx", "教师管理"); 
             }
             
         
 
+            menuHtml = sb.ToString();
             switch (u.UserType)
             { 
                 case UserTypeEnum.Admin:
