@@ -146,28 +146,45 @@ namespace DORTELOR.Tests
         }
 
         [Fact]
-        public void AddResourceAddsEditsAndShowsAResource()
+        public void ResourcesAreAddedListedEditedThroughTheirLinksAndDeleted()
         {
             var c = site.Client().SignIn("admin", "123456");
-            c.Get("/teacher/AddResource.aspx");
-            c.PostBack("/teacher/AddResource.aspx", new Dictionary<string, string> {
-                { "DrpPermission", "1" }, { "DrpResourseType", "2" }, { "txtResourseTitle", "第一章课件" }, { "resourceContent", "内容一" }, { "btnAdd", "添加" } });
-            Assert.Contains("添加成功!!!", c.Html);
+            Assert.Contains("href=\"/teacher/ResourceCenter.aspx\"", c.Get("/teacher/left.aspx"));
+            foreach (var title in new[] { "第一章课件", "第二章课件" })
+            {
+                c.Get("/teacher/AddResource.aspx");
+                c.PostBack("/teacher/AddResource.aspx", new Dictionary<string, string> {
+                    { "DrpPermission", "1" }, { "DrpResourseType", "2" }, { "txtResourseTitle", title }, { "resourceContent", "内容一" }, { "btnAdd", "添加" } });
+                Assert.Contains("添加成功!!!');window.location.href='ResourceCenter.aspx'", c.Html);
+            }
             var row = site.Sql("select ResourceID, Permission, ResourseType, ResourseContent, Author from Resource where ResourseTitle = N'第一章课件'").Rows[0];
             Assert.Equal("1 2 内容一 1", row[1] + " " + row[2] + " " + row[3] + " " + row[4]);
-            string id = row[0].ToString();
+            string id = row[0].ToString(), other = site.Sql("select ResourceID from Resource where ResourseTitle = N'第二章课件'").Rows[0][0].ToString();
 
-            c.Get("/teacher/AddResource.aspx?Rid=" + id + "&type=Edit");
+            string list = c.Get("/teacher/ResourceCenter.aspx");
+            Assert.Contains("第一章课件", list);
+            Assert.Contains("第二章课件", list);
+            string edit = "/teacher/AddResource.aspx?Rid=" + id + "&type=Edit";
+            Assert.Contains("href='" + edit.Substring(9).Replace("&", "&amp;") + "'", list);
+            c.Get(edit);
             Assert.Contains("value=\"第一章课件\"", c.Html);
-            c.PostBack("/teacher/AddResource.aspx?Rid=" + id + "&type=Edit", new Dictionary<string, string> {
+            c.PostBack(edit, new Dictionary<string, string> {
                 { "DrpPermission", "0" }, { "DrpResourseType", "1" }, { "txtResourseTitle", "第一章课件(修订)" }, { "resourceContent", "内容二" }, { "btnAdd", "修改" } });
             Assert.Contains("修改成功!!!", c.Html);
             row = site.Sql("select ResourseTitle, Permission, ResourseContent from Resource where ResourceID = " + id).Rows[0];
             Assert.Equal("第一章课件(修订) 0 内容二", row[0] + " " + row[1] + " " + row[2]);
 
-            c.Get("/teacher/AddResource.aspx?Rid=" + id + "&type=View");
+            string view = "/teacher/AddResource.aspx?Rid=" + id + "&type=View";
+            Assert.Contains("href='" + view.Substring(9).Replace("&", "&amp;") + "'", list);
+            c.Get(view);
             Assert.Contains("内容二", c.Html);
             Assert.DoesNotContain("btnAdd", c.Html);
+
+            c.Get("/teacher/ResourceCenter.aspx");
+            c.PostBack("/teacher/ResourceCenter.aspx", new Dictionary<string, string> { { "rid", other }, { "btnDel", "删除所选" } });
+            Assert.Contains("删除成功", c.Html);
+            Assert.Equal(0, site.Sql("select * from Resource where ResourceID = " + other).Rows.Count);
+            Assert.Contains("第一章课件(修订)", c.Html);
         }
 
         [Fact]

@@ -100,6 +100,28 @@ namespace DORTELOR.Tests
         }
 
         [Fact]
+        public void ClearingAfterAFailedRestoreEmptiesTheForms()
+        {
+            Restoring(() =>
+            {
+                Form("还原失败后清空表单", "第一行");
+                var c = Admin();
+                c.Get("/teacher/DataManager.aspx");
+                c.PostBack("/teacher/DataManager.aspx", new Dictionary<string, string> { { "ClearBtn", "清空数据库" } });
+                Assert.Equal(0, Count("select * from 还原失败后清空表单"));
+                site.Sql("insert into 还原失败后清空表单 (名称) values (N'第二行')");
+
+                c.PostBack("/teacher/DataManager.aspx", new Dictionary<string, string> { { "BackUpBtn", "备份数据库" } });
+                string path = Regex.Match(c.Html, "文件备份成功! 文件路径：([^\"]*)\"").Groups[1].Value;
+                File.Delete(path);
+                c.PostBack("/teacher/DataManager.aspx", new Dictionary<string, string> { { Button(c.Html, Path.GetFileName(path), "RestoreBtn"), "还原" } });
+                Assert.Contains("Cannot open backup device", c.Html);
+                c.PostBack("/teacher/DataManager.aspx", new Dictionary<string, string> { { "ClearBtn", "清空数据库" } });
+                Assert.Equal(0, Count("select * from 还原失败后清空表单"));
+            });
+        }
+
+        [Fact]
         public void AutomaticBackupIsSwitchedOnAndBacksUpEachTick()
         {
             var c = Admin();
@@ -184,6 +206,12 @@ namespace DORTELOR.Tests
             c.PostBackFile("/teacher/LookData.aspx", new Dictionary<string, string> { { "btnSave", "还原" } }, "BakFile", "not-a-backup.bak", Encoding.UTF8.GetBytes("不是备份"));
             Assert.Contains("请检查是否有路径：", c.Html);
             Assert.Equal(1, Count("select * from Bulletin where title = N'上传前的公告'"));
+
+            c.Get("/teacher/LookData.aspx");
+            c.PostBackFile("/teacher/LookData.aspx", new Dictionary<string, string> { { "btnSave", "还原" } }, "BakFile", "", new byte[0]);
+            Assert.Contains("请检查是否有路径：", c.Html);
+            Assert.Equal(1, Count("select * from Bulletin where title = N'上传前的公告'"));
+            Assert.Equal("/teacher/index.aspx", Admin().Last.Headers.Location.ToString());
         }
 
         [Fact]

@@ -212,6 +212,7 @@ namespace SqlServerStandIn
             Plain("PRAGMA busy_timeout=15000; PRAGMA synchronous=OFF");
             Db = path == ":memory:" ? "master" : Path.GetFileNameWithoutExtension(path);
             attached.Clear();
+            catalogFilled.Clear(); // the catalogue tables are temp tables of the connection just closed
         }
 
         public void Close() { try { if (TranCount > 0) Plain("ROLLBACK"); } catch { } Conn.Close(); }
@@ -758,6 +759,10 @@ namespace SqlServerStandIn
             {
                 if (!File.Exists(file)) throw new SqlErr("Cannot open backup device '" + file + "'. Operating system error 2(The system cannot find the file specified.).");
                 if (TranCount > 0 && string.Equals(db, Db, StringComparison.OrdinalIgnoreCase)) throw new SqlErr("RESTORE cannot run inside a transaction.");
+                var head = new byte[16];
+                using (var f = File.OpenRead(file))
+                    if (f.Read(head, 0, 16) < 16 || Encoding.ASCII.GetString(head) != "SQLite format 3\0")
+                        throw new SqlErr("The media family on device '" + file + "' is incorrectly formed. SQL Server cannot process this media family.");
                 Native.Copy(file, DbPath(db));
             }
             Out.Message((backup ? "BACKUP" : "RESTORE") + " DATABASE successfully processed.");

@@ -12,6 +12,7 @@
                 <li><a href="/admin/AddShareFiles.aspx" target="mainFrame">共享文件</a></li>
                 <li><a href="/admin/AddShareFile.aspx" target="mainFrame">上传共享文件</a></li>
                 <li><a href="/teacher/AddResource.aspx" target="mainFrame">添加教学资源</a></li>
+                <li><a href="/teacher/ResourceCenter.aspx" target="mainFrame">教学资源</a></li>
                 <li><a href="/exportword.aspx" target="mainFrame">数据分析报告</a></li>
                 <li><a href="/aspx/teacher/TeamInfo.aspx" target="mainFrame">班级信息</a></li>
                 <li><a href="/aspx/teacher/Modifyinformation.aspx" target="mainFrame">个人信息管理</a></li>

@@ -1,0 +1,4 @@
+public partial class teacher_ResourceCenter
+{
+    protected global::System.Web.UI.WebControls.Repeater repResource;
+}
