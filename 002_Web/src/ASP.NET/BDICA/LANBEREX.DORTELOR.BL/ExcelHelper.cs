@@ -332,7 +332,7 @@ public partial class ExcelHelper
             }
             for (int rowi = table.RowStartIndex; rowi < rowLen; rowi++)//按行读取
             {
-                if (sheet.GetRow(rowi) == null)
+                if (sheet.GetRow(rowi - 1) == null)
                 {
                     continue;
                 }
