@@ -155,7 +155,7 @@ public class StringHelper : BaseDA
     /// <returns>Boolean 如果字符串是则返加true否则返加false</returns>
     public bool validateEmail(string P_str_email)
     {
-        return Regex.IsMatch(P_str_email, @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+        return Regex.IsMatch(P_str_email, @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
     }
     /// <summary>
     /// 验证传真号码
@@ -194,7 +194,7 @@ public class StringHelper : BaseDA
     {
         System.Text.RegularExpressions.Regex reg;//定义一个正则表达式对象
 
-        reg = new System.Text.RegularExpressions.Regex(@"((http|https)://)?(www.)?[a-z0-9\.]+(\.([a-z0-9\.]))(/[^\s\n]*)?");
+        reg = new System.Text.RegularExpressions.Regex(@"^((http|https)://)?(www.)?[a-z0-9\.]+(\.([a-z0-9\.]+))(:\d+)?(/[^\s\n]*)?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
         if (!reg.IsMatch(str_url))//用对象方法判断输入的字符串是否符合正则表达式。
         {
             return false;
@@ -263,7 +263,7 @@ public class StringHelper : BaseDA
         if (DateTime.TryParseExact(year, "yyyy", null, System.Globalization.DateTimeStyles.None, out pt))
         {
             num = int.Parse(pt.ToString("yyyy"));
-            if (num >= int.Parse(dataniancurrenttime) && num <= int.Parse(datanianendtimes) && DateTime.TryParseExact(year, "yyyy", null, System.Globalization.DateTimeStyles.None, out pt))
+            if (num >= Math.Min(int.Parse(dataniancurrenttime), int.Parse(datanianendtimes)) && num <= Math.Max(int.Parse(dataniancurrenttime), int.Parse(datanianendtimes)) && DateTime.TryParseExact(year, "yyyy", null, System.Globalization.DateTimeStyles.None, out pt))
                 return true;
             else
                 return false;
@@ -358,7 +358,7 @@ public class StringHelper : BaseDA
         double num = 0;
         DateTime pt;
         if (!string.IsNullOrEmpty(year) && year.Length == 6 && double.TryParse(year, out num) && DateTime.TryParse(string.Format("{0}-{1}-01", year.Substring(0, 4), year.Substring(4, 2)), out pt) &&
-            DateTime.Compare(pt, Convert.ToDateTime(dataniancurrenttime)) > 0 && DateTime.Compare(pt, Convert.ToDateTime(datanianendtimes)) <= 0)
+            IsInDateRange(pt, Convert.ToDateTime(dataniancurrenttime), Convert.ToDateTime(datanianendtimes)))
         {
             return true;
         }
@@ -392,7 +392,7 @@ public class StringHelper : BaseDA
         double num = 0;
         DateTime pt;
         if (!string.IsNullOrEmpty(year) && year.Length == 8 && double.TryParse(year, out num) && DateTime.TryParse(string.Format("{0}-{1}-{2}", year.Substring(0, 4), year.Substring(4, 2), year.Substring(6, 2)), out pt) &&
-            DateTime.Compare(pt, Convert.ToDateTime(datanianendtimes)) <= 0 && DateTime.Compare(pt, Convert.ToDateTime(dataniancurrenttime)) > 0)
+            IsInDateRange(pt, Convert.ToDateTime(dataniancurrenttime), Convert.ToDateTime(datanianendtimes)))
         {
             return true;
         }
@@ -400,6 +400,11 @@ public class StringHelper : BaseDA
         {
             return false;
         }
+    }
+
+    private static bool IsInDateRange(DateTime pt, DateTime a, DateTime b)
+    {
+        return a <= b ? (pt >= a && pt <= b) : (pt >= b && pt <= a);
     }
 
     #endregion
@@ -414,6 +419,7 @@ public class StringHelper : BaseDA
         {
             for (int i = 0; i < dataTable.Rows.Count; i++)
             {
+                name = string.Empty;
                 for (int j = 0; j < dataTable.Columns.Count; j++)
                 {
                     double num;
