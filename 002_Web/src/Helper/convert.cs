@@ -129,7 +129,7 @@ public class ConvertTools: System.Web.UI.Page
         ProcessStartInfo si = new ProcessStartInfo(strApp)
         {
             WindowStyle = ProcessWindowStyle.Hidden,
-            Arguments = " -i " + QuoteArgument(fileName) + " -qscale 0.01" + " "
+            Arguments = " -i " + QuoteArgument(fileName) + " -y -qscale 0.01" + " "
                 +  " -ar 22050" + " -b 500" + " -r 25" +
                 " -s " + widthOfFile + "x" + heightOfFile + " " + QuoteArgument(strPlayFileName)
         };
@@ -138,10 +138,15 @@ public class ConvertTools: System.Web.UI.Page
         {
             p = Process.Start(si);
             p.WaitForExit();//set has finished convent, or wiil not go here
+            p.Close();
         }
         catch (Exception)
         {
             return "";
+        }
+        if (System.IO.File.Exists(strPlayFileName))
+        {
+            return strPlayFileName;
         }
         return "";
     }
@@ -165,6 +170,7 @@ public class ConvertTools: System.Web.UI.Page
         {
             p = Process.Start(si);
             p.WaitForExit();//set has finished convent, or wiil not go here
+            p.Close();
         }
         catch (Exception)
         {
@@ -206,10 +212,15 @@ public class ConvertTools: System.Web.UI.Page
         {
             p = Process.Start(si);
             p.WaitForExit();
+            p.Close();
         }
         catch (Exception)
         {
             return "";
+        }
+        if (System.IO.File.Exists(strPlayFileName))
+        {
+            return strPlayFileName;
         }
         return "";
     }
@@ -232,13 +243,21 @@ public class ConvertTools: System.Web.UI.Page
         };
         process.StartInfo = start;
         bool success = false;
-        process.Start();
+        try
+        {
+            process.Start();
+        }
+        catch (Exception)
+        {
+            return false;
+        }
         string message = process.StandardOutput.ReadToEnd();
         if (message.IndexOf("Writing SWF file") > -1)
         {
             success = true;
         }
         process.WaitForExit();
+        process.Close();
         return success;
     }
     #endregion
@@ -292,8 +311,8 @@ public class ConvertTools: System.Web.UI.Page
         else if (ext.IndexOf("pdf") > -1)
         {
             string swfFile = playDir + filename.Replace("." + ext, "") + ".swf";
-            DocConvertSWF(fileDir + filename, swfFile, "");
-            newFile = filename.Replace("." + ext, "") + ".swf";
+            if (DocConvertSWF(fileDir + filename, swfFile, ""))
+                newFile = filename.Replace("." + ext, "") + ".swf";
         }
         else if (ext.IndexOf("flv") > -1)
         {
@@ -318,19 +337,21 @@ public class ConvertTools: System.Web.UI.Page
         {
             string playFile = playDir + filename.Replace("." + ext, "");
             string toolName = CheckExtension(ext);
+            string result = "";
             if (toolName == "ffmpeg")
             {
-                ChangeFilePhy(fileDir + filename, playFile, imgDir + filename.Replace("." + ext, ""));
+                result = ChangeFilePhy(fileDir + filename, playFile, imgDir + filename.Replace("." + ext, ""));
             }
             else if (toolName == "mencoder")
             {
-                MChangeFilePhy(fileDir + filename, playFile, imgDir + filename.Replace("." + ext, ""));
+                result = MChangeFilePhy(fileDir + filename, playFile, imgDir + filename.Replace("." + ext, ""));
             }
             else
             {
                 throw new Exception("文件格式不支持！格式错误：" + ext);
             }
-            newFile = filename.Replace("." + ext, "") + ".flv";
+            if (result != "")
+                newFile = filename.Replace("." + ext, "") + ".flv";
         }
         return newFile;
     }
@@ -358,12 +379,13 @@ public class ConvertTools: System.Web.UI.Page
             case ".doc":
                 FileEx = "pdf";
                 Microsoft.Office.Interop.Word._Application wordApp = new Microsoft.Office.Interop.Word.ApplicationClass();
-                Microsoft.Office.Interop.Word._Document wordDoc = wordApp.Documents.Open(ref FileName, 
+                Microsoft.Office.Interop.Word._Document wordDoc = null;
+                try
+                {
+                    wordDoc = wordApp.Documents.Open(ref FileName, 
                     ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                     ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                     ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
-                try
-                {
                     SaveFileName = sPath;
                     object format = WdSaveFormat.wdFormatPDF;
                     wordDoc.SaveAs(ref SaveFileName, 
@@ -375,7 +397,8 @@ public class ConvertTools: System.Web.UI.Page
                 }
                 catch (Exception)
                 {
-                    wordDoc.Close(ref IsRead, ref oMissing, ref oMissing);
+                    if (wordDoc != null)
+                        wordDoc.Close(ref IsRead, ref oMissing, ref oMissing);
                     wordApp.Quit(ref oMissing, ref oMissing, ref oMissing);
                     return false;
                 }
@@ -385,11 +408,12 @@ public class ConvertTools: System.Web.UI.Page
             case ".xlsx":
                 FileEx = "pdf";
                 Microsoft.Office.Interop.Excel._Application ExcelApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
-                Workbook ExcelDoc = ExcelApp.Workbooks.Open(FileName.ToString(),
-                    oMissing, true, oMissing, oMissing, oMissing,
-                    oMissing, oMissing, oMissing, true, oMissing, oMissing, oMissing, oMissing, oMissing);
+                Workbook ExcelDoc = null;
                 try
                 {
+                    ExcelDoc = ExcelApp.Workbooks.Open(FileName.ToString(),
+                    oMissing, true, oMissing, oMissing, oMissing,
+                    oMissing, oMissing, oMissing, true, oMissing, oMissing, oMissing, oMissing, oMissing);
                     Sheets shs = ExcelDoc.Worksheets;
                     Worksheet mysheet = (Worksheet)shs.get_Item(1);
                     Microsoft.Office.Interop.Excel.Range rrr = mysheet.get_Range("A1", oMissing);
@@ -407,7 +431,8 @@ public class ConvertTools: System.Web.UI.Page
                 }
                 catch (Exception)
                 {
-                    ExcelDoc.Close(IsRead, oMissing, oMissing);
+                    if (ExcelDoc != null)
+                        ExcelDoc.Close(IsRead, oMissing, oMissing);
                     ExcelApp.Quit();
                     return false;
                 }
@@ -441,7 +466,8 @@ public class ConvertTools: System.Web.UI.Page
                 }
                 catch (Exception)
                 {
-                    ppApplication.Presentations[ppApplication.Presentations.Count].Close();
+                    if (ppApplication.Presentations.Count > 0)
+                        ppApplication.Presentations[ppApplication.Presentations.Count].Close();
                     ppApplication.Quit();
                     return false;
                 }
