@@ -20,9 +20,10 @@ public partial class Content : System.Web.UI.Page
         {
 
             string ID = Request.Params["ID"];
-            if (!string.IsNullOrEmpty(ID))
+            int bulletinId;
+            if (!string.IsNullOrEmpty(ID) && int.TryParse(ID, out bulletinId))
             { //系统公告详情页面
-                LANBEREX.DORTELOR.Entity.BulletinModel bulletin = new LANBEREX.DORTELOR.DA.BulletinDAL().GetModel(int.Parse(ID));
+                LANBEREX.DORTELOR.Entity.BulletinModel bulletin = new LANBEREX.DORTELOR.DA.BulletinDAL().GetModel(bulletinId);
                 lt_content.Text = bulletin.Bulletin;
                 lt_title.Text = bulletin.title;
                 date = Convert.ToDateTime(bulletin.AddDate).ToString("yyyy-MM-dd HH:mm:ss");
