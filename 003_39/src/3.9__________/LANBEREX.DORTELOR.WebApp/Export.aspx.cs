@@ -191,7 +191,7 @@ public partial class ExportExcel : BasePage
             p.StartInfo = s;
 
 
-            string sqlmodel = "update DA_FormInfo set ExcelImportUserID=convert(varchar,ExcelImportUserID)+'," + UserID.Replace("'", "''") + "' where ExcelImport='1'";
+            string sqlmodel = "update DA_FormInfo set ExcelImportUserID=convert(varchar(max),ExcelImportUserID)+'," + UserID.Replace("'", "''") + "' where ExcelImport='1'";
             importAndExport.updatauserexcelstate(sqlmodel);
 
             //插入 UserExcelPort表
@@ -205,6 +205,7 @@ public partial class ExportExcel : BasePage
                 };
             importAndExport.Add_UserExcelPort(sqlmodel, sqlParam);
             p.Start();
+            p.Dispose();
 
             hidTime.Value = UserID;//id
 
@@ -235,7 +236,7 @@ public partial class ExportExcel : BasePage
                     if (File.Exists(d))
                     {
                         FileInfo cfile = new FileInfo(d);
-                        if (cfile.Attributes.ToString().IndexOf("ReadyOnly") >= 0)
+                        if (cfile.Attributes.ToString().IndexOf("ReadOnly") >= 0)
                         {
                             cfile.Attributes = FileAttributes.Normal;
                         }
@@ -320,8 +321,8 @@ public partial class ExportExcel : BasePage
     //点击下载Excel
     protected void blUrl_Click(object sender, EventArgs e)
     {
-        allServerPath = fileUpload + WenjianName;
         WenjianName = DateTime.Now.ToString("yyyyMMdd") + "_" + schoolID+ "V2.19" + ".xlsm";
+        allServerPath = fileUpload + WenjianName;
         string relativePath = serload + WenjianName;
         if (File.Exists(allServerPath))
         {
@@ -382,6 +383,7 @@ public partial class ExportExcel : BasePage
             importAndExport.Add_UserExcelPort(sqlmodel, sqlParam);
             p.Start();
                         
+            p.Dispose();
             hidTime.Value = "excel";//id
 
             Button1.Attributes.Add("style", "display:none");
@@ -432,8 +434,12 @@ public partial class ExportExcel : BasePage
 
             Response.Redirect("/ExportExcel.aspx");
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            if (!(ex is System.Threading.ThreadAbortException))
+            {
+                alert("操作失败！");
+            }
 
         }
     }
@@ -508,7 +514,7 @@ public partial class ExportExcel : BasePage
             p.StartInfo = s;
 
 
-            string sqlmodel = "update DA_FormInfo set ExcelImportUserID=convert(varchar,ExcelImportUserID)+'," + UserID.Replace("'", "''") + "' where ExcelImport='1'";
+            string sqlmodel = "update DA_FormInfo set ExcelImportUserID=convert(varchar(max),ExcelImportUserID)+'," + UserID.Replace("'", "''") + "' where ExcelImport='1'";
             importAndExport.updatauserexcelstate(sqlmodel);
 
             //插入 UserExcelPort表
@@ -522,6 +528,7 @@ public partial class ExportExcel : BasePage
                 };
             importAndExport.Add_UserExcelPort(sqlmodel, sqlParam);
             p.Start();
+            p.Dispose();
 
             hidTime.Value = UserID;//id
 
