@@ -21,6 +21,10 @@ public partial class aspx_DataAnalyseExportaspx : System.Web.UI.Page
        
 
         string userid = JLRequest.GetQueryString("userid");
+        if (userid != null && userid.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+        {
+            return;
+        }
         string filename = "Result" + userid + ".doc";
         string reportPath = Server.MapPath("~/TempImageFiles/" + filename);
         FileInfo fi = new FileInfo(reportPath);
