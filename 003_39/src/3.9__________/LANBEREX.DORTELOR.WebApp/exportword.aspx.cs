@@ -29,8 +29,13 @@ public partial class exportword : System.Web.UI.Page
                 Response.End();
             }
         }
-        catch
+        catch (System.Threading.ThreadAbortException)
         {
+        }
+        catch (Exception ex)
+        {
+            System.Diagnostics.Trace.TraceError("exportword: " + ex);
+            throw;
         }
 
     }
