@@ -308,6 +308,8 @@ namespace DORTELOR.Tests
             Assert.Contains("sql脚本执行成功！", c.Html);
             Assert.Single(site.Sql("select Sql from 汇总报表SQL where 报表名 = N'脚本导入报表'").Rows);
             site.Sql("delete from 汇总报表SQL where 报表名 = N'脚本导入报表'");
+            c.PostBackFile("/ImportExcel.aspx", V("Button2", "执行"), "fuSql", "broken.sql", Encoding.UTF8.GetBytes("insert into 没有的表 (名称) values (N'x')\nGO\n"));
+            Assert.Contains("sql脚本执行失败！", c.Html);
         }
 
         [Fact]
@@ -317,6 +319,9 @@ namespace DORTELOR.Tests
             c.PostBackFile("/ImportExcel.aspx", V("ImportBtn", "导入"), "FileUpload1", "broken.zip", Encoding.UTF8.GetBytes("not a zip"));
             Assert.Contains("网站权限不够，请重新设置!", c.Html);
             Assert.DoesNotContain("执行成功", c.Html);
+            c.PostBackFile("/ImportExcel.aspx", V("ImportBtn", "导入"), "FileUpload1", "notes.txt", Encoding.UTF8.GetBytes("not a package"));
+            Assert.Contains("请上传zip文件!", c.Html);
+            Assert.False(File.Exists(Path.Combine(site.WebDir, "notes.txt")));
         }
     }
 }

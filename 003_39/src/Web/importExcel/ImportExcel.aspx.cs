@@ -56,7 +56,13 @@ public partial class ImportExcel : BasePage
             {
                 Directory.CreateDirectory(patch);
             }
-            string sourceFile = patch + FileUpload1.FileName;
+            string uploadName = Path.GetFileName(FileUpload1.FileName);
+            if (!string.Equals(Path.GetExtension(uploadName), ".zip", StringComparison.OrdinalIgnoreCase))
+            {
+                alert("请上传zip文件!");
+                return;
+            }
+            string sourceFile = patch + uploadName;
             FileUpload1.SaveAs(sourceFile);
             if (WinZipHelper.UnZipFile(sourceFile, patch))
             {
@@ -70,7 +76,7 @@ public partial class ImportExcel : BasePage
         }
         catch (Exception ex)
         {
-            alert("<script>alert('" + ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "") + "!');</script>");
+            alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\"") + "!");
         }
     }
     protected void DownTemplateBtn_Click(object sender, EventArgs e)
@@ -100,8 +106,16 @@ public partial class ImportExcel : BasePage
         process.StartInfo.Arguments = string.Format(@"-U {0} -P {1} -S {2} -i {3} -d {4}", UserID, PassWord, UserIP, sourceFile, DataBase);
         process.Start();
         process.WaitForExit();
+        int exitCode = process.ExitCode;
         process.Close();
-        alert("sql脚本执行成功！");
+        if (exitCode == 0)
+        {
+            alert("sql脚本执行成功！");
+        }
+        else
+        {
+            alert("sql脚本执行失败！");
+        }
         Response.Write("");
     }
 }
