@@ -153,11 +153,11 @@ public partial class admin_TeacherInfo : BasePage {
         }
     }
 
-    protected static string statushtml = string.Empty;
+    protected string statushtml = string.Empty;
 
     protected void Page_Load(object sender, global::System.EventArgs e) {
+        statushtml = Request.Params["status"];
         if (!Page.IsPostBack) {
-            statushtml = Request.Params["status"];
             ddl_jg.DataSource = new global::LANBEREX.DORTELOR.DA.DA_Authority().getAllModel();
             ddl_jg.DataTextField = "工作机构";
             ddl_jg.DataBind();
@@ -169,7 +169,7 @@ public partial class admin_TeacherInfo : BasePage {
     }
 
     private void getUserInfo() {
-        string loginName = Request.QueryString["login"].ToString();
+        string loginName = Request.QueryString["login"];
         if (string.IsNullOrEmpty(loginName)) {
             return;
         }
