@@ -242,7 +242,8 @@ public partial class admin_AddAuditUser : BasePage {
             if (roleSaved) {
                 message = "用户添加成功！";
             } else {
-                message = "用户添加失败,请联系管理员！";
+                alert("用户添加失败,请联系管理员！");
+                return;
             }
         } else {
             message = "用户添加成功！";
