@@ -80,6 +80,7 @@ public partial class TeacherTeams : BasePage {
                 }
             }
         } catch (global::System.Exception) {
+            alert("班级加载失败");
         }
     }
 
@@ -98,6 +99,7 @@ public partial class TeacherTeams : BasePage {
                 alert("班级指定成功");
             }
         } catch (global::System.Exception) {
+            alert("班级指定失败");
         }
     }
 }
