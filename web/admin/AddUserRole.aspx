@@ -20,8 +20,8 @@
         var h = '', dep = null, users = {};
         for (var i = 0; i < zNodes.length; i++) {
             var n = zNodes[i];
-            if (!n.open) { dep = n.id; users[dep] = []; h += '<div><label><input type="checkbox" data-dep="' + dep + '"' + (n.checked ? ' checked' : '') + ' /> ' + n.name + '</label></div>'; }
-            else { users[n.pId].push(n.id); h += '<div style="margin-left:2em"><label><input type="checkbox" data-user="' + n.id + '" data-pid="' + n.pId + '"' + (n.checked ? ' checked' : '') + ' /> ' + n.name + '</label></div>'; }
+            if (!n.open) { dep = n.id; users[dep] = []; h += '<div><label><input type="checkbox" data-dep="' + dep + '"' + (n.checked ? ' checked' : '') + ' /> ' + n.name.replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</label></div>'; }
+            else { users[n.pId].push(n.id); h += '<div style="margin-left:2em"><label><input type="checkbox" data-user="' + n.id + '" data-pid="' + n.pId + '"' + (n.checked ? ' checked' : '') + ' /> ' + n.name.replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</label></div>'; }
         }
         document.getElementById('tree').innerHTML = h;
         var boxes = document.getElementById('tree').getElementsByTagName('input');

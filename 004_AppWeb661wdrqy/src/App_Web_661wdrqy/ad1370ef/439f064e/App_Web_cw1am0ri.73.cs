@@ -45,7 +45,7 @@ public partial class admin_AddUserRole : global::System.Web.UI.Page {
         }
     }
 
-    public static string zNodes = string.Empty;
+    public string zNodes = string.Empty;
 
     protected void Page_Load(object sender, global::System.EventArgs e) {
         if (IsPostBack) {
@@ -88,14 +88,14 @@ public partial class admin_AddUserRole : global::System.Web.UI.Page {
             if (assignedUsers.Tables[0].Rows.Count > 0 && assignedUsers != null) {
                 nodes.Append("{ \"id\": \"").Append(depId)
                      .Append("\", \"pId\": \"").Append(depId)
-                     .Append("\", \"name\": \"").Append(depName)
+                     .Append("\", \"name\": \"").Append(global::System.Web.HttpUtility.JavaScriptStringEncode(depName))
                      .Append("\",\"checked\":\"true\" },");
                 for (int userIndex = 0; userIndex < assignedUsers.Tables[0].Rows.Count; userIndex++) {
                     string userName = assignedUsers.Tables[0].Rows[userIndex]["UserName"].ToString().Trim();
                     string userId = assignedUsers.Tables[0].Rows[userIndex]["UserID"].ToString().Trim();
                     nodes.Append("{ \"id\": \"").Append(userId)
                          .Append("\", \"pId\": \"").Append(depId)
-                         .Append("\", \"name\": \"").Append(userName)
+                         .Append("\", \"name\": \"").Append(global::System.Web.HttpUtility.JavaScriptStringEncode(userName))
                          .Append("\", \"open\": \"true\",\"checked\":\"true\" },");
                 }
             }
@@ -104,7 +104,7 @@ public partial class admin_AddUserRole : global::System.Web.UI.Page {
             if (assignedUsers.Tables[0].Rows.Count == 0 && assignedUsers != null) {
                 nodes.Append("{ \"id\": \"").Append(depId)
                      .Append("\", \"pId\": \"").Append(depId)
-                     .Append("\", \"name\": \"").Append(depName)
+                     .Append("\", \"name\": \"").Append(global::System.Web.HttpUtility.JavaScriptStringEncode(depName))
                      .Append("\" },");
             }
             for (int userIndex = 0; userIndex < otherUsers.Tables[0].Rows.Count; userIndex++) {
@@ -112,7 +112,7 @@ public partial class admin_AddUserRole : global::System.Web.UI.Page {
                 string userId = otherUsers.Tables[0].Rows[userIndex]["UserID"].ToString().Trim();
                 nodes.Append("{ \"id\": \"").Append(userId)
                      .Append("\", \"pId\": \"").Append(depId)
-                     .Append("\", \"name\": \"").Append(userName)
+                     .Append("\", \"name\": \"").Append(global::System.Web.HttpUtility.JavaScriptStringEncode(userName))
                      .Append("\", \"open\": \"true\" },");
             }
         }
