@@ -81,7 +81,7 @@ public partial class admin_AddShareFiles : BasePage
 
                 if (System.IO.File.Exists(path))//判断文件是否存在
                 {
-                    System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open);//
+                    System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);//
                     byte[] bt = new byte[(int)fs.Length];
                     fs.Read(bt, 0, bt.Length);
                     fs.Close();
@@ -107,8 +107,11 @@ public partial class admin_AddShareFiles : BasePage
         string id = ((LinkButton)sender).CommandArgument;
         DataRow model = bl.GetModel(id);
 
-        System.IO.File.Delete(Server.MapPath("~/" + model["AttachPath"].ToString()));
-        bl.Delete(id);
+        if (model != null)
+        {
+            System.IO.File.Delete(Server.MapPath("~/" + model["AttachPath"].ToString()));
+            bl.Delete(id);
+        }
 
         this.getFileList();
     }
@@ -147,7 +150,13 @@ public partial class admin_AddShareFiles : BasePage
 
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        this.litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(txtCurrPage.Value.Trim(), out page))
+        {
+            txtCurrPage.Value = this.litCurrPage.Text;
+            return;
+        }
+        this.litCurrPage.Text = page.ToString();
         this.getFileList();
         Session["page"] = litCurrPage.Text;
     }
