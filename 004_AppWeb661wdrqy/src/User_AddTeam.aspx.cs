@@ -38,7 +38,9 @@ public partial class aspx_admin_AddTeam : BasePage
             }
         }
         catch (Exception ex)
-        { } 
+        {
+            base.alert("班级添加失败，请稍后重试!");
+        }
     }
 
     protected void btnBack_Click(object sender, EventArgs e)
