@@ -47,7 +47,13 @@ public partial class admin_Authority : BasePage
                     ds.Tables[0].Rows[i]["class"] = "hover";
                 }
             }
-            int currPageIndex = Convert.ToInt32(litCurrPage.Text) - 1;
+            int currPageIndex;
+            if (!int.TryParse(litCurrPage.Text, out currPageIndex))
+            {
+                currPageIndex = 1;
+                this.litCurrPage.Text = "1";
+            }
+            currPageIndex = currPageIndex - 1;
 
             PagedDataSource objPds1 = new PagedDataSource();
             objPds1.DataSource = ds.Tables[0].DefaultView;
