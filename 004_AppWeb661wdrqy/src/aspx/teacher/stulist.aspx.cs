@@ -170,7 +170,7 @@ public partial class admin_TeacherList : BasePage
             userType = ViewState["userType"].ToString();
         }
 
-        this.getTeacherList(getSqlWhereLevel(),userType);
+        this.getTeacherList(getSqlWhereLevel(), getSearchWord(), userType);
         Session["page"] = this.litCurrPage.Text;
     }
 
@@ -188,7 +188,7 @@ public partial class admin_TeacherList : BasePage
         {
             userType = ViewState["userType"].ToString();
         }
-        this.getTeacherList(getSqlWhereLevel(), userType);
+        this.getTeacherList(getSqlWhereLevel(), getSearchWord(), userType);
         Session["page"] = this.litCurrPage.Text;
     }
 
@@ -207,7 +207,7 @@ public partial class admin_TeacherList : BasePage
             userType = ViewState["userType"].ToString();
         }
        
-        this.getTeacherList(getSqlWhereLevel(), userType);
+        this.getTeacherList(getSqlWhereLevel(), getSearchWord(), userType);
         this.Session["page"] = this.litCurrPage.Text;
     }
 
@@ -226,7 +226,7 @@ public partial class admin_TeacherList : BasePage
             userType = ViewState["userType"].ToString();
         }
 
-        this.getTeacherList(getSqlWhereLevel(), userType);
+        this.getTeacherList(getSqlWhereLevel(), getSearchWord(), userType);
         this.Session["page"] = this.litCurrPage.Text;
     }
 
@@ -237,6 +237,12 @@ public partial class admin_TeacherList : BasePage
     /// <param name="e"></param>
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
+        int goPage;
+        if (!int.TryParse(this.txtCurrPage.Value.Trim(), out goPage))
+        {
+            this.txtCurrPage.Value = this.litCurrPage.Text;
+            return;
+        }
         this.litCurrPage.Text = this.txtCurrPage.Value.Trim();
         string userType = "";
         if (ViewState["userType"] != null)
@@ -244,7 +250,7 @@ public partial class admin_TeacherList : BasePage
             userType = ViewState["userType"].ToString();
         }
 
-        this.getTeacherList(getSqlWhereLevel(), userType);
+        this.getTeacherList(getSqlWhereLevel(), getSearchWord(), userType);
         this.Session["page"] = this.litCurrPage.Text;
     }
 
@@ -265,6 +271,12 @@ public partial class admin_TeacherList : BasePage
             }
         }
         return sqlWhere;
+    }
+
+    private string getSearchWord()
+    {
+        string word = this.txtSearchWord.Text.Trim();
+        return (word != "" && word != "请输入关键字") ? word : "";
     }
 
     /// <summary>
@@ -343,7 +355,7 @@ public partial class admin_TeacherList : BasePage
         }
         else if (status=="1")
         {
-            this.getTeacherList("  and (AuditLevel='1' or AuditLevel='2') ", SearchWord, userType);
+            this.getTeacherList(" and (AuditLevel!='0' or AuditLevel is NULL)", SearchWord, userType);
         }
     }
    
@@ -366,7 +378,7 @@ public partial class admin_TeacherList : BasePage
     {
         ViewState["userType"] = "4";
         litCurrPage.Text = "1";
-        this.getTeacherList("", "4");
+        this.getTeacherList(getSqlWhereLevel(), "", "4");
     }
     /// <summary>
     /// 查询按钮根据所在院系按钮划分事件
@@ -378,6 +390,6 @@ public partial class admin_TeacherList : BasePage
         ViewState["userType"] = "2";
         litCurrPage.Text = "1";
 
-        this.getTeacherList("", "2");
+        this.getTeacherList(getSqlWhereLevel(), "", "2");
     }
 }
