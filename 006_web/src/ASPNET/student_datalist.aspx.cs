@@ -21,7 +21,7 @@ public partial class student_datalist : BasePage
     private string truncateTable = string.Empty;
     protected string htmltable = string.Empty;
     protected string deuserid = string.Empty;
-    protected static string infoType = string.Empty;
+    protected string infoType = string.Empty;
     protected string displaycolum = "";
 
     /// <summary>
@@ -57,6 +57,10 @@ public partial class student_datalist : BasePage
             htmltable = table;
             infoType = "1";
             this.InitData("", "", infoType);
+        }
+        else
+        {
+            infoType = hidinfoType.Value;
         }
     }
 
@@ -136,7 +140,7 @@ public partial class student_datalist : BasePage
                 if (hezhicount > 0)
                 {
                     Button1.Attributes.Add("style", "display:block;float:left;");
-                    addBtn.Attributes.Add("style", "display:blockfloat:left;");
+                    addBtn.Attributes.Add("style", "display:block;float:left;");
                 }
             }
             else
@@ -225,7 +229,7 @@ public partial class student_datalist : BasePage
              Permission = user.UserID.ToString();
         }
         string finalTable = string.Empty;
-        if (!string.IsNullOrEmpty(Orderwhere))
+        if (!string.IsNullOrEmpty(Orderwhere) && IsSafeOrder(Orderwhere))
         {
               finalTable = table +"@" + table +"." +Orderwhere;
               tableZiduan =Orderwhere;
@@ -305,7 +309,7 @@ public partial class student_datalist : BasePage
             pageCount = int.Parse(Utils.getConfigValue("pageSize"));
             txtPageSize.Text = pageCount.ToString();
         }
-        if (Session["Resolution"] != null && Session["Resolution"].ToString() != "" && int.Parse(Session["Resolution"].ToString()) < 700)
+        if (string.IsNullOrEmpty(allOr) && Session["Resolution"] != null && Session["Resolution"].ToString() != "" && int.Parse(Session["Resolution"].ToString()) < 700)
         {
             pageCount = 15;
         }
@@ -445,8 +449,8 @@ public partial class student_datalist : BasePage
             string UserName = string.Empty;
             try
             {
-                xuhaoids = objPDS.Rows[i]["序号"].ToString();
-                UserName = objPDS.Rows[i]["审核类型"].ToString();
+                xuhaoids = HttpUtility.HtmlEncode(objPDS.Rows[i]["序号"].ToString());
+                UserName = HttpUtility.HtmlEncode(objPDS.Rows[i]["审核类型"].ToString());
             }
             catch (Exception ex) { }
             if (infoType == "0")
@@ -457,17 +461,17 @@ public partial class student_datalist : BasePage
             {
                 if (infoType == "0" && i == 0 && flag != false)
                 {
-                    objSB.Append("<tr SHLX='" + UserName + "' name='" + objPDS.Rows[i]["录入人"].ToString() + "'  style='display:none;text-align:center;' id='" + xuhaoids + "' >");
+                    objSB.Append("<tr SHLX='" + UserName + "' name='" + HttpUtility.HtmlEncode(objPDS.Rows[i]["录入人"].ToString()) + "'  style='display:none;text-align:center;' id='" + xuhaoids + "' >");
                 }
                 else
                 {
-                    objSB.Append("<tr SHLX='" + UserName + "' name='" + objPDS.Rows[i]["录入人"].ToString() + "'  style='text-align:center;' id='" + xuhaoids + "' >");
+                    objSB.Append("<tr SHLX='" + UserName + "' name='" + HttpUtility.HtmlEncode(objPDS.Rows[i]["录入人"].ToString()) + "'  style='text-align:center;' id='" + xuhaoids + "' >");
                 }
 
             }
             else
             {
-                objSB.Append("<tr  SHLX='" + UserName + "' style='text-align:center;' id='" + xuhaoids + "' name='" + objPDS.Rows[i]["录入人"].ToString() + "'>");
+                objSB.Append("<tr  SHLX='" + UserName + "' style='text-align:center;' id='" + xuhaoids + "' name='" + HttpUtility.HtmlEncode(objPDS.Rows[i]["录入人"].ToString()) + "'>");
             }
 
             if (flag == true && i != 0) objSB.Append("<td align='center'> <input type=\"checkbox\" name=\"selectbox\" value=\"" + xuhaoids + "\">" + i + "</td>");
@@ -503,11 +507,11 @@ public partial class student_datalist : BasePage
                         if (!flag) k = i + 1;
                         if (objPDS.Columns[j].ColumnName != "角色" && objPDS.Columns[j].ColumnName != "编号")
                         {
-                            objSB.Append("<td align='center' title='" + (objPDS.Rows[i][j].ToString().Replace("'", "‘")) + "' " + farge + ">");
+                            objSB.Append("<td align='center' title='" + HttpUtility.HtmlEncode(objPDS.Rows[i][j].ToString().Replace("'", "‘")) + "' " + farge + ">");
                             objSB.Append("<div>" +
                                "<span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + (k) + "】的 " + ((objPDS.Columns[j].ColumnName)) + " 值为：'})\" style=\"cursor:pointer\">" +
-                               (title1) + "</span><div  class='highslide-maincontent'>" +
-                               (objPDS.Rows[i][j].ToString()) +
+                               HttpUtility.HtmlEncode(title1) + "</span><div  class='highslide-maincontent'>" +
+                               HttpUtility.HtmlEncode(objPDS.Rows[i][j].ToString()) +
                                "</div> </div></td>");
                         }
                     }
@@ -624,6 +628,13 @@ public partial class student_datalist : BasePage
             return;
         }
         string url = tablename;
+        string extension = Path.GetExtension(FileImport.FileName).ToLower();
+        if (extension != ".xls" && extension != ".xlsx" && extension != ".xlsm")
+        {
+            InitData("", "", infoType);
+            base.alert("请上传正确Excel表!");
+            return;
+        }
         FileImport.SaveAs(fileName);
         string sheetName = string.Empty;
         System.Data.DataTable dt = new System.Data.DataTable();
@@ -656,6 +667,7 @@ public partial class student_datalist : BasePage
                         {
                             InitData("", "", infoType);
                             base.alert("该表已经存在数据!");
+                            File.Delete(fileName);
                             return;
                         }
                     }
@@ -672,6 +684,8 @@ public partial class student_datalist : BasePage
                 {
                     InitData("", "", infoType);
                     base.alert("该表受保护，请取消受保护权限!");
+                    File.Delete(fileName);
+                    return;
                 }
 
 
@@ -695,6 +709,7 @@ public partial class student_datalist : BasePage
                 {
                     InitData("", "", infoType);
                     base.alert("请上传正确Excel表!");
+                    File.Delete(fileName);
                     return;
                 }
             }
@@ -756,6 +771,7 @@ public partial class student_datalist : BasePage
         }
         else
         {
+            File.Delete(fileName);
             base.alert("请上传正确Excel表!");
         }
     }
@@ -834,7 +850,9 @@ public partial class student_datalist : BasePage
     }
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        this.litCurrPage.Text = this.txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(this.txtCurrPage.Value.Trim(), out page)) return;
+        this.litCurrPage.Text = page.ToString();
         string name = Hid_name.Value;
         string Pai = Hid_Paixu.Value;
         if (!string.IsNullOrEmpty(name) && !string.IsNullOrEmpty(Pai))
@@ -1089,7 +1107,7 @@ public partial class student_datalist : BasePage
         catch (Exception err)
         {
             InitData("", "", infoType);
-            base.alert(err.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\\\"));
+            base.alert(err.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\""));
             return;
         }
     }
@@ -1150,14 +1168,18 @@ public partial class student_datalist : BasePage
             if (arrayEx.Count > 0 && biaodanname != "A7-6-1招生汇总表")
                 ExcelHelper.ExportExcelData(path, filenamea, arrayEx, filenames);
             WinZipHelper.ZipFile(saveFileDirectory, saveFileDirectory + "Down.zip");
+            this.Response.Clear();
             this.Response.ContentType = "application/x-zip-compressed";
             this.Response.AddHeader("Content-Disposition", "attachment;filename=" + schoolname + "_ExcelFiles.zip");
             string saveFileName = saveFileDirectory + "Down.zip";
             this.Response.TransmitFile(saveFileName);
+            this.Response.Flush();
+            this.Response.SuppressContent = true;
+            HttpContext.Current.ApplicationInstance.CompleteRequest();
         }
         catch (Exception err)
         {
-            base.alert(err.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\\\"));
+            base.alert(err.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\""));
             return;
         }
     }
