@@ -89,6 +89,10 @@ public class student_PermissionListMX : BasePage
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (IsPostBack && hidinfoType.Value == "0")
+        {
+            infoType = "0";
+        }
         if (!IsPostBack)
         {
             LANBEREX.DORTELOR.DA.GetEditPermissionDA getEdit = new LANBEREX.DORTELOR.DA.GetEditPermissionDA();
@@ -140,7 +144,7 @@ public class student_PermissionListMX : BasePage
         LANBEREX.DORTELOR.BL.DA_BaseManagerBL currentyear = new LANBEREX.DORTELOR.BL.DA_BaseManagerBL();
         string currentYear = currentyear.Get_CurrentInfo().currentYear;
 
-        string tableName = Request.Params["table"];
+        string tableName = Request.Params["table"].Replace("'", "").Replace("--", "");
         LANBEREX.DORTELOR.DA.DA_BaseManagerDA formdesigin = new LANBEREX.DORTELOR.DA.DA_BaseManagerDA();
         DataSet dtformdesigin = formdesigin.Get_DaForminfobytablename(tableName);
 
@@ -297,7 +301,7 @@ public class student_PermissionListMX : BasePage
         #endregion
         #region 测试
         string sqlw = string.Empty;
-        if (!(string.IsNullOrEmpty(Orderwhere)))
+        if (!(string.IsNullOrEmpty(Orderwhere)) && IsSafeOrder(Orderwhere))
         {
             sqlw = tableName + "@" + tableName + "." + Orderwhere;
             tableZiduan = Orderwhere;
@@ -367,7 +371,7 @@ public class student_PermissionListMX : BasePage
             _allrecord = table.Rows.Count;
         }
         else
-            if (!string.IsNullOrEmpty(txtPageSize.Text))
+            if (!string.IsNullOrEmpty(txtPageSize.Text) && int.TryParse(txtPageSize.Text, out _allrecord) && _allrecord > 0)
             {
                 _allrecord = int.Parse(txtPageSize.Text);
             }
@@ -378,7 +382,7 @@ public class student_PermissionListMX : BasePage
                 txtPageSize.Text = _allrecord.ToString();
             }
 
-        if (this.Session["Resolution"] != null && this.Session["Resolution"].ToString() != "" && int.Parse(this.Session["Resolution"].ToString()) < 700)
+        if (string.IsNullOrEmpty(allOr) && this.Session["Resolution"] != null && this.Session["Resolution"].ToString() != "" && int.Parse(this.Session["Resolution"].ToString()) < 700)
         {
             _allrecord = 15;
         }
@@ -648,7 +652,7 @@ public class student_PermissionListMX : BasePage
                     }
                     if (dt2.Columns[j].ColumnName != "角色" && dt2.Columns[j].ColumnName != "编号")
                     {
-                        _html.Append("<td align='center' title='" + dt2.Rows[i][j].ToString().Replace("'", "‘") + "' " + styleHtml + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + shuxuhao + "】的 " + dt2.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + strtext + "</span><div  class='highslide-maincontent'>" + dt2.Rows[i][j].ToString() + "</div> </div></td>");
+                        _html.Append("<td align='center' title='" + HttpUtility.HtmlEncode(dt2.Rows[i][j].ToString().Replace("'", "‘")) + "' " + styleHtml + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + shuxuhao + "】的 " + dt2.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + HttpUtility.HtmlEncode(strtext) + "</span><div  class='highslide-maincontent'>" + HttpUtility.HtmlEncode(dt2.Rows[i][j].ToString()) + "</div> </div></td>");
                     }
                 }
             }
@@ -801,7 +805,7 @@ public class student_PermissionListMX : BasePage
 
         string m_strFilePath = path + FileImport.FileName.ToLower();
 
-        if (string.IsNullOrEmpty(FileImport.FileName))
+        if (string.IsNullOrEmpty(FileImport.FileName) || (Path.GetExtension(m_strFilePath) != ".xls" && Path.GetExtension(m_strFilePath) != ".xlsx" && Path.GetExtension(m_strFilePath) != ".xlsm"))
         {
             MessageBox.Show(this, "请上传正确Excel表", AlertType.Warning, "SaveCallBack");
         }
@@ -851,6 +855,7 @@ public class student_PermissionListMX : BasePage
                             if (dscountTable != null && dscountTable.Tables[0].Rows.Count > 0 && dscountTable.Tables[0].Rows[0]["录入人"].ToString() != username)
                             {
                                 MessageBox.Show(this, "该表已经存在数据", AlertType.Warning, "SaveCallBack");
+                                File.Delete(m_strFilePath);
                                 return;
                             }
                         }
@@ -860,6 +865,7 @@ public class student_PermissionListMX : BasePage
                     catch (Exception)
                     {
                         MessageBox.Show(this, "请上传正确Excel表", AlertType.Warning, "SaveCallBack");
+                        File.Delete(m_strFilePath);
                         return;
                     }
 
@@ -882,6 +888,7 @@ public class student_PermissionListMX : BasePage
                     catch (Exception)
                     {
                         MessageBox.Show(this, "请上传正确Excel表", AlertType.Warning, "SaveCallBack");
+                        File.Delete(m_strFilePath);
                         return;
                     }
 
@@ -940,6 +947,7 @@ public class student_PermissionListMX : BasePage
             else
             {
                 MessageBox.Show(this, "请上传正确Excel表", AlertType.Warning, "SaveCallBack");
+                File.Delete(m_strFilePath);
                 return;
             }
         }
@@ -1040,7 +1048,9 @@ public class student_PermissionListMX : BasePage
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
 
-        litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(txtCurrPage.Value.Trim(), out page)) return;
+        litCurrPage.Text = page.ToString();
         string Hid_nameStr = Hid_name.Value;
         string Hid_PaixuStr = Hid_Paixu.Value;
 
@@ -1062,7 +1072,7 @@ public class student_PermissionListMX : BasePage
     protected void DelAllBtn_Click(object sender, EventArgs e)
     {
         Users user = this.getUser();
-        string tablename = Request.Params["table"];
+        string tablename = Request.Params["table"].Replace("'", "").Replace("--", "");
         string where = " and [录入人]='" + user.UserID.ToString() + "' and [学校代码]=(select top(1)CurrentSchoolID from 当前学校) and [学年]=(select top(1)CurrentYear from 当前学校)";
         string type = this.hidinfoType.Value;
         if (type == "0")
@@ -1327,7 +1337,7 @@ public class student_PermissionListMX : BasePage
         }
         catch (Exception ex)
         {
-            base.alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\\\"));
+            base.alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
     }
 
@@ -1411,17 +1421,21 @@ public class student_PermissionListMX : BasePage
             }
             WinZipHelper.ZipFile(path, path + "Down.zip");
 
+            Response.Clear();
             Response.ContentType = "application/x-zip-compressed";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + yearadmin0 + "_ExcelFiles.zip");
 
             string filepath = path + "Down.zip";
             Response.TransmitFile(filepath);
+            Response.Flush();
+            Response.SuppressContent = true;
+            Context.ApplicationInstance.CompleteRequest();
 
 
         }
         catch (Exception ex)
         {
-            base.alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\\\"));
+            base.alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
     }
 

@@ -55,7 +55,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePageMethods="true" />
-        <h3><%= biaomingcheng %> (<%= htmlyear %>)</h3>
+        <h3><%= Server.HtmlEncode(biaomingcheng) %> (<%= Server.HtmlEncode(htmlyear) %>)</h3>
         <p><a href="error/PermissionListMX.aspx?year=<%= Server.UrlEncode(htmlyear) %>&amp;table=<%= Server.UrlEncode(htmltable) %>">错误信息列表</a></p>
         <p><asp:Button ID="addBtn" runat="server" Text="添加" OnClick="addBtn_Click" />
             <input type="button" id="Button1" runat="server" value="复制添加" onclick="copyChecked()" />

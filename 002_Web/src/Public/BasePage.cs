@@ -142,6 +142,20 @@ public class BasePage : System.Web.UI.Page
         return r.Success;
     }
 
+    protected static bool IsSafeOrder(string order)
+    {
+        int pos = order.LastIndexOf(' ');
+        if (pos <= 0) return false;
+        string dir = order.Substring(pos + 1).ToLower();
+        string name = order.Substring(0, pos);
+        if ((dir != "asc" && dir != "desc") || name.Contains("--") || name.Contains("/*")) return false;
+        foreach (char c in name)
+        {
+            if (char.IsWhiteSpace(c) || "'\";,()[]".IndexOf(c) >= 0) return false;
+        }
+        return true;
+    }
+
     protected void GoLogin()
     {
         StringBuilder phtml = new StringBuilder();
