@@ -116,7 +116,7 @@ public partial class student_error_PermissionListMX : BasePage
         }
 
         string sqlwhere = string.Empty;
-        if (!string.IsNullOrEmpty(Orderwhere))
+        if (!string.IsNullOrEmpty(Orderwhere) && IsSafeOrder(Orderwhere))
         {
             sqlwhere = table + "@" + table + "." + Orderwhere;
             tableZiduan = Orderwhere;
@@ -194,7 +194,7 @@ public partial class student_error_PermissionListMX : BasePage
         }
 
 
-        if (this.Session["Resolution"] != null && this.Session["Resolution"].ToString() != "" && int.Parse(this.Session["Resolution"].ToString()) < 700)
+        if (string.IsNullOrEmpty(allOr) && this.Session["Resolution"] != null && this.Session["Resolution"].ToString() != "" && int.Parse(this.Session["Resolution"].ToString()) < 700)
         {
             pageSize = 15;
         }
@@ -448,7 +448,7 @@ public partial class student_error_PermissionListMX : BasePage
 
             if (isUserField && ia != 0)
             {
-                htmlContainer.Append("<td align='center'> " + editID + "</td>");
+                htmlContainer.Append("<td align='center'> " + editID.Replace("_Lin", "") + "</td>");
             }
             else if (isUserField)
             {
@@ -507,7 +507,7 @@ public partial class student_error_PermissionListMX : BasePage
 
                         if (newDt.Columns[j].ColumnName != "角色" && newDt.Columns[j].ColumnName != "编号")
                         {
-                            htmlContainer.Append("<td align='center' title='" + newDt.Rows[ia][j].ToString().Replace("'", "‘") + "' " + warningstyle + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + order + "】的 " + newDt.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + tddata + "</span><div  class='highslide-maincontent'>" + newDt.Rows[ia][j].ToString() + "</div> </div></td>");
+                            htmlContainer.Append("<td align='center' title='" + System.Web.HttpUtility.HtmlEncode(newDt.Rows[ia][j].ToString().Replace("'", "‘")) + "' " + warningstyle + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + order + "】的 " + newDt.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + System.Web.HttpUtility.HtmlEncode(tddata) + "</span><div  class='highslide-maincontent'>" + System.Web.HttpUtility.HtmlEncode(newDt.Rows[ia][j].ToString()) + "</div> </div></td>");
                         }
 
 
@@ -516,7 +516,7 @@ public partial class student_error_PermissionListMX : BasePage
                             if (!string.IsNullOrEmpty(editID))
                             {
 
-                                string other = "../DA_InfoCollect.aspx?year=" + year + "&table=" + table + "&id=" + editID + "&url=PermissionListMX.aspx";
+                                string other = "../DA_InfoCollect.aspx?year=" + System.Web.HttpUtility.HtmlAttributeEncode(year) + "&table=" + System.Web.HttpUtility.HtmlAttributeEncode(table) + "&id=" + editID + "&url=PermissionListMX.aspx";
                                 htmlContainer.Append("<td align='center' clss='action'><a href='" + other + "&&flag=view' target=\"mainFrame\" data-id='" + editID + "' name='view'>查看</a>|<a href='" + other + "&&flag=update'  data-id='" + editID + "' target=\"mainFrame\" name='eidt'>编辑</a>|<a href='javascript:void(0);' onclick=\"ondelete('" + editID + "')\" data-id='" + editID + "' name='delete' target=\"mainFrame\">删除</a></td>");
                             }
                             else
@@ -696,7 +696,9 @@ public partial class student_error_PermissionListMX : BasePage
     //跳页
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(txtCurrPage.Value.Trim(), out page)) return;
+        litCurrPage.Text = page.ToString();
 
         string sortName = Hid_name.Value;
         string sortAct = Hid_Paixu.Value;
@@ -930,7 +932,7 @@ public partial class student_error_PermissionListMX : BasePage
         }
         catch (Exception ex)
         {
-            alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\\\"));
+            alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\""));
 
         }
     }
@@ -991,14 +993,18 @@ public partial class student_error_PermissionListMX : BasePage
             }
 
             WinZipHelper.ZipFile(outpath, outpath + "Down.zip");
+            Response.Clear();
             Response.ContentType = "application/x-zip-compressed";
             Response.AddHeader("Content-Disposition", "attachment;filename=" + currentYearID + "_ExcelFiles.zip");
             string fileDir2 = outpath + "Down.zip";
             Response.TransmitFile(fileDir2);
+            Response.Flush();
+            Response.SuppressContent = true;
+            Context.ApplicationInstance.CompleteRequest();
         }
         catch (Exception ex)
         {
-            alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\\\"));
+            alert(ex.Message.Replace("\r\n", "").Replace("\r", "").Replace("\n", "").Replace("\\", "\\\\").Replace("\"", "\\\""));
 
         }
     }

@@ -21,7 +21,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePageMethods="true" />
-        <h3><%= biaomingcheng %> (<%= htmlyear %>) 导入产生的错误信息列表</h3>
+        <h3><%= Server.HtmlEncode(biaomingcheng) %> (<%= Server.HtmlEncode(htmlyear) %>) 导入产生的错误信息列表</h3>
         <p><a href="../PermissionListMX.aspx?year=<%= Server.UrlEncode(htmlyear) %>&amp;table=<%= Server.UrlEncode(htmltable) %>">正常信息列表</a>
             <asp:Button ID="addBtn" runat="server" Text="添加" OnClick="addBtn_Click" />
             <asp:Button ID="DelAllBtn" runat="server" Text="全部删除" OnClick="DelAllBtn_Click" OnClientClick="return confirm('确定删除全部错误信息?');" />
