@@ -91,7 +91,10 @@ public partial class student_DA_InfoCollect : BasePage
         }
         if (!SubmitTemplateForm())
             return false;
-        Response.Redirect(Request["url"] + "?year=" + Server.UrlEncode(Request["year"]) + "&table=" + Server.UrlEncode(Request["table"]));
+        string target = Request["url"];
+        if (string.IsNullOrEmpty(target) || !Uri.IsWellFormedUriString(target, UriKind.Relative) || target.StartsWith("//") || target.StartsWith("/\\") || target.StartsWith("\\"))
+            target = "datalist.aspx";
+        Response.Redirect(target + "?year=" + Server.UrlEncode(Request["year"]) + "&table=" + Server.UrlEncode(Request["table"]));
         return true;
     }
 
@@ -103,7 +106,7 @@ public partial class student_DA_InfoCollect : BasePage
         if (dt.Rows.Count > 0)
         {           
             string tableTitle = dt.Rows[0]["编号"].ToString() + " " + dt.Rows[0]["软件显示表单名称"].ToString();
-            string DataReported_Link = "<a href=\"datalist.aspx?year=" + year + "&table=" + table + "\" class='asty'>["+Request.Params["year"]+"年]数据填报</a>&gt;&gt;<a href=\"#\"  class='asty'> " + tableTitle.ToString() + "</a>";
+            string DataReported_Link = "<a href=\"datalist.aspx?year=" + Server.UrlEncode(year) + "&table=" + Server.UrlEncode(table) + "\" class='asty'>["+Server.HtmlEncode(Request.Params["year"])+"年]数据填报</a>&gt;&gt;<a href=\"#\"  class='asty'> " + tableTitle.ToString() + "</a>";
             formHtml = formHtml.Replace("{$Template_Link$}", DataReported_Link);
             formHtml = formHtml.Replace("{$Template_Tittle$}", tableTitle);
             Users user = getUser();
@@ -121,8 +124,8 @@ public partial class student_DA_InfoCollect : BasePage
                 formHtml = formHtml.Replace("{$Erjiyuanxi$}", "");
                 formHtml = formHtml.Replace("{$username$}", "");
             }
-            formHtml = formHtml.Replace("{$tableName$}", table);
-            formHtml = formHtml.Replace("{$tablehidurl$}", "datalist.aspx?year=" + Request.Params["year"] + "&table=" + Request["table"].ToString());
+            formHtml = formHtml.Replace("{$tableName$}", Server.HtmlEncode(table));
+            formHtml = formHtml.Replace("{$tablehidurl$}", "datalist.aspx?year=" + Server.UrlEncode(Request.Params["year"]) + "&table=" + Server.UrlEncode(Request["table"].ToString()));
             
             
             //在页面加载时，设置表类型
