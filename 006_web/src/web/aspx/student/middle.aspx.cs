@@ -104,7 +104,9 @@ public partial class aspx_student_middle : BasePage
     }
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        this.litCurrPage.Text = this.txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(this.txtCurrPage.Value.Trim(), out page)) return;
+        this.litCurrPage.Text = page.ToString();
         loaddata();
     }
 }
