@@ -125,7 +125,7 @@ public partial class student_Default : BasePage
                 if (count > 0)
                 {
                     Button1.Attributes.Add("style", "display:block;float:left;");
-                    addBtn.Attributes.Add("style", "display:blockfloat:left;");
+                    addBtn.Attributes.Add("style", "display:block;float:left;");
                 }
             }
             else
@@ -445,11 +445,11 @@ public partial class student_Default : BasePage
                         }
                         if (newData.Columns[i].ColumnName != "角色" && newData.Columns[i].ColumnName != "编号")
                         {
-                            sbBody.Append("<td align='center' title='" + newData.Rows[l][i].ToString().Replace("'", "‘") + "' " + warningClass + "><div>"
+                            sbBody.Append("<td align='center' title='" + Server.HtmlEncode(newData.Rows[l][i].ToString()).Replace("'", "‘") + "' " + warningClass + "><div>"
                                 + "<span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + xuhaoshow + "】的 " + newData.Columns[i].ColumnName + " 值为：'})\" style=\"cursor:pointer\">"
-                                + cellValue
+                                + Server.HtmlEncode(cellValue)
                                 + "</span>"
-                                + "<div  class='highslide-maincontent'>" + newData.Rows[l][i].ToString() + "</div> </div></td>");
+                                + "<div  class='highslide-maincontent'>" + Server.HtmlEncode(newData.Rows[l][i].ToString()) + "</div> </div></td>");
                         }
 
                     }
