@@ -77,7 +77,17 @@ public partial class teacher_DA_TwoDepartment_Batch : BasePage
             return;
         }
         DA_BaseManagerBL _da = new DA_BaseManagerBL();
-        DataTable dt = ExcelHelper.Import(path);
+        DataTable dt;
+        try
+        {
+            dt = ExcelHelper.Import(path);
+        }
+        catch (Exception ex)
+        {
+            File.Delete(path);
+            base.alert(ex.Message.ToString());
+            return;
+        }
         string noTeacher = "";
         for (int i = 0; i < dt.Rows.Count; i++)
         {
@@ -111,6 +121,7 @@ public partial class teacher_DA_TwoDepartment_Batch : BasePage
         strTableName += DateTime.Now.Hour.ToString();
         strTableName += DateTime.Now.Minute.ToString();
         strTableName += DateTime.Now.Second.ToString();
+        strTableName += Guid.NewGuid().ToString("N");
         strTableName += ".xls";
         return strTableName;
     }
