@@ -82,7 +82,7 @@ public partial class teacher_DataManager : BasePage
     {
         string database = System.Configuration.ConfigurationManager.AppSettings["SysDataBase"];
         string bakFilePath =System.Configuration.ConfigurationManager.AppSettings["BackupPath"];
-        string bakRemark = System.DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss") + ".bak";
+        string bakRemark = System.DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".bak";
         BDBackUpDA bak = new BDBackUpDA();
         LANBEREX.DORTELOR.Entity.Result resut = bak.BackUpDB(bakFilePath, database, bakRemark);
         if (!resut.Success)
@@ -97,9 +97,26 @@ public partial class teacher_DataManager : BasePage
     }
     protected void ClearBtn_Click(object sender, EventArgs e)
     {
-        BackUpBtn_Click(null, null);
+        string database = System.Configuration.ConfigurationManager.AppSettings["SysDataBase"];
+        string bakFilePath = System.Configuration.ConfigurationManager.AppSettings["BackupPath"];
+        string bakRemark = System.DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".bak";
         BDBackUpDA bak = new BDBackUpDA();
+        LANBEREX.DORTELOR.Entity.Result bakResut = bak.BackUpDB(bakFilePath, database, bakRemark);
+        if (!bakResut.Success)
+        {
+            base.alert("设置错误：" + bakResut.Message.ToString().Replace("\r", "").Replace("\n", ""));
+            return;
+        }
+        getBakFile();
         LANBEREX.DORTELOR.Entity.Result resut = bak.ClearDB();
+        if (!resut.Success)
+        {
+            base.alert("执行错误：" + resut.Message.ToString().Replace("\r", "").Replace("\n", ""));
+        }
+        else
+        {
+            base.alert("文件备份成功! 文件路径：" + bakFilePath.Replace("\\", "/") + bakRemark);
+        }
     }
     protected void RestoreBtn_Click(object sender, EventArgs e)
     {
@@ -145,12 +162,13 @@ public partial class teacher_DataManager : BasePage
         {
             string database = System.Configuration.ConfigurationManager.AppSettings["SysDataBase"];
             string bakFilePath = System.Configuration.ConfigurationManager.AppSettings["BackupPath"];
-            string bakRemark = System.DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss") + ".bak";
+            string bakRemark = System.DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".bak";
             BDBackUpDA bak = new BDBackUpDA();
             LANBEREX.DORTELOR.Entity.Result resut = bak.BackUpDB(bakFilePath, database, bakRemark);
             if (!resut.Success)
             {
                 this.CheckBox1.Checked = false;
+                Application["autobackup"] = "false";
                 base.alert("设置错误：" + resut.Message.ToString().Replace("\r", "").Replace("\n", ""));
             }
             else
