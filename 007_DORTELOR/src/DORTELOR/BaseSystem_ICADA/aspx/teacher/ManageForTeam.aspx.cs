@@ -99,9 +99,9 @@ public partial class aspx_teacher_ManageForTeam : BasePage
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-
+            alert(ex.Message);
         }
     }
     protected void btnNextPage_Click(object sender, EventArgs e)
@@ -130,7 +130,9 @@ public partial class aspx_teacher_ManageForTeam : BasePage
     }
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(txtCurrPage.Value.Trim(), out page)) return;
+        litCurrPage.Text = page.ToString();
         getTeamByTeacher();
     }
     protected void link_Click(object sender, EventArgs e)
