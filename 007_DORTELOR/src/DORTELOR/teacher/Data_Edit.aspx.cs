@@ -155,9 +155,9 @@ public partial class teacher_Data_Edit : BasePage
             formHtml = formHtml.Replace("{$dataID$}", shenheshujuID);
         }
 
-        formHtml = formHtml.Replace("{$tableName$}", table);
+        formHtml = formHtml.Replace("{$tableName$}", Server.HtmlEncode(table));
 
-        formHtml = formHtml.Replace("{$tablehidurl$}", "Data_LookFor.aspx?year=" + Request.Params["year"] + "&table=" + Request["table"].ToString() + "&pageIndex=1");
+        formHtml = formHtml.Replace("{$tablehidurl$}", "Data_LookFor.aspx?year=" + HttpUtility.HtmlAttributeEncode(Request.Params["year"]) + "&table=" + HttpUtility.HtmlAttributeEncode(Request["table"].ToString()) + "&pageIndex=1");
 
         this.role = new GetEditPermissionDA().getTableTypebyTableName(this.table);
         formHtml = formHtml.Replace("{$tableName$}", role);
