@@ -70,8 +70,7 @@ public partial class teacher_QueryTeacher : BasePage
             }
             #endregion
             sb.Append(" <div class=\"tab-list fillb\">");
-            sb.Append("<table id='datalist'>");
-            sb.Append("<table><thead>");
+            sb.Append("<table id='datalist'><thead>");
            
             sb.Append("<tr>");
             #region 如果为校内专任教师 则将 EXCEL必填片区删除
@@ -177,7 +176,7 @@ public partial class teacher_QueryTeacher : BasePage
                                 conten = conten.Substring(0, sh) + "...";
                             }
                         }
-                        sb.Append("<td title='" + table[k].Data.Rows[i][j].ToString().Trim() + "'>" + conten + "</td>");
+                        sb.Append("<td title='" + HttpUtility.HtmlEncode(table[k].Data.Rows[i][j].ToString().Trim()) + "'>" + HttpUtility.HtmlEncode(conten) + "</td>");
                     }
                 }
                 sb.Append("</tr>");
