@@ -38,9 +38,10 @@ public partial class teacher_notbaseinfo : BasePage
             string message = ds.Tables[0].Rows[k]["message"].ToString();
 
             DataSet erro = new TemplateDA().getErrorSource(Sqls);
+            sb.Append(xh + " " + tableName + "  错误信息：" + message);
+            int start = sb.Length;
             try
             {
-                sb.Append(xh + " " + tableName + "  错误信息：" + message);
                 sb.Append(" <div class=\"tab-list\"> <table id='datalist'>");
                 sb.Append(" <thead><tr>");
 
@@ -71,7 +72,7 @@ public partial class teacher_notbaseinfo : BasePage
                                     string columnWidth = new LANBEREX.DORTELOR.DA.GetEditPermissionDA().getTableWidthbyTableName("UserWidth", tableName);
                                     if (!string.IsNullOrEmpty(columnWidth))
                                     {
-                                        columnMean = "min-width:150px;";
+                                        columnMean = "min-width:" + columnWidth + "px;";
                                     }
                                 }
                                 else
@@ -131,7 +132,7 @@ public partial class teacher_notbaseinfo : BasePage
                                     conten = conten.Substring(0, sh) + "...";
                                 }
                             }
-                            sb.Append("<td title='" + erro.Tables[0].Rows[i][j].ToString().Trim() + "'>" + conten + "</td>");
+                            sb.Append("<td title='" + HttpUtility.HtmlEncode(erro.Tables[0].Rows[i][j].ToString().Trim()) + "'>" + HttpUtility.HtmlEncode(conten) + "</td>");
                         }
                     }
                     sb.Append("</tr>");
@@ -140,6 +141,9 @@ public partial class teacher_notbaseinfo : BasePage
             }
             catch (Exception ee)
             { 
+                sb.Length = start;
+                sb.Append("<br/><br/>");
+                LogManager.GetLogger(typeof(teacher_notbaseinfo)).Error(tableName, ee);
             
             }
         }
