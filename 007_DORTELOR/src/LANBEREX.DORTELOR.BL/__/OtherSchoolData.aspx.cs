@@ -37,7 +37,7 @@ public partial class teacher_OtherSchoolData : System.Web.UI.Page
                     string[] dir = Directory.GetDirectories(levelPath);    //得到该目录下的所有目录
                     for (int i = 0; i < dir.Length; i++)
                     {
-                        json.Append("{ id:'" + dir[i].Replace("\\", "\\\\") + "',\tname:'" + dir[i].Substring(dir[i].LastIndexOf("\\") + 1) + "',\tisParent:true}");
+                        json.Append("{ id:'" + dir[i].Replace("\\", "\\\\").Replace("'", "\\'") + "',\tname:'" + dir[i].Substring(dir[i].LastIndexOf("\\") + 1).Replace("'", "\\'") + "',\tisParent:true}");
                         if (dir.Length - 1 != i)
                         {
                             json.Append(",");
@@ -50,7 +50,7 @@ public partial class teacher_OtherSchoolData : System.Web.UI.Page
                     }
                     for (int i = 0; i < files.Length; i++)
                     {
-                        json.Append("{ id:'" + files[i].Replace("\\", "\\\\") + "',\tname:'" + files[i].Replace("\\", "\\\\") + "',\tisParent:false}");//仅获取目录中所有文件列表
+                        json.Append("{ id:'" + files[i].Replace("\\", "\\\\").Replace("'", "\\'") + "',\tname:'" + files[i].Replace("\\", "\\\\").Replace("'", "\\'") + "',\tisParent:false}");//仅获取目录中所有文件列表
                         if (files.Length - 1 != i)
                         {
                             json.Append(",");
@@ -132,7 +132,7 @@ public partial class teacher_OtherSchoolData : System.Web.UI.Page
     public void alert(string msg)
     {
         this.Page.ClientScript.RegisterStartupScript(
-            this.GetType(), "", "<script>alert('" + msg + "');</script>");
+            this.GetType(), "", "<script>alert('" + HttpUtility.JavaScriptStringEncode(msg) + "');</script>");
     }
     #endregion
 }
