@@ -29,6 +29,12 @@ public partial class teacher_Data_Search : BasePage
                 string cmd = CommonTent.RequestForm("cmd");
                 string ID = CommonTent.RequestForm("ID");
 
+                Users au = base.getUser();
+                if (au == null || au.LoginName != "admin")
+                {
+                    Response.End();
+                    return;
+                }
                 if (cmd == "add")
                 {
                     //delete
@@ -131,7 +137,9 @@ public partial class teacher_Data_Search : BasePage
             int index = 0;
             if (litCurrPage.Text != "")
             {
-                index = Convert.ToInt32(litCurrPage.Text) - 1;
+                int goPage;
+                if (int.TryParse(litCurrPage.Text, out goPage) && goPage > 0)
+                    index = goPage - 1;
             }
             Session["pageIndex"] = index + 1;
 
@@ -159,7 +167,7 @@ public partial class teacher_Data_Search : BasePage
             }
 
 
-            repForm.DataSource = ds;
+            repForm.DataSource = objPage;
             repForm.DataBind();
         }
     }
@@ -279,11 +287,11 @@ public partial class teacher_Data_Search : BasePage
                     string homeUsers2 = "";
                     for (int i = 0; i < d13.Tables[0].Rows.Count; i++)
                     {
-                        homeUsers2 += d13.Tables[0].Rows[i]["UserName"].ToString() + "(" + d13.Tables[0].Rows[i]["LoginName"].ToString() + ")；";
+                        homeUsers2 += HttpUtility.HtmlEncode(d13.Tables[0].Rows[i]["UserName"].ToString()) + "(" + HttpUtility.HtmlEncode(d13.Tables[0].Rows[i]["LoginName"].ToString()) + ")；";
                     }
                     HyperLinkapplyok2.Attributes.Add("onclick", "return hs.htmlExpand(this, { headingText: '应填用户数 表单编号:" + m_id + " ',align: 'center' })");
                     HtmlGenericControl lhp = (HtmlGenericControl)e.Item.FindControl("Label4Content");
-                    lhp.InnerHtml = homeUsers2 + "<a id=\"repForm_LinkButton4_" + Numi + "\" href=\"javascript: __doPostBack('repForm$ctl" + Numi.ToString("00") + "$LinkButton4', '')\">下载</a>";
+                    lhp.InnerHtml = homeUsers2 + "<a id=\"repForm_LinkButton4_" + Numi + "\" href=\"javascript: __doPostBack('" + HyperLinkapplyok.UniqueID + "', '')\">下载</a>";
                 }
 
 
@@ -307,12 +315,12 @@ public partial class teacher_Data_Search : BasePage
                     string homeUsers2 = "";
                     for (int i = 0; i < homeUsers.Tables[0].Rows.Count; i++)
                     {
-                        homeUsers2 += "填写数据量:[" + homeUsers.Tables[0].Rows[i]["cou"].ToString() + "] " + homeUsers.Tables[0].Rows[i]["UserName"].ToString() + "(" + homeUsers.Tables[0].Rows[i]["LoginName"].ToString() + ")；";
+                        homeUsers2 += "填写数据量:[" + homeUsers.Tables[0].Rows[i]["cou"].ToString() + "] " + HttpUtility.HtmlEncode(homeUsers.Tables[0].Rows[i]["UserName"].ToString()) + "(" + HttpUtility.HtmlEncode(homeUsers.Tables[0].Rows[i]["LoginName"].ToString()) + ")；";
                     }
                     HyperLinkeditok2.Attributes.Add("onclick", "return hs.htmlExpand(this, { headingText: '填写用户数 表单编号:" + m_id + "',align: 'center' })");
                     HtmlGenericControl lhp = (HtmlGenericControl)e.Item.FindControl("Label5Content");
 
-                    lhp.InnerHtml = homeUsers2 + " <a id=\"repForm_LinkButton5_" + Numi + "\" href=\"javascript: __doPostBack('repForm$ctl" + Numi.ToString("00") + "$LinkButton5', '')\">下载</a>";
+                    lhp.InnerHtml = homeUsers2 + " <a id=\"repForm_LinkButton5_" + Numi + "\" href=\"javascript: __doPostBack('" + HyperLinkeditok.UniqueID + "', '')\">下载</a>";
                 }
 
                 editno2.Attributes.Add("style", "color:#000");
@@ -343,12 +351,12 @@ public partial class teacher_Data_Search : BasePage
                     string homeUsers4 = "";
                     for (int i = 0; i < homeUsers3.Tables[0].Rows.Count; i++)
                     {
-                        homeUsers4 += homeUsers3.Tables[0].Rows[i]["UserName"].ToString() + "(" + homeUsers3.Tables[0].Rows[i]["LoginName"].ToString() + ")；";
+                        homeUsers4 += HttpUtility.HtmlEncode(homeUsers3.Tables[0].Rows[i]["UserName"].ToString()) + "(" + HttpUtility.HtmlEncode(homeUsers3.Tables[0].Rows[i]["LoginName"].ToString()) + ")；";
                     }
                     editno2.Attributes.Add("onclick", "return hs.htmlExpand(this, { headingText: '未填用户数 表单编号:" + m_id + "',align: 'center' })");
                     HtmlGenericControl lhp = (HtmlGenericControl)e.Item.FindControl("Label6Content");
 
-                    lhp.InnerHtml = homeUsers4 + " <a id=\"repForm_LinkButton6_" + Numi + "\" href=\"javascript: __doPostBack('repForm$ctl" + Numi.ToString("00") + "$LinkButton6', '')\">下载</a>";
+                    lhp.InnerHtml = homeUsers4 + " <a id=\"repForm_LinkButton6_" + Numi + "\" href=\"javascript: __doPostBack('" + LinkButton6.UniqueID + "', '')\">下载</a>";
                 }
                 Numi++;
             }
@@ -461,7 +469,7 @@ public partial class teacher_Data_Search : BasePage
                             g1 = d13.Tables[0].Rows.Count;
                         }
                     }
-                    if (sSN.ToString().Contains("," + m_id))
+                    if (("," + sSN.ToString()).Contains("," + m_id + ","))
                     {
                         applyok += g1;
                     }
@@ -480,7 +488,7 @@ public partial class teacher_Data_Search : BasePage
                             g2 = homeUsers.Tables[0].Rows.Count;
                         }
                     }
-                    if (sSN.ToString().Contains("," + m_id))
+                    if (("," + sSN.ToString()).Contains("," + m_id + ","))
                     {
                         editok += g2;
                     }
@@ -489,7 +497,7 @@ public partial class teacher_Data_Search : BasePage
                     #region 未填
                     DataSet homeUsers3 = new DA_BaseManagerDA().getTableNoEdit(d13, homeUsers);
                     int c = homeUsers3.Tables[0].Rows.Count;
-                    if (sSN.ToString().Contains("," + m_id))
+                    if (("," + sSN.ToString()).Contains("," + m_id + ","))
                     {
                         noedit += c;
                     }
@@ -653,5 +661,5 @@ public partial class teacher_Data_Search : BasePage
             ExcelHelper.ExportByWeb(ds.Tables[0], "", _stradd + ".xls");
         }
     }
-    static StringBuilder sSN = new StringBuilder();
+    StringBuilder sSN = new StringBuilder();
 }
