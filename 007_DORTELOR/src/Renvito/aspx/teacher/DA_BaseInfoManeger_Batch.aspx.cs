@@ -84,7 +84,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
         }
         catch (Exception ex)
         {
-            alert(ex.Message);
+            alert(ex.Message.Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
     }
     public void Page_Init(string type)
@@ -149,6 +149,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
     #region 参数
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        string tpath = string.Empty;
         try
         {
             string result = string.Empty;
@@ -158,7 +159,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                 alert("请选择文件!");
                 return;
             }
-            string tpath = Server.MapPath("../") + "UpLoad/";
+            tpath = Server.MapPath("../") + "UpLoad/";
             if (!Directory.Exists(tpath))
             {
                 Directory.CreateDirectory(tpath);
@@ -180,7 +181,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                 }
                 catch (Exception ex)
                 {
-                    alert(ex.Message.ToString());
+                    alert(ex.Message.Replace("\\", "\\\\").Replace("\"", "\\\""));
                     return;
                 }
                 DA_BaseManagerBL basebll = new DA_BaseManagerBL();
@@ -219,7 +220,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                                 if (author != null)
                                 {
                                     new DA_BaseManagerDA().ImportUserInfo(_username, _loginname, int.Parse(_roleid).ToString(), _phone, _organByid, _email,_mypage);
-                                    strmsg.Append(_username + ",");
+                                    strmsg.Append(_loginname + ",");
                                 }
                                 else
                                 {
@@ -253,6 +254,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                         else
                         {
                             MessageBox.Show(this, "数据导入成功");
+                            File.Delete(tpath);
                             return;
                         }
                         #endregion
@@ -303,7 +305,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                                 try
                                 {
                                     new DA_BaseManagerDA().ImportSHUserInfo(_username, _loginname, _third_audit_state, _organByid, _roleid);//结果
-                                    strmsg.Append(_username + ",");
+                                    strmsg.Append(_loginname + ",");
                                 }
                                 catch (Exception ex)
                                 {
@@ -336,10 +338,13 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
                         else
                         {
                             MessageBox.Show(this, "数据导入成功");
+                            File.Delete(tpath);
                             return;
                         }
                         #endregion
                     }
+                    File.Delete(tpath);
+                    return;
                     #endregion
                 }
                 #region 导入其他
@@ -417,7 +422,11 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
         }
         catch (Exception ex)
         {
-            MessageBox.Show(this, "模板错误请检查模板");
+            if (File.Exists(tpath))
+            {
+                File.Delete(tpath);
+            }
+            MessageBox.Show(this, "模板错误请检查模板-" + ex.Message);
 
         }
     }
@@ -430,7 +439,7 @@ public partial class teacher_DA_BaseInfoManeger_Batch : BasePage
         execlname += System.DateTime.Now.Hour.ToString();
         execlname += System.DateTime.Now.Minute.ToString();
         execlname += System.DateTime.Now.Second.ToString();
-        execlname += ".xls";
+        execlname += Guid.NewGuid().ToString("N") + ".xls";
         return execlname;
     }
     protected void btnClearData_Click(object sender, EventArgs e)
