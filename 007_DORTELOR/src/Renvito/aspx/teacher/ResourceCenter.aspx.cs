@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using LANBEREX.DORTELOR.BL;
 using LANBEREX.DORTELOR.DA;
@@ -39,7 +40,31 @@ public partial class teacher_ResourceCenter : BasePage
             alert("请选择资源");
             return;
         }
-        Result r = new ResourceDA().dels(ids);
+        int userID = getUser().UserID;
+        List<string> idList = new List<string>();
+        foreach (string s in ids.Split(','))
+        {
+            int id;
+            if (int.TryParse(s.Trim(), out id))
+            {
+                idList.Add(id.ToString());
+            }
+        }
+        List<string> ownIds = new List<string>();
+        if (idList.Count > 0)
+        {
+            DataSet ds = new ResourceBL().GetResource(" and Author=" + userID + " and ResourceID in (" + string.Join(",", idList.ToArray()) + ")", userID);
+            foreach (DataRow row in ds.Tables[0].Rows)
+            {
+                ownIds.Add(Convert.ToInt32(row["ResourceID"]).ToString());
+            }
+        }
+        if (ownIds.Count == 0)
+        {
+            alert("请选择资源");
+            return;
+        }
+        Result r = new ResourceDA().dels(string.Join(",", ownIds.ToArray()));
         alert(r.Success ? "删除成功" : "删除失败," + r.Message);
         LoadInfo();
     }
