@@ -79,6 +79,7 @@ public partial class aspx_teacher_CreateMoreStu :BasePage
         }
         catch (Exception)
         {
+            hit.Text = "* 批量创建学生失败，请检查起始编号和结束编号";
         }
 
     }
