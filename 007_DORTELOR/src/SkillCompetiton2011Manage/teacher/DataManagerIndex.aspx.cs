@@ -30,7 +30,7 @@ public partial class teacher_DataManagerIndex : BasePage
                     case "innit":
                         string dataname = System.Configuration.ConfigurationManager.AppSettings["SysDataBase"];
                         string backup = System.Configuration.ConfigurationManager.AppSettings["BackupPath"];
-                        string backupName = System.DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss") + ".bak";
+                        string backupName = System.DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss") + ".bak";
                         BDBackUpDA da = new BDBackUpDA();
                         da.BackUpDB(backup, dataname, backupName);
                         da.ClearDB();
