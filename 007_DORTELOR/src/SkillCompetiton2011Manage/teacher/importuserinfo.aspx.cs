@@ -73,7 +73,17 @@ public partial class teacher_importuserinfo : BasePage
         LANBEREX.DORTELOR.BL.DA_BaseManagerBL admin = new LANBEREX.DORTELOR.BL.DA_BaseManagerBL();    //当前操作管理员可以管理的权限范围
 
 
-        DataTable dt = ExcelHelper.Import(FtpPath);
+        DataTable dt;
+        try
+        {
+            dt = ExcelHelper.Import(FtpPath);
+        }
+        catch (Exception ex)
+        {
+            File.Delete(FtpPath);
+            alert(ex.Message.ToString());
+            return;
+        }
         int i = 1;
         StringBuilder sbsuccessuserinfo = new StringBuilder();
         StringBuilder sbstugong = new StringBuilder();
@@ -240,6 +250,7 @@ public partial class teacher_importuserinfo : BasePage
         xlName += DateTime.Now.Hour.ToString();
         xlName += DateTime.Now.Minute.ToString();
         xlName += DateTime.Now.Second.ToString();
+        xlName += Guid.NewGuid().ToString("N");
         xlName += ".xls";
         return xlName;
     }
