@@ -38,8 +38,16 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
     /// 基础管理表的表名
     /// </summary>
     protected string ttablename = string.Empty;
-    public static string infoType = string.Empty;
-    public static DataTable dataDelte = new DataTable();
+    public static string infoType
+    {
+        get { object v = HttpContext.Current.Session["LookFor_infoType"]; return v == null ? string.Empty : v.ToString(); }
+        set { HttpContext.Current.Session["LookFor_infoType"] = value; }
+    }
+    public static DataTable dataDelte
+    {
+        get { DataTable v = HttpContext.Current.Session["LookFor_dataDelte"] as DataTable; return v ?? new DataTable(); }
+        set { HttpContext.Current.Session["LookFor_dataDelte"] = value; }
+    }
 
     /// <summary>
     /// Page_Load
@@ -59,7 +67,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                     switch (flag)
                     {
                         case "batchdelete":
-                            deuserid = CommonTent.RequestForm("deuserid");
+                            deuserid = getUser().UserID.ToString();
                             GetEditPermissionDA deletegetEditPermissionDA = new GetEditPermissionDA();
                             string deletetableName = CommonTent.RequestForm("TableName");
                             //批量删除
@@ -99,7 +107,9 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                                 }
                             }
 
-                            Response.Write(true);
+                            Users shUser = getUser();
+                            bool shOk = !shdidArr.Contains("_Lin") && (shUser.AuditLevel == UserLevelEnum.FirstLevel || shUser.AuditLevel == UserLevelEnum.SecondLevel) && (!string.IsNullOrEmpty(shUser.DepName) || (!string.IsNullOrEmpty(shUser.ErJiYuanxi) && shUser.ErJiYuanxi != "admin"));
+                            Response.Write(shOk);
                             Response.End();
                             break;
                         case "getlist":
@@ -793,7 +803,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                                 }
                                 if (tempData.Columns[j].ColumnName != "角色" && tempData.Columns[j].ColumnName != "编号")
                                 {
-                                    sbtest.Append("<td align='center' title='" + tempData.Rows[i][j].ToString().Replace("'", "‘") + "' " + cusues + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + selectint + "】的 " + tempData.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + strk + "</span><div  class='highslide-maincontent'>" + tempData.Rows[i][j].ToString() + "</div> </div></td>");
+                                    sbtest.Append("<td align='center' title='" + HttpUtility.HtmlEncode(tempData.Rows[i][j].ToString().Replace("'", "‘")) + "' " + cusues + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + selectint + "】的 " + tempData.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + HttpUtility.HtmlEncode(strk) + "</span><div  class='highslide-maincontent'>" + HttpUtility.HtmlEncode(tempData.Rows[i][j].ToString()) + "</div> </div></td>");
                                 }
                             }
                         }
@@ -976,7 +986,9 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
     /// <param name="e"></param>
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(txtCurrPage.Value.Trim(), out page)) return;
+        litCurrPage.Text = page.ToString();
         string orderString = Hid_name.Value;
         string shunxu = Hid_Paixu.Value;
         if (!string.IsNullOrEmpty(orderString) && !string.IsNullOrEmpty(shunxu))
@@ -1423,7 +1435,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
             System.IO.Directory.CreateDirectory(path);
         }
         string path1 = path + FileImport.FileName.ToLower();
-        if (String.IsNullOrEmpty(FileImport.FileName))
+        if (String.IsNullOrEmpty(FileImport.FileName) || (System.IO.Path.GetExtension(path1) != ".xls" && System.IO.Path.GetExtension(path1) != ".xlsx" && System.IO.Path.GetExtension(path1) != ".xlsm"))
         {
             base.alert("请上传正确Excel表!");
             return;
@@ -1476,6 +1488,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                             if (dsTable.Tables[0].Rows[0]["录入人"].ToString() != depid)//录入人与当前表第一条数据的录入人相同才能导入
                             {
                                 base.alert("该表已经存在数据!");
+                                System.IO.File.Delete(path1);
                                 return;
                             }
                         }
@@ -1494,6 +1507,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                 catch (System.Exception ex)
                 {
                     base.alert(ex.Message.ToString());
+                    System.IO.File.Delete(path1);
                     return;
                 }
             }
@@ -1533,6 +1547,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                 catch (System.Exception ex)
                 {
                     base.alert(ex.Message);
+                    System.IO.File.Delete(path1);
                     return;
                 }
             }
@@ -1592,6 +1607,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
         else
         {
             base.alert("请上传正确Excel表!");
+            System.IO.File.Delete(path1);
             return;
         }
     }
@@ -1995,7 +2011,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                         }
                         if (tempData.Columns[j].ColumnName != "角色" && tempData.Columns[j].ColumnName != "编号")
                         {
-                            sbtest.Append("<td align='center' title='" + tempData.Rows[i][j].ToString().Replace("'", "‘") + "' " + cusues + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + selectint + "】的 " + tempData.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + strk + "</span><div  class='highslide-maincontent'>" + tempData.Rows[i][j].ToString() + "</div> </div></td>");
+                            sbtest.Append("<td align='center' title='" + HttpUtility.HtmlEncode(tempData.Rows[i][j].ToString().Replace("'", "‘")) + "' " + cusues + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + selectint + "】的 " + tempData.Columns[j].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + HttpUtility.HtmlEncode(strk) + "</span><div  class='highslide-maincontent'>" + HttpUtility.HtmlEncode(tempData.Rows[i][j].ToString()) + "</div> </div></td>");
                         }
                     }
                 }
