@@ -118,7 +118,15 @@ public partial class teacher_DA_TwoDepartment : BasePage
     }
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        this.litCurrPage.Text = this.txtCurrPage.Value.Trim();
+        int page;
+        int lastPage;
+        int.TryParse(this.endPage.Text, out lastPage);
+        if (!int.TryParse(this.txtCurrPage.Value.Trim(), out page) || page < 1 || page > lastPage)
+        {
+            this.txtCurrPage.Value = this.litCurrPage.Text;
+            return;
+        }
+        this.litCurrPage.Text = page.ToString();
         this.Get_ManagerList();
     }
 
@@ -148,6 +156,8 @@ public partial class teacher_DA_TwoDepartment : BasePage
     }
     protected void BtnSearch_Click(object sender, EventArgs e)
     {
+        this.litCurrPage.Text = "1";
+        this.txtCurrPage.Value = this.litCurrPage.Text;
         this.Get_ManagerList();
     }
 
