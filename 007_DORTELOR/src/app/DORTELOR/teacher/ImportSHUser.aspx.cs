@@ -57,6 +57,8 @@ public partial class teacher_ImportSHUser : BasePage
 
         DA_BaseManagerBL manger = new DA_BaseManagerBL();
 
+        try
+        {
         DataTable Dtable = ExcelHelper.Import(strPath);
         string msg = "";
         if (Dtable.Rows.Count > 0)
@@ -95,7 +97,11 @@ public partial class teacher_ImportSHUser : BasePage
         {
             base.alert("请先维护审核人员信息!");
         }
+        }
+        finally
+        {
         System.IO.File.Delete(strPath);
+        }
 
     }
     private string Get_ExeclName()
@@ -107,7 +113,7 @@ public partial class teacher_ImportSHUser : BasePage
         excelName = excelName + System.DateTime.Now.Hour.ToString();
         excelName = excelName + System.DateTime.Now.Minute.ToString();
         excelName = excelName + System.DateTime.Now.Second.ToString();
-        excelName = excelName + ".xls";
+        excelName = excelName + "_" + Guid.NewGuid().ToString("N") + ".xls";
         return excelName;
     }
    
