@@ -513,7 +513,7 @@ public partial class teacher_DA_ManagerInfo_Add : BasePage
                 }
                 catch (Exception error)
                 {
-                    alert(error.Message);
+                    val = error.Message;
                 }
                 break;
             #endregion 2
@@ -551,7 +551,7 @@ public partial class teacher_DA_ManagerInfo_Add : BasePage
                 }
                 catch (Exception error)
                 {
-                    alert(error.Message);
+                    val = error.Message;
                 }
                 break;
             #endregion 3
