@@ -84,9 +84,9 @@ public class teacher_AdmeasurePurview : BasePage, System.Web.SessionState.IRequi
             }
 
             if (i % 2 == 0) {
-                strb.Append("<tr class=\"s-hover\" id='" + ds.Rows[id]["角色"].ToString() + "_" + ds.Rows[id]["userid"].ToString() + "'><td>" + ds.Rows[id]["职务"].ToString() + "</td><td>" + ds.Rows[id]["username"].ToString() + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[id]["userid"].ToString() + ", " + ds.Rows[id]["角色"].ToString() + ")'</td></tr>");
+                strb.Append("<tr class=\"s-hover\" id='" + ds.Rows[id]["角色"].ToString() + "_" + ds.Rows[id]["userid"].ToString() + "'><td>" + ds.Rows[id]["职务"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(ds.Rows[id]["username"].ToString()) + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[id]["userid"].ToString() + ", " + ds.Rows[id]["角色"].ToString() + ")'</td></tr>");
             } else {
-                strb.Append("<tr id='" + ds.Rows[id]["角色"].ToString() + "_" + ds.Rows[id]["userid"].ToString() + "'><td>" + ds.Rows[id]["职务"].ToString() + "</td><td>" + ds.Rows[id]["username"].ToString() + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[id]["userid"].ToString() + ", " + ds.Rows[id]["角色"].ToString() + ")'</td></tr>");
+                strb.Append("<tr id='" + ds.Rows[id]["角色"].ToString() + "_" + ds.Rows[id]["userid"].ToString() + "'><td>" + ds.Rows[id]["职务"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(ds.Rows[id]["username"].ToString()) + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[id]["userid"].ToString() + ", " + ds.Rows[id]["角色"].ToString() + ")'</td></tr>");
             }
 
             i++;
@@ -110,9 +110,9 @@ public class teacher_AdmeasurePurview : BasePage, System.Web.SessionState.IRequi
             }
 
             if (id % 2 == 0) {
-                strb.Append("<tr class=\"s-hover\" id='" + ds.Rows[i]["角色"].ToString() + "_" + ds.Rows[i]["userid"].ToString() + "'><td>" + ds.Rows[i]["职务"].ToString() + "</td><td>" + ds.Rows[i]["username"].ToString() + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[i]["userid"].ToString() + ", " + ds.Rows[i]["角色"].ToString() + ")'</td></tr>");
+                strb.Append("<tr class=\"s-hover\" id='" + ds.Rows[i]["角色"].ToString() + "_" + ds.Rows[i]["userid"].ToString() + "'><td>" + ds.Rows[i]["职务"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(ds.Rows[i]["username"].ToString()) + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[i]["userid"].ToString() + ", " + ds.Rows[i]["角色"].ToString() + ")'</td></tr>");
             } else {
-                strb.Append("<tr id='" + ds.Rows[i]["角色"].ToString() + "_" + ds.Rows[i]["userid"].ToString() + "'><td>" + ds.Rows[i]["职务"].ToString() + "</td><td>" + ds.Rows[i]["username"].ToString() + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[i]["userid"].ToString() + ", " + ds.Rows[i]["角色"].ToString() + ")'</td></tr>");
+                strb.Append("<tr id='" + ds.Rows[i]["角色"].ToString() + "_" + ds.Rows[i]["userid"].ToString() + "'><td>" + ds.Rows[i]["职务"].ToString() + "</td><td>" + HttpUtility.HtmlEncode(ds.Rows[i]["username"].ToString()) + "</td><td><input id='Button2' type='button' value='删除' class='buyi_button01' onclick='delRole(" + ds.Rows[i]["userid"].ToString() + ", " + ds.Rows[i]["角色"].ToString() + ")'</td></tr>");
             }
 
             id++;
