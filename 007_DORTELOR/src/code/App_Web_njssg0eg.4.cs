@@ -250,7 +250,12 @@ public class teacher_DA_BaseInfoManeger : BasePage, System.Web.SessionState.IReq
     }
 
     protected void btnGoPage_Click(object sender, EventArgs e) {
-        litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        if (!int.TryParse(txtCurrPage.Value.Trim(), out page)) {
+            txtCurrPage.Value = litCurrPage.Text;
+            return;
+        }
+        litCurrPage.Text = page.ToString();
         Get_ManagerList();
     }
 
@@ -278,7 +283,11 @@ public class teacher_DA_BaseInfoManeger : BasePage, System.Web.SessionState.IReq
         }
     }
 
-    protected void BtnSearch_Click(object sender, EventArgs e) { Get_ManagerList(); }
+    protected void BtnSearch_Click(object sender, EventArgs e) {
+        litCurrPage.Text = "1";
+        txtCurrPage.Value = litCurrPage.Text;
+        Get_ManagerList();
+    }
 
     protected void repBaseCode_ItemDataBound(object sender, RepeaterItemEventArgs e) {
         HiddenField hdPersonID = e.Item.FindControl("hFild") as HiddenField;
