@@ -89,7 +89,7 @@ public class aspx_teacher_StudentInfo : BasePage, System.Web.SessionState.IRequi
             ddlAllTeam.SelectedValue = user.TeamID.ToString();
             hidLoginname.Value = user.LoginName;
             hidTeam.Value = user.TeamID.ToString();
-            hidPwd.Value = user.LoginPassWord;
+            hidPwd.Value = string.Empty;
         }
     }
 
@@ -101,7 +101,7 @@ public class aspx_teacher_StudentInfo : BasePage, System.Web.SessionState.IRequi
             user.LoginName = txtLoginId.Text.Trim();
             user.UserName = txtRealname.Text.Trim();
             user.UserNo = txtSchoolNo.Text.Trim();
-            user.LoginPassWord = hidPwd.Value;
+            user.LoginPassWord = new UserBL().GetByLoginName(user.LoginName).LoginPassWord;
             UserTypeEnum id = new UserTypeEnum();
             int tid = int.Parse(ddlUserType.SelectedValue);
             switch (tid)
@@ -146,6 +146,7 @@ public class aspx_teacher_StudentInfo : BasePage, System.Web.SessionState.IRequi
         }
         catch (Exception)
         {
+            alert("学生信息修改失败");
         }
     }
     protected void btnReset_Click(object sender, EventArgs e)
@@ -171,7 +172,7 @@ public class aspx_teacher_StudentInfo : BasePage, System.Web.SessionState.IRequi
         }
         catch (Exception)
         {
-
+            alert("密码重置失败");
         }
     }
 }
