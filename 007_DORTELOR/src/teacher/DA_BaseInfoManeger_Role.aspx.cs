@@ -42,6 +42,7 @@ public partial class teacher_DA_BaseInfoManeger_Role : BasePage
     {
 
         #region 角色excel上传
+        string path = "";
         try
         {
             if (fu_Files.FileName.Trim() == "")
@@ -55,7 +56,13 @@ public partial class teacher_DA_BaseInfoManeger_Role : BasePage
                 Directory.CreateDirectory(Server.MapPath("../UpLoad"));
             }
             #endregion
-            string path = Server.MapPath("../UpLoad") + "/" + fu_Files.FileName;
+            string ext = Path.GetExtension(fu_Files.FileName).ToLower();
+            if (ext != ".xls" && ext != ".xlsx")
+            {
+                alert("请上传Excel文件!");
+                return;
+            }
+            path = Server.MapPath("../UpLoad") + "/" + Guid.NewGuid().ToString("N") + ext;
             fu_Files.SaveAs(path);
             #region 数据导入
             DataTable dt = ExcelHelper.Import(path);
@@ -115,6 +122,13 @@ public partial class teacher_DA_BaseInfoManeger_Role : BasePage
         catch (Exception ex)
         {
             MessageBox.Show(this, "请检查模板是否正确");
+        }
+        finally
+        {
+            if (!string.IsNullOrEmpty(path) && File.Exists(path))
+            {
+                File.Delete(path);
+            }
         }
         #endregion
     }
