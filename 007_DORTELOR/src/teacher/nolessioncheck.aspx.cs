@@ -7,7 +7,8 @@ using System.Data.SqlClient;
 using LANBEREX.DORTELOR.BL;
 public partial class teacher_nolessioncheck : System.Web.UI.Page
 {
-    protected static DataSet datalist =new DataSet();
+    protected DataSet datalist =new DataSet();
+    private const string NoLessionCheckSql = "select ID,课程代码,课程名称,所属专业代码,所属专业名称,专业方向代码,专业方向名称,课程类型,课程属性,课程性质 from View_nolessioncheck where xnzy=0 and xnjk=0 and xwjz=0 and xwjk=0";
     protected string htmlvalue = string.Empty;
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -15,7 +16,7 @@ public partial class teacher_nolessioncheck : System.Web.UI.Page
         { 
             #region
             StringBuilder str = new StringBuilder();
-            string strsql = "select ID,课程代码,课程名称,所属专业代码,所属专业名称,专业方向代码,专业方向名称,课程类型,课程属性,课程性质 from View_nolessioncheck where xnzy=0 and xnjk=0 and xwjz=0 and xwjk=0";
+            string strsql = NoLessionCheckSql;
             DataSet ds = new LANBEREX.DORTELOR.DA.TemplateDA().getErrorSource(strsql);
             try
             {
@@ -28,7 +29,7 @@ public partial class teacher_nolessioncheck : System.Web.UI.Page
                     for (int i = 0; i < ds.Tables[0].Columns.Count; i++)
                     {
                         string Colums = ds.Tables[0].Columns[i].ColumnName;
-                        str.Append("<th>" + Colums + "</th>"); //参考代码对应的输出控制
+                        str.Append("<th>" + Server.HtmlEncode(Colums) + "</th>"); //参考代码对应的输出控制
                     }
                     str.Append("</tr> </thead>");//添加结束标签</thead>
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -60,7 +61,7 @@ public partial class teacher_nolessioncheck : System.Web.UI.Page
                                         cols = cols.Substring(0, lehs) + "...";
                                     }
                                 }
-                                str.Append("<td title='" + ds.Tables[0].Rows[i][j].ToString().Trim() + "'>" + cols + "</td>");//对应数据绑定
+                                str.Append("<td title=\"" + Server.HtmlEncode(ds.Tables[0].Rows[i][j].ToString().Trim()) + "\">" + Server.HtmlEncode(cols) + "</td>");//对应数据绑定
                             }
                         }
                         str.Append("</tr>");
@@ -70,7 +71,10 @@ public partial class teacher_nolessioncheck : System.Web.UI.Page
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                str.Length = 0;
+                ClientScript.RegisterStartupScript(GetType(), "loaderror", "alert('数据加载失败');", true);
+            }
             htmlvalue = str.ToString();
             if (!string.IsNullOrEmpty(htmlvalue))
             { zwsj.Attributes.Add("style", "display:none;"); }//隐藏无数据
@@ -82,12 +86,13 @@ public partial class teacher_nolessioncheck : System.Web.UI.Page
     {
         try
         {
-            if (datalist.Tables[0].Rows.Count > 0 && datalist.Tables[0] != null)
+            datalist = new LANBEREX.DORTELOR.DA.TemplateDA().getErrorSource(NoLessionCheckSql);
+            if (datalist.Tables.Count > 0 && datalist.Tables[0].Rows.Count > 0)
             {
                 ExcelHelper.ExportByWeb(datalist.Tables[0], "", "授课信息表未开课程.xls");
             }
         }
         catch (Exception)
-        { }
+        { throw; }
     }
 }
