@@ -134,7 +134,14 @@ public partial class aspx_teacher_stulist : BasePage
     /// <param name="e"></param>
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        litCurrPage.Text = txtCurrPage.Value.Trim();
+        int page;
+        int lastPage;
+        int.TryParse(endPage.Text, out lastPage);
+        if (int.TryParse(txtCurrPage.Value.Trim(), out page) && page >= 1 && page <= lastPage)
+        {
+            litCurrPage.Text = page.ToString();
+        }
+        txtCurrPage.Value = litCurrPage.Text;
         LoadInfo();
     }
 
