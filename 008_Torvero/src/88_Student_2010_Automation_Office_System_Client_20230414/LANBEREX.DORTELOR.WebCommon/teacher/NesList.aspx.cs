@@ -23,7 +23,7 @@ public partial class teacher_NesList : BasePage
             if (CommonTent.IsAjaxRequest())
             {
                 var cmd = CommonTent.RequestForm("cmd");
-                if (cmd == "delete")
+                if (cmd == "delete" && !(getUser() != null && getUser().UserType == UserTypeEnum.Student))
                 {
                     var id = CommonTent.RequestForm("ID");
                     new BulletinDAL().Delete(int.Parse(id));
