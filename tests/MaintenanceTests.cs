@@ -253,6 +253,8 @@ namespace DORTELOR.Tests
             Assert.Contains("sql脚本执行成功!", c.Html);
             Assert.Equal(2, Count("select * from 升级表"));
             Assert.Single(Directory.GetFiles(Path.Combine(site.WebDir, "Upload/sql"), "*_.sql"));
+            c.PostBackFile("/teacher/Shengji.aspx", new Dictionary<string, string> { { "btnSave", "升级" } }, "fuSql", "broken.sql", Encoding.UTF8.GetBytes("insert into 没有的表 (名称) values (N'x')\r\n"));
+            Assert.Contains("sql脚本执行失败!", c.Html);
         }
 
         [Fact]

@@ -19,7 +19,7 @@ public partial class teacher_Shengji : System.Web.UI.Page
     private static string DataBase = string.Empty;
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || string.IsNullOrEmpty(UserIP))
         {
             var conStr =LANBEREX.DORTELOR.Entity.MyConfig.ConnectionString;
             if (!string.IsNullOrEmpty(conStr))
@@ -63,7 +63,13 @@ public partial class teacher_Shengji : System.Web.UI.Page
         process.StartInfo.Arguments = string.Format("-U {0} -P {1} -S {2} -i {3} -d {4}", QuoteArg(UserID), QuoteArg(PassWord), QuoteArg(UserIP), QuoteArg(pathSql), QuoteArg(DataBase));
         process.Start();
         process.WaitForExit();
+        var exitCode = process.ExitCode;
         process.Close();
+        if (exitCode != 0)
+        {
+            Response.Write("<script>alert('sql脚本执行失败!');</script>");
+            return;
+        }
      
         Response.Write("<script>alert('sql脚本执行成功!');</script>");
     }
