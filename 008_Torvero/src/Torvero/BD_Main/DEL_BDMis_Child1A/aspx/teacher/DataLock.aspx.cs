@@ -53,13 +53,14 @@ public partial class teacher_DataLock : BasePage
     protected void btnSave_Click(object sender, EventArgs e)
     {
         CurrentSchool csInfo=null ;
+        DateTime stopTime;
         if (string.IsNullOrEmpty(txtTime.Text.Trim()))
         {
             csInfo = new CurrentSchool();
             csInfo.currentSchoolID = this.txtID.Text.Trim();
             csInfo.PrestopTime = "";
         }
-        else if (DateTime.Compare(DateTime.Now, DateTime.Parse(txtTime.Text)) < 0)
+        else if (DateTime.TryParse(txtTime.Text, out stopTime) && DateTime.Compare(DateTime.Now, stopTime) < 0)
         {
             csInfo = new CurrentSchool();
             csInfo.currentSchoolID = this.txtID.Text.Trim();
@@ -97,13 +98,14 @@ public partial class teacher_DataLock : BasePage
     protected void btnTime_Click(object sender, EventArgs e)
     {
         CurrentSchool csInfo = null;
+        DateTime stopTime;
         if (string.IsNullOrEmpty(txtTime.Text.Trim()))
         {
             csInfo = new CurrentSchool();
             csInfo.currentSchoolID = this.txtID.Text.Trim();
             csInfo.PrestopTime = txtTime.Text.Trim();
         }
-        else if (DateTime.Compare(DateTime.Now, DateTime.Parse(txtTime.Text)) < 0)
+        else if (DateTime.TryParse(txtTime.Text, out stopTime) && DateTime.Compare(DateTime.Now, stopTime) < 0)
         {
             csInfo = new CurrentSchool();
             csInfo.currentSchoolID = this.txtID.Text.Trim();
