@@ -14,7 +14,7 @@ public partial class teacher_Forms : System.Web.UI.Page
     {
         if (!IsPostBack)
         {
-            this.txtPageIndex.Value = Request.Params["pageIndex"].ToString();
+            this.txtPageIndex.Value = Convert.ToString(Request.Params["pageIndex"]);
             loadData();
         }
     }
