@@ -148,7 +148,15 @@ public partial class teacher_FormsManage : System.Web.UI.Page
     /// <param name="e"></param>
     protected void btnGoPage_Click(object sender, EventArgs e)
     {
-        this.litCurrPage.Text = this.txtCurrPage.Value.Trim();
+        int goPage;
+        if (int.TryParse(this.txtCurrPage.Value.Trim(), out goPage))
+        {
+            this.litCurrPage.Text = goPage.ToString();
+        }
+        else
+        {
+            this.txtCurrPage.Value = this.litCurrPage.Text;
+        }
         Get_ManagerList();
     }
 
