@@ -22,8 +22,16 @@ public partial class teacher_error_Data_LookFor : BasePage
     protected string biaomingcheng = string.Empty;
     protected string dangqiannianfen = string.Empty;
     protected string divvalue = string.Empty;
-    public static string infoType = "0";
-    public static DataTable dataDelte = new DataTable();
+    public static string infoType
+    {
+        get { object v = HttpContext.Current.Session["errLookFor_infoType"]; return v == null ? "0" : v.ToString(); }
+        set { HttpContext.Current.Session["errLookFor_infoType"] = value; }
+    }
+    public static DataTable dataDelte
+    {
+        get { DataTable v = HttpContext.Current.Session["errLookFor_dataDelte"] as DataTable; return v ?? new DataTable(); }
+        set { HttpContext.Current.Session["errLookFor_dataDelte"] = value; }
+    }
     protected string htmltable = string.Empty;
     protected string htmlyear = string.Empty;
     protected string pageIndex = string.Empty;
@@ -103,12 +111,6 @@ public partial class teacher_error_Data_LookFor : BasePage
         //获取是否是最后一个有数据的表单
         TemplateDA templateDA = new TemplateDA();
         int checkInfoStatus = templateDA.GetShenhezhuangtaiByTableName(tableName);
-        if (checkInfoStatus == dataDelte.Rows.Count && dataDelte.Rows.Count != 0)
-        {
-            this.copyAddBtn.Attributes.Add("style", "display:none");
-            this.DelBtn.Attributes.Add("style", "display:none");
-            this.EditBtn.Attributes.Add("style", "display:none");
-        }
         ImportAndExport dataBll = new ImportAndExport();
         string schoolCode = dataBll.getCurrentSchool();
         if (schoolCode == "")
@@ -172,6 +174,12 @@ public partial class teacher_error_Data_LookFor : BasePage
         whereStr = whereStr + tableEditFlag;
         dt = getMoNameDA.getDataBySchoolAndTableName(school, tableName, int.Parse(year), whereStr, order);
         dataDelte = dt;
+        if (checkInfoStatus == dt.Rows.Count && dt.Rows.Count != 0)
+        {
+            this.copyAddBtn.Attributes.Add("style", "display:none");
+            this.DelBtn.Attributes.Add("style", "display:none");
+            this.EditBtn.Attributes.Add("style", "display:none");
+        }
         tableName = tableName.Replace("_Lin", "").ToString();
         if (dt.Rows.Count > 0)
         {
@@ -180,7 +188,13 @@ public partial class teacher_error_Data_LookFor : BasePage
             dt.Columns.Remove("学年");
             DataTable dt3 = dt.Clone();
             //显示页码
-            int currIndex = Convert.ToInt32(this.litCurrPage.Text) - 1;
+            int currIndex;
+            if (!int.TryParse(this.litCurrPage.Text, out currIndex))
+            {
+                currIndex = 1;
+                this.litCurrPage.Text = "1";
+            }
+            currIndex = currIndex - 1;
             string whereCount = " [学校代码]='" + school + "' and [学年]='" + year + "'";
             whereCount += tableEditFlag.Replace("ErJiYuanxi", "二级院系");
             DataTable dtCount = getMoNameDA.getTableCount(tableName, whereCount);
@@ -204,9 +218,8 @@ public partial class teacher_error_Data_LookFor : BasePage
                 pagesize = dt.Rows.Count;
                 txtPageSize.Text = pagesize.ToString();
             }
-            else if (!string.IsNullOrEmpty(txtPageSize.Text))
+            else if (!string.IsNullOrEmpty(txtPageSize.Text) && int.TryParse(txtPageSize.Text, out pagesize) && pagesize > 0)
             {
-                pagesize = int.Parse(txtPageSize.Text);
                 txtPageSize.Text = pagesize.ToString();
             }
             else
@@ -485,7 +498,7 @@ public partial class teacher_error_Data_LookFor : BasePage
                             }
                             if (dt3.Columns[cIndex].ColumnName != "角色" && dt3.Columns[cIndex].ColumnName != "编号")
                             {
-                                sb.Append("<td align='center' title='" + dt3.Rows[i][cIndex].ToString().Replace("'","‘") + "' " + str + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + ohXuhao + "】的 " + dt3.Columns[cIndex].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + value + "</span><div  class='highslide-maincontent'>" + dt3.Rows[i][cIndex].ToString() + "</div> </div></td>");
+                                sb.Append("<td align='center' title='" + HttpUtility.HtmlEncode(dt3.Rows[i][cIndex].ToString().Replace("'","‘")) + "' " + str + "><div><span onclick=\"return hs.htmlExpand(this, { headingText:'序号为【" + ohXuhao + "】的 " + dt3.Columns[cIndex].ColumnName + " 值为：'})\" style=\"cursor:pointer\">" + HttpUtility.HtmlEncode(value) + "</span><div  class='highslide-maincontent'>" + HttpUtility.HtmlEncode(dt3.Rows[i][cIndex].ToString()) + "</div> </div></td>");
                             }
                             if (cIndex == columnCount - 1)
                             {
@@ -990,7 +1003,7 @@ public partial class teacher_error_Data_LookFor : BasePage
         int nowyear = DateTime.Now.Year;
         string yearstr = nowyear.ToString();
         string shenheyinruyuanleixing = string.Empty;//审核录入元类型
-        string urlStr = "Data_LookFor.aspx?year=" + yearstr + "&table=" + TableName + "&pageIndex=1";//查看完审核之后跳转页面
+        string urlStr = "Data_LookFor.aspx?year=" + yearstr + "&table=" + HttpUtility.JavaScriptStringEncode(TableName) + "&pageIndex=1";//查看完审核之后跳转页面
         TemplateDA templateDA = new TemplateDA();
         shenheyinruyuanleixing = templateDA.getShenHeLeixing(textID, TableName);//获取当前录入元等级
         Users users = getUser();
