@@ -74,6 +74,8 @@ public partial class teacher_coursesettingtable : System.Web.UI.Page
             }
             catch (Exception)
             {
+                strbuilder.Length = 0;
+                ClientScript.RegisterStartupScript(GetType(), "loaderror", "alert('数据加载失败');", true);
             }
             htmlvalue = strbuilder.ToString();
             if (!string.IsNullOrEmpty(htmlvalue))
@@ -86,11 +88,17 @@ public partial class teacher_coursesettingtable : System.Web.UI.Page
     {
         try
         {
+            string sql = "select ID,授课年级,课程代码,课程名称,所属专业代码,所属专业名称,专业方向代码,专业方向名称,课程类型,课程属性,课程性质 from View_coursesettingtable";
+            DataSet datalist = new LANBEREX.DORTELOR.DA.TemplateDA().getErrorSource(sql);
             if (datalist.Tables[0].Rows.Count > 0 && datalist.Tables[0] != null)
             {
                 ExcelHelper.ExportByWeb(datalist.Tables[0], "", "课程设置表未填课程.xls");
             }
         }
-        catch (Exception) { }
+        catch (System.Threading.ThreadAbortException) { throw; }
+        catch (Exception)
+        {
+            ClientScript.RegisterStartupScript(GetType(), "exporterror", "alert('导出失败');", true);
+        }
     }
 }
