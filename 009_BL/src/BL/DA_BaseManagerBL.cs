@@ -531,7 +531,10 @@ namespace LANBEREX.DORTELOR.BL
                             }
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        failedStr.Append("导入出错：" + ex.Message.Replace("@", "") + "；");
+                    }
 
                     #endregion
 
@@ -617,7 +620,10 @@ namespace LANBEREX.DORTELOR.BL
                             }
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        failedStr.Append("导入出错：" + ex.Message.Replace("@", "") + "；");
+                    }
                     break;
 
                     #endregion
@@ -721,7 +727,10 @@ namespace LANBEREX.DORTELOR.BL
 
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        failedStr.Append("导入出错：" + ex.Message.Replace("@", "") + "；");
+                    }
                     break;
                     #endregion
 
@@ -775,7 +784,10 @@ namespace LANBEREX.DORTELOR.BL
                             }
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception ex)
+                    {
+                        failedStr.Append("导入出错：" + ex.Message.Replace("@", "") + "；");
+                    }
                     #endregion
 
                     break;
