@@ -158,6 +158,9 @@ namespace DORTELOR.Tests
                 c.PostBack(update, new Dictionary<string, string> { { "项目名称", "改过的项目" }, { "培训类型", "社会培训" }, { "培训人数", "30" }, { "负责人", "李四" } });
                 Assert.Equal(HttpStatusCode.Found, c.Last.StatusCode);
                 Assert.Equal("改过的项目", site.Sql("select 项目名称 from 培训项目 where 序号 = " + id).Rows[0][0]);
+                c.Get(update);
+                c.PostBack(update, new Dictionary<string, string> { { "项目名称", "12\" 显示器" }, { "培训类型", "社会培训" }, { "培训人数", "30" }, { "负责人", "李四" } });
+                Assert.Contains("value=\"12&quot; 显示器\"", c.Get(update));
                 Assert.Equal(1, Count("select count(*) from 培训项目 where 录入人 = '" + user + "'"));
             }
             finally { site.Collect(false); }

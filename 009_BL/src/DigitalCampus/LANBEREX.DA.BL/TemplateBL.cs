@@ -8,6 +8,7 @@ using LANBEREX.DORTELOR.Entity;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Collections;
+using System.Web;
 namespace LANBEREX.DORTELOR.BL
 {
     public class TemplateBL
@@ -210,20 +211,20 @@ namespace LANBEREX.DORTELOR.BL
             switch (cType.ToLower())
             {
                 case "span":
-                    result = "<span id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + ">" + value
+                    result = "<span id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + ">" + HttpUtility.HtmlEncode(value)
                         + "</span>";
                     break;
                 case "text":
                     if (operateType == OperateTypeEnum.View)
                         disable = " readonly=\"readonly\"";
 
-                    result = "<input id=\"_C_" + key + "\" type=\"text\" value=\"" + value + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + disable + "/>";
+                    result = "<input id=\"_C_" + key + "\" type=\"text\" value=\"" + HttpUtility.HtmlEncode(value) + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + disable + "/>";
                     break;
                 case "textarea":
                     if (operateType == OperateTypeEnum.View)
                         disable = " readonly=\"readonly\"";
 
-                    result = "<textarea id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + tag.Cols + tag.Rows + disable + ">" + value + "</textarea>";
+                    result = "<textarea id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + tag.Cols + tag.Rows + disable + ">" + HttpUtility.HtmlEncode(value) + "</textarea>";
                     break;
                 case "select":
                     if (operateType == OperateTypeEnum.View)
@@ -241,10 +242,10 @@ namespace LANBEREX.DORTELOR.BL
                 case "date":
                     if (operateType == OperateTypeEnum.View)
                         result = "<span id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate
-                        + "\">" + value + "</span>";
+                        + ">" + HttpUtility.HtmlEncode(value) + "</span>";
                     else
                         result = "<span id=\"span1\" style=\"border-style: solid; border-width: 1px; border-color: #C0C0C0; vertical-align: middle; cursor: hand; display: inline-block; width: 100px; height:20px\">"
-                        + " <input id=\"_C_" + key + "\" type=\"text\" maxlength=\"10\" name=\"" + key + "\" value=\"" + value + "\" onclick=\"selectText(this,window.event.offsetX);\" onKeyUp=\"DateFormat(this,this.value,event);\" onblur=\"checkInput(this);\" style=\"cursor: hand;"
+                        + " <input id=\"_C_" + key + "\" type=\"text\" maxlength=\"10\" name=\"" + key + "\" value=\"" + HttpUtility.HtmlEncode(value) + "\" onclick=\"selectText(this,window.event.offsetX);\" onKeyUp=\"DateFormat(this,this.value,event);\" onblur=\"checkInput(this);\" style=\"cursor: hand;"
                         + "    width: 75px; height:20px; border: none 0px black; margin-top:1px;\" /> "
                         + "<img src=\"/ClientCalendar/images/calendar.gif\" alt=\"\" onclick=\"javascript:calendar(document.getElementById('_C_" + key + "'));\""
                         + "    width=\"16\" height=\"15\" style=\"margin: 1px; margin-top:3px; cursor: hand;\"" + tag.Style + tag.Class + tag.Validate + "/></span>";
@@ -467,7 +468,7 @@ namespace LANBEREX.DORTELOR.BL
                 //取得院系判断结果表中相应的字段的判断结果
                 string checked_T = "";
                 string checked_F = "";
-                if (formAcceptData.ContainsKey(key.ToLower()))
+                if (formAcceptData != null && formAcceptData.ContainsKey(key.ToLower()))
                 {
                     string result = formAcceptData[key.ToLower()].ToString();
                     if (result == "正确")
@@ -875,7 +876,7 @@ namespace LANBEREX.DORTELOR.BL
                 " name=\"hidden_OperateType\" value=\"" + operateType.ToString() + "\" />\r\n" +
                 "<input type=\"hidden\" id=\"$H_hidden_TableName\" name=\"hidden_TableName\" value=\"" + tableName + "\" />\r\n" +
                 "<input type=\"hidden\" id=\"$H_hidden_DataID\" name=\"hidden_DataID\" value=\"" + tempDataID + "\" />\r\n" +
-                "<input type=\"hidden\" id=\"$H_hidden_Year\" name=\"hidden_DataID\" value=\"" + year + "\" />";
+                "<input type=\"hidden\" id=\"$H_hidden_Year\" name=\"hidden_Year\" value=\"" + year + "\" />";
 
 
             htmlContent = htmlContent.Replace("</form>", append + "\r\n</form>");
@@ -913,7 +914,7 @@ namespace LANBEREX.DORTELOR.BL
             {
                 case "span":
                     result = "<span id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + " " + script
-                        + ">" + value + "</span>";
+                        + ">" + HttpUtility.HtmlEncode(value) + "</span>";
                     break;
                 case "text":
                     if (operateType == OperateTypeEnum.View)
@@ -933,7 +934,7 @@ namespace LANBEREX.DORTELOR.BL
                         {
                             value = name;
                         }
-                        result = "<input class=\"txt-input\" style=\"background-color:#ffdcd7;width:90%\" id=\"_C_" + key + "\" type=\"text\" value=\"" + value + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + disable + " " + script + "/>";
+                        result = "<input class=\"txt-input\" style=\"background-color:#ffdcd7;width:90%\" id=\"_C_" + key + "\" type=\"text\" value=\"" + HttpUtility.HtmlEncode(value) + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + disable + " " + script + "/>";
                     }
 
                     break;
@@ -941,7 +942,7 @@ namespace LANBEREX.DORTELOR.BL
                     if (operateType == OperateTypeEnum.View)
                         disable = " readonly=\"readonly\"";
 
-                    result = "<textarea class=\"txt-input\" id=\"_C_" + key + "\" style=\"background-color:#ffdcd7;width:90%\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + tag.Cols + tag.Rows + disable + " " + script + ">" + value + "</textarea>";
+                    result = "<textarea class=\"txt-input\" id=\"_C_" + key + "\" style=\"background-color:#ffdcd7;width:90%\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + tag.Cols + tag.Rows + disable + " " + script + ">" + HttpUtility.HtmlEncode(value) + "</textarea>";
                     break;
                 case "select":
                     if (operateType == OperateTypeEnum.View)
@@ -1012,8 +1013,8 @@ namespace LANBEREX.DORTELOR.BL
                     break;
                 case "date":
                     if (operateType == OperateTypeEnum.View)
-                        result = "<span id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + "\">"
-                            + value + "</span>";
+                        result = "<span id=\"_C_" + key + "\" name=\"" + key + "\"" + tag.Style + tag.Class + tag.Validate + ">"
+                            + HttpUtility.HtmlEncode(value) + "</span>";
                     else
                     {
                         if (tag.skin == "")
@@ -1027,11 +1028,11 @@ namespace LANBEREX.DORTELOR.BL
                         string[] dateFmTemp = tag.dateFmt.Replace("\"", "").Replace("dateFmt=", "").Trim().ToString().Split(',');
                         if (dateFmTemp.Length == 2)
                         {
-                            result = "<input class=\"txt-input\" style=\"background-color:#ffdcd7;width:90%\" type=\"text\" id=\"_C_" + key + "\" name=\"" + key + "\" onfocus=\"WdatePicker({skin:'" + tag.skin.Replace("\"", "").Replace("skin=", "").Trim() + "',dateFmt:'" + dateFmTemp[0] + "'})\" class=\"Wdate\" value=\"" + value + "\" " + dateFmTemp[1] + " style=\"cursor:pointer\"/>";
+                            result = "<input class=\"txt-input\" style=\"background-color:#ffdcd7;width:90%\" type=\"text\" id=\"_C_" + key + "\" name=\"" + key + "\" onfocus=\"WdatePicker({skin:'" + tag.skin.Replace("\"", "").Replace("skin=", "").Trim() + "',dateFmt:'" + dateFmTemp[0] + "'})\" class=\"Wdate\" value=\"" + HttpUtility.HtmlEncode(value) + "\" " + dateFmTemp[1] + " style=\"cursor:pointer\"/>";
                         }
                         else
                         {
-                            result = "<input class=\"txt-input\" style=\"background-color:#ffdcd7;width:90%\" type=\"text\" id=\"_C_" + key + "\" name=\"" + key + "\" onfocus=\"WdatePicker({skin:'" + tag.skin.Replace("\"", "").Replace("skin=", "").Trim() + "',dateFmt:'" + tag.dateFmt.Replace("\"", "").Replace("dateFmt=", "").Trim() + "'})\" class=\"Wdate\" value=\"" + value + "\" style=\"cursor:pointer\"/>";
+                            result = "<input class=\"txt-input\" style=\"background-color:#ffdcd7;width:90%\" type=\"text\" id=\"_C_" + key + "\" name=\"" + key + "\" onfocus=\"WdatePicker({skin:'" + tag.skin.Replace("\"", "").Replace("skin=", "").Trim() + "',dateFmt:'" + tag.dateFmt.Replace("\"", "").Replace("dateFmt=", "").Trim() + "'})\" class=\"Wdate\" value=\"" + HttpUtility.HtmlEncode(value) + "\" style=\"cursor:pointer\"/>";
                         }
                     }
                     break;
