@@ -56,22 +56,29 @@ namespace LANBEREX.DORTELOR.DA
                 AddSqlParameter("@UserID",studentID,DbType.Int32)
             };
             DataSet ds = ExecuteReturnDS(sql, pms);
+            if (ds.Tables[0].Rows.Count == 0)
+                return null;
             submitRecord.课程ID = ds.Tables[0].Rows[0]["CourseID"].ToString();
             submitRecord.情景ID = int.Parse(ds.Tables[0].Rows[0]["SceneID"].ToString());
             submitRecord.分类ID =int.Parse( ds.Tables[0].Rows[0]["TypesID"].ToString());
             string groupNo = ds.Tables[0].Rows[0]["GroupNo"].ToString();
 
             //根据课程ID，组号查出当前所对应的受理员，审核员
-            string sql2 = "select UserID from CourseGroup where CourseID = @CourseID and GroupNo = @GroupNo"
-                            + " and RoleName = '受理员' union all select UserID from CourseGroup where CourseID = @CourseID"
+            string sql2 = "select UserID, '受理员' RoleName from CourseGroup where CourseID = @CourseID and GroupNo = @GroupNo"
+                            + " and RoleName = '受理员' union all select UserID, '审核员' RoleName from CourseGroup where CourseID = @CourseID"
                             + " and GroupNo = @GroupNo and RoleName = '审核员';";
             SqlParameter[] pms2 = {
                 AddSqlParameter("@CourseID", submitRecord.课程ID, DbType.String),
                 AddSqlParameter("@GroupNo", groupNo, DbType.String)
             };
             DataSet ds2 = ExecuteReturnDS(sql2, pms2);
-            submitRecord.受理人ID = int.Parse(ds2.Tables[0].Rows[0]["UserID"].ToString());
-            submitRecord.审核人ID = int.Parse(ds2.Tables[0].Rows[1]["UserID"].ToString());
+            foreach (DataRow row in ds2.Tables[0].Rows)
+            {
+                if (row["RoleName"].ToString() == "受理员")
+                    submitRecord.受理人ID = int.Parse(row["UserID"].ToString());
+                else
+                    submitRecord.审核人ID = int.Parse(row["UserID"].ToString());
+            }
             return submitRecord;
         }
 
