@@ -60,7 +60,7 @@ namespace LANBEREX.DORTELOR.DA
             sql = getSearchData(sql);
             if (sql != "" && value != "")
             {
-                sql = sql.Replace("@value", value);
+                sql = sql.Replace("@value", value.Replace("'", "''"));
                 if (sql.Contains("DA_LessionInfo"))
                 {
                     if (!string.IsNullOrEmpty(SKNJ))
@@ -75,7 +75,8 @@ namespace LANBEREX.DORTELOR.DA
                 //基地需求介绍
                 if ((Has == "XNSJJD" || Has == "XWSJJD") && ds.Tables[0].Rows.Count == 0)
                 {
-                    ds = ExecuteReturnDS(" select 基地名称,(基地名称+'-'+基地编号) as '基地名称' from DA_BaseCode where 1=1 and TwoDepartmentID in (select 部门代码 from 部门代码 where 部门名称=" + value + ")");
+                    SqlParameter[] pmsBase = { AddSqlParameter("@value", value, DbType.String) };
+                    ds = ExecuteReturnDS(" select 基地名称,(基地名称+'-'+基地编号) as '基地名称' from DA_BaseCode where 1=1 and TwoDepartmentID in (select 部门代码 from 部门代码 where 部门名称=@value)", pmsBase);
                 }
 
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
