@@ -93,11 +93,19 @@ namespace LANBEREX.DORTELOR.DA
         /// </summary>
         public Result Del_AllAuthority(string[] disID)
         {
-            string str_id = Entity.Comm.ArrayToStr(disID, ",");
+            StringBuilder str_id = new StringBuilder();
+            SqlParameter[] parameters = new SqlParameter[disID.Length];
+            for (int i = 0; i < disID.Length; i++)
+            {
+                if (i > 0) str_id.Append(",");
+                str_id.Append("@工作机构" + i);
+                parameters[i] = new SqlParameter("@工作机构" + i, SqlDbType.VarChar, 550);
+                parameters[i].Value = disID[i] ?? "";
+            }
 
-            string strSql = "delete from DA_Authority where 工作机构 in(" + str_id + ")";
+            string strSql = "delete from DA_Authority where 工作机构 in(" + str_id.ToString() + ")";
 
-            Result obj = base.ExecuteNonQuery(strSql);
+            Result obj = base.ExecuteNonQuery(strSql, parameters);
             return obj;
         }
 
