@@ -520,7 +520,7 @@ namespace LANBEREX.DORTELOR.DA
             spa[5] = new SqlParameter("@UserSate", SqlDbType.TinyInt, 4);
             spa[0].Value = user.LoginName;
             spa[1].Value = user.UserName;
-            spa[2].Value = user.UserNo;
+            spa[2].Value = user.UserNo == null ? "" : user.UserNo;
             spa[3].Value = user.TeamID;
             switch (user.UserType)
             {
@@ -815,7 +815,12 @@ namespace LANBEREX.DORTELOR.DA
 
         public Result DelUsers(string UserIDs)
         {
-            string sql = "delete from [User] where UserID in (" + UserIDs + ")";
+            List<string> ids = new List<string>();
+            foreach (string id in UserIDs.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                ids.Add(int.Parse(id.Trim().Trim('\'')).ToString());
+            }
+            string sql = "delete from [User] where UserID in (" + string.Join(",", ids.ToArray()) + ")";
             Result result = ExecuteNonQuery(sql);
 
             return result;
@@ -863,7 +868,7 @@ namespace LANBEREX.DORTELOR.DA
             StringBuilder sb = new StringBuilder();
             sb.Append("SELECT U.* FROM [USER] U,COURSE C WHERE U.USERID NOT IN ");
             sb.Append(" (SELECT USERID FROM CourseGroup G WHERE G.COURSEID=C.COURSEID) ");
-            sb.Append(" AND U.TEAMID=C.TEAMID AND U.USERTYPE=1 AND USERSATE=2 AND C.COURSEID=@COURSEID");
+            sb.Append(" AND U.TEAMID=C.TEAMID AND U.USERTYPE=3 AND USERSATE=2 AND C.COURSEID=@COURSEID");
             SqlParameter[] spa = new SqlParameter[1];
             spa[0] = AddSqlParameter("@COURSEID", iCourseID, System.Data.DbType.Int32);
             DataSet ds = ExecuteReturnDS(sb.ToString(), spa);
