@@ -31,7 +31,7 @@ namespace LANBEREX.DORTELOR.DA
         /// <returns></returns>
         public DataSet GetCourseRecordListByWhere(int UserID,string KeyWord)
         {
-            string strSql = "select A.CourseID,(select B.TeamName from Team B where B.TeamID=A.TeamID) as TeamName,A.CourseName,('第'+ convert(varchar,A.Section)+'节') as Section,A.CourseState,A.StartDate,A.EndDate,(select TypesName from Types C where C.TypesID=A.TypesID) as TypeName,A.GroupMode from Course A where UserID=@UserID and CourseState=3 and " + KeyWord??"";
+            string strSql = "select A.CourseID,(select B.TeamName from Team B where B.TeamID=A.TeamID) as TeamName,A.CourseName,('第'+ convert(varchar,A.Section)+'节') as Section,A.CourseState,A.StartDate,A.EndDate,(select TypesName from Types C where C.TypesID=A.TypesID) as TypeName,A.GroupMode from Course A where UserID=@UserID and CourseState=3" + (string.IsNullOrEmpty(KeyWord) ? "" : " and " + KeyWord);
             SqlParameter[] parameters = {
 					AddSqlParameter("@UserID", UserID,DbType.Int32)};
             return this.ExecuteReturnDS(strSql, parameters);
