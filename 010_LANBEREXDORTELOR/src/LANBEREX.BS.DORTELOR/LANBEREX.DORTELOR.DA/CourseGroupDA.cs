@@ -107,12 +107,17 @@ namespace LANBEREX.DORTELOR.DA
                 }
                 switch (ds.Tables[0].Rows[0]["RoleName"].ToString())
                 {
+                    case "AcceptantRole":
+                    case "校级初审":
                     case "受理员":
                         model.RoleName = RoleEnum.AcceptantRole;
                         break;
+                    case "VerifyRole":
+                    case "校级复审":
                     case "审核员":
                         model.RoleName = RoleEnum.VerifyRole;
                         break;
+                    case "EnterpriseRole":
                     case "企业":
                         model.RoleName = RoleEnum.EnterpriseRole;
                         break;
