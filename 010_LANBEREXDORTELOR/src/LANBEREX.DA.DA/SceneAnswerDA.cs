@@ -44,7 +44,10 @@ namespace LANBEREX.DORTELOR.DA
                                 }
                             }
                             sb.AppendFormat("EXEC P_SceneAnswer_GetScore {0},{1},{2};", UserID, CourseID, SceneID);
-                            result = ExecuteNonQuery(sb.ToString());
+                            using (SqlCommand cmd = new SqlCommand(sb.ToString(), sqlcon, transaction))
+                            {
+                                cmd.ExecuteNonQuery();
+                            }
                             transaction.Commit();
                             result.Success = true;
                         }
