@@ -85,34 +85,34 @@ namespace LANBEREX.DORTELOR.DA {
 									if (dtA.Rows[0][index].ToString() == "错误") {
 										a_ContentScore.FactFill++;
 									}
-									if (dtC.Rows.Count > 0 && dtA.Rows[0][index].ToString() == "错误" && dtA.Rows[0][index].ToString() == "正确") {
+									if (dtC.Rows.Count > 0 && (dtA.Rows[0][index].ToString() == "错误" || dtA.Rows[0][index].ToString() == "正确")) {
 										c_ContentScore.FactFill++;
 									}
 								}
 								else if (dtM.Rows.Count > 0) {
 									if (dtM.Rows[0][index].ToString() == dtTestM.Rows[0][index].ToString()) {
 										m_ContentScore.FactFill++;
-										if (dtA.Rows[0][index].ToString() == "正确") {
+										if (dtA.Rows.Count > 0 && dtA.Rows[0][index].ToString() == "正确") {
 											a_ContentScore.FactFill++;
 											if (dtA.Rows[0][index].ToString() == "正确") {
 												c_ContentScore.FactFill++;
 											}
 										}
 										else {
-											if (dtA.Rows[0][index].ToString() == "错误") {
+											if (dtA.Rows.Count > 0 && dtA.Rows[0][index].ToString() == "错误") {
 												c_ContentScore.FactFill++;
 											}
 										}
 									}
-									else {
+									else if (dtA.Rows.Count > 0) {
 										if (dtA.Rows[0][index].ToString() == "错误") {
 											a_ContentScore.FactFill++;
-											if (dtA.Rows[0][index].ToString() == "正确") {
+											if (dtA.Rows[0][index].ToString() == "错误") {
 												c_ContentScore.FactFill++;
 											}
 										}
 										else {
-											if (dtA.Rows[0][index].ToString() == "错误") {
+											if (dtA.Rows[0][index].ToString() == "正确") {
 												c_ContentScore.FactFill++;
 											}
 										}
