@@ -640,7 +640,7 @@ namespace LANBEREX.DORTELOR.DA
         {
             string order = " order by [" + key + "]" + (orderType == 1 ? " desc" : " asc");
             recordCount = ExecuteScalarCount("select count(1) from [" + table + "] where " + where, paras);
-            string sql = "select top " + pageSize + " * from [" + table + "] where " + where;
+            string sql = "select top " + pageSize + " * from [" + table + "] where (" + where + ")";
             if (pageIndex > 1)
                 sql += " and [" + key + "] not in (select top " + (pageIndex - 1) * pageSize + " [" + key + "] from [" + table + "] where " + where + order + ")";
             //参数已属于计数的命令, 查询用其副本
