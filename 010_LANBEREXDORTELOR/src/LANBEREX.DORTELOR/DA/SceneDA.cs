@@ -62,7 +62,7 @@ namespace LANBEREX.DORTELOR.DA
         }
         public Scene GetSceneByUser(int userID)
         {
-            string strSql = "select ID, Name, Province, City, Describe, TypesID from Scene where ID in(select A.ID from Course A, CourseGroup B where A.CourseID = B.CourseID \tand B.UserID = @UserID \tand CourseState = 1 )";
+            string strSql = "select ID, Name, Province, City, Describe, TypesID from Scene where ID in(select A.SceneID from Course A, CourseGroup B where A.CourseID = B.CourseID \tand B.UserID = @UserID \tand CourseState = 1 )";
             SqlParameter[] paras = new SqlParameter[1];
             paras[0] = base.AddSqlParameter("@UserID", userID, DbType.Int32);
             DataSet ds = ExecuteReturnDS(strSql, paras);
@@ -113,7 +113,7 @@ namespace LANBEREX.DORTELOR.DA
                      idList.Add(value.ToString());
                  }
              }
-             string sql = "delete from Scene where ID in (" + string.Join(",", idList) + ")";
+             string sql = "delete from Scene where ID in (" + (idList.Count == 0 ? "NULL" : string.Join(",", idList)) + ")";
             
              return ExecuteNonQuery(sql);
          }
