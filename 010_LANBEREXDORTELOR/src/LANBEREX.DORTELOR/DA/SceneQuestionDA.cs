@@ -175,7 +175,7 @@ namespace LANBEREX.DORTELOR.DA
         /// <returns></returns>
         public DataSet GetQuestionByStudentID(int UserID)
         {
-            string sql = "select * from SceneQuestion where SceneID in (select SceneID from Course where CourseID=@UserID)";
+            string sql = "select * from SceneQuestion where SceneID in (select A.SceneID from Course A, CourseGroup B where A.CourseID = B.CourseID and B.UserID=@UserID)";
 
             SqlParameter[] paras = { AddSqlParameter("@UserID", UserID, DbType.Int32) };
             return ExecuteReturnDS(sql, paras);
