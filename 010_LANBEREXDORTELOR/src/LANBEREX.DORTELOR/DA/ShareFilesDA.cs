@@ -44,6 +44,10 @@ namespace LANBEREX.DORTELOR.DA
             string sql = " select * from dbo.ShareFiles where ID=@ID";
             SqlParameter[] paras = { new SqlParameter("@ID", (object)ID ?? string.Empty) };
             DataSet ds = ExecuteReturnDS(sql, paras);
+            if (ds.Tables[0].Rows.Count == 0)
+            {
+                return null;
+            }
             return ds.Tables[0].Rows[0];
         }
 
