@@ -75,7 +75,7 @@ namespace LANBEREX.DORTELOR.DA
         /// <returns></returns>
         public Result dels(string ids)
         {
-            string sql = "delete from Resource where ResourceID in (" + ids + ")";
+            string sql = "delete from Resource where ResourceID in (" + string.Join(",", ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => int.Parse(s.Trim()).ToString()).ToArray()) + ")";
             return this.ExecuteNonQuery(sql);
         }
 
