@@ -72,7 +72,7 @@ namespace LANBEREX.DORTELOR.DA
             string sql = "select 导入导出忽略列2 from dbo.DA_FormInfo where 表单名称=@TableName and ExceRead=1";
             SqlParameter[] parameters = { AddSqlParameter("@TableName", TableName, DbType.String) };
             DataTable dt = ExecuteReturnDS(sql, parameters).Tables[0];
-            string[] strAll = dt.Rows[0][0].ToString().Split(new char[] { ',' });
+            string[] strAll = dt.Rows[0][0].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < strAll.Length; i++)
             {
                 Fields = Fields.Replace(strAll[i] + ",", "");
@@ -94,7 +94,7 @@ namespace LANBEREX.DORTELOR.DA
             string sql = "select 导入导出忽略列2 from dbo.DA_FormInfo where 表单名称=@TableName and ExceRead=1";
             SqlParameter[] parameters = { AddSqlParameter("@TableName", TableName, DbType.String) };
             DataTable dt = ExecuteReturnDS(sql, parameters).Tables[0];
-            string[] strAll = dt.Rows[0][0].ToString().Split(new char[] { ',' });
+            string[] strAll = dt.Rows[0][0].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < strAll.Length; i++)
             {
                 Fields = Fields.Replace(strAll[i] + ",", "");
@@ -187,7 +187,7 @@ namespace LANBEREX.DORTELOR.DA
         /// <returns></returns>
         public DataTable getDA_FormInfoListByUserID(string UserID)
         {
-            string sql = "select ID,表单名称,RowStartIndex,CellStartIndex,CellCount,SheelName,tablename,表单类型 from dbo.DA_FormInfo where ExcelImport='1' and ExcelImportUserID like '%,'+@UserID+'%'";
+            string sql = "select ID,表单名称,RowStartIndex,CellStartIndex,CellCount,SheelName,tablename,表单类型 from dbo.DA_FormInfo where ExcelImport='1' and (ExcelImportUserID + ',') like '%,'+@UserID+',%'";
             SqlParameter[] parameters = { AddSqlParameter("@UserID", UserID, DbType.String) };
             return ExecuteReturnDS(sql, parameters).Tables[0];
         }
@@ -320,7 +320,7 @@ namespace LANBEREX.DORTELOR.DA
                 SqlParameter[] parr = new SqlParameter[2]; 
                 parr[0]=AddSqlParameter("@学校代码",schoolID,DbType.String);
                 parr[1]=AddSqlParameter("@学年",year,DbType.String);
-                DataSet ds=ExecuteProcReturnDS(reportName,parr);
+                DataSet ds=ExecuteProcReturnDS(proName,parr);
                 return ds.Tables[0];
             }
             else
