@@ -19,7 +19,7 @@ namespace LANBEREX.DORTELOR.Entity
 
                 sb.Append(sign+"'" + item + "'");
             }
-            string str = sb.ToString().Substring(sign.Length);
+            string str = sb.Length > 0 ? sb.ToString().Substring(sign.Length) : string.Empty;
             return str;
         }
         #endregion
@@ -37,7 +37,7 @@ namespace LANBEREX.DORTELOR.Entity
 
                 sb.Append(sign+"'" + item.ToString() + "'");
             }
-            string str = sb.ToString().Substring(sign.Length);
+            string str = sb.Length > 0 ? sb.ToString().Substring(sign.Length) : string.Empty;
             return str;
         }
         #endregion
