@@ -137,7 +137,7 @@ namespace NorlaVan
                 int cellstart = int.Parse(dtonelist.Rows[0]["CellStartIndex"].ToString());
                 string againType = dtonelist.Rows[0]["表单类型"].ToString();
                 string id = dtonelist.Rows[0]["ID"].ToString();
-                string updataSql = "update DA_FormInfo set ExcelImportUserID=replace(convert(varchar,ExcelImportUserID),',"
+                string updataSql = "update DA_FormInfo set ExcelImportUserID=replace(convert(varchar(max),ExcelImportUserID),',"
                 + UserID.Replace("'", "''") + "','')" + "  where ID='" + id.Replace("'", "''") + "'";
                 try
                 {
@@ -261,8 +261,9 @@ namespace NorlaVan
                 rd.SavePath(savePath);
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                log.Error(ex.Message);
             }
             string updataSql = "delete from UserExcelPort";
             importAndExport.updatauserexcelstate(updataSql);
@@ -357,7 +358,7 @@ namespace NorlaVan
                         string Px = string.Empty;
                         if (dtInfo != null && dtInfo.Rows.Count > 0)
                         {
-                            zdPx = dtInfo.Rows[0]["排序"].ToString();
+                            zdPx = dtInfo.Rows[j]["排序"].ToString();
                             if (zdPx == "1")
                             {
                                 Px = "排序";
@@ -530,7 +531,7 @@ namespace NorlaVan
                 int cellstart = int.Parse(dtonelist.Rows[0]["CellStartIndex"].ToString());
                 string againType = dtonelist.Rows[0]["表单类型"].ToString();
                 string id = dtonelist.Rows[0]["ID"].ToString();
-                string updataSql = "update DA_FormInfo set ExcelImportUserID=replace(convert(varchar,ExcelImportUserID),',"
+                string updataSql = "update DA_FormInfo set ExcelImportUserID=replace(convert(varchar(max),ExcelImportUserID),',"
                 + UserID.Replace("'", "''") + "','')" + "  where ID='" + id.Replace("'", "''") + "'";
                 try
                 {
@@ -695,8 +696,9 @@ namespace NorlaVan
                     rd.SavePath(savePath);
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    log.Error(ex.Message);
                 }
                 string updataSql = "delete from UserExcelPort";
                 importAndExport.updatauserexcelstate(updataSql);
