@@ -16,7 +16,7 @@ namespace NorlaVan
             String configRealPath = System.AppDomain.CurrentDomain.BaseDirectory + "../Web.config";
             System.Data.DataSet ds = new System.Data.DataSet();
             ds.ReadXml(configRealPath);
-            if (ds != null && ds.Tables[0].Rows.Count > 0)
+            if (ds != null && ds.Tables["DA"] != null && ds.Tables["DA"].Rows.Count > 0)
             {
                 table = DataTableToHashTable(ds.Tables["DA"]);
             }
