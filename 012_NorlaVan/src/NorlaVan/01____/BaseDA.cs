@@ -66,6 +66,7 @@ namespace NorlaVan
             }
             catch (SqlException e)
             {
+                connection.Dispose();
                 throw e;
             }
         }
@@ -330,6 +331,7 @@ namespace NorlaVan
             {
                 NorlaVan.BaseDA.log.Error(ex.Message);
                 log.Info(commStr);
+                throw;
             }
             finally
             {
@@ -400,6 +402,7 @@ namespace NorlaVan
             catch (Exception ex)
             {
                 NorlaVan.BaseDA.log.Error(ex.Message);
+                throw;
             }
             return ds;
         }
@@ -466,7 +469,7 @@ namespace NorlaVan
         {
             string SQL = "select object_name(c.id) as 表名,c.name as '字段名',t.name '数据类型',c.length '长度'"
           + "from syscolumns c inner join systypes t on c.xusertype=t.xusertype left join syscomments m on c.cdefault=m.id"
-          + " where objectproperty(c.id,'IsUserTable')=1 and object_name(c.id)=@tablename and c.name=@field";
+          + " where objectproperty(c.id,'IsUserTable')=1 and object_name(c.id)=@tablename and (@field='' or c.name=@field)";
             SqlParameter[] paras = new SqlParameter[]{
                                                           AddSqlParameter("@tablename", tablename ?? "", DbType.String),
                                                           AddSqlParameter("@field", field ?? "", DbType.String)
