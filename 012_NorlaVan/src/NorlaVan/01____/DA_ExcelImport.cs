@@ -58,7 +58,7 @@ namespace NorlaVan
             string commStr = "select 导入导出忽略列 from dbo.DA_FormInfo where 表单名称=@TableName and ExceRead=1";
             SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@TableName", TableName ?? "", DbType.String) };
             System.Data.DataTable dt = ExecuteReturnDS(commStr, paras).Tables[0];
-            string[] notFields = dt.Rows[0][0].ToString().Split(new Char[] { ',' });
+            string[] notFields = dt.Rows.Count > 0 ? dt.Rows[0][0].ToString().Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
             for (int i = 0; i < notFields.Length; i++)
             {
                 Fields = Fields.Replace(notFields[i] + ",", "");
@@ -73,7 +73,7 @@ namespace NorlaVan
             string commStr = "select 导入导出忽略列2 from dbo.DA_FormInfo where 表单名称=@TableName and ExceRead=1";
             SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@TableName", TableName ?? "", DbType.String) };
             System.Data.DataTable dt = ExecuteReturnDS(commStr, paras).Tables[0];
-            string[] notFields = dt.Rows[0][0].ToString().Split(new Char[] { ',' });
+            string[] notFields = dt.Rows[0][0].ToString().Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < notFields.Length; i++)
             {
                 Fields = Fields.Replace(notFields[i] + ",", "");
@@ -118,8 +118,8 @@ namespace NorlaVan
         }
         public System.Data.DataTable getDA_FormInfoListByUserID(string UserID)
         {
-            string commStr = "select ID,表单名称,RowStartIndex,CellStartIndex,CellCount,SheelName,tablename,表单类型 from dbo.DA_FormInfo where ExcelImport='1' and ExcelImportUserID like @UserID";
-            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@UserID", "%," + UserID + "%", DbType.String) };
+            string commStr = "select ID,表单名称,RowStartIndex,CellStartIndex,CellCount,SheelName,tablename,表单类型 from dbo.DA_FormInfo where ExcelImport='1' and (ExcelImportUserID + ',') like @UserID";
+            SqlParameter[] paras = new SqlParameter[] { AddSqlParameter("@UserID", "%," + UserID + ",%", DbType.String) };
             return ExecuteReturnDS(commStr, paras).Tables[0];
         }
 
@@ -218,7 +218,7 @@ namespace NorlaVan
                 SqlParameter[] paras = new SqlParameter[2];
                 paras[0] = AddSqlParameter("@学校代码", schoolID, DbType.String);
                 paras[1] = AddSqlParameter("@学年", year, DbType.String);
-                DataSet ds = ExecuteProcReturnDS(reportName, paras);
+                DataSet ds = ExecuteProcReturnDS(sql, paras);
                 return ds.Tables[0];
             }
             else return null;
