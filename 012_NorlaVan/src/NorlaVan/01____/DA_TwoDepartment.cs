@@ -179,7 +179,11 @@ namespace NorlaVan
             {
                 throw new Exception("已经存在用户名" + Name ?? ""); //判断记录是否已经存在
             }
-            Add_TwoDepartemt("001", Name);
+            Result addResult = Add_TwoDepartemt("001", Name);
+            if (!addResult.Success)
+            {
+                throw new Exception(addResult.Message);
+            }
         }
 
         public System.Data.DataSet Get_BaseCode()
