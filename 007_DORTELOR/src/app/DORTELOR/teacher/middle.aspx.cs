@@ -24,9 +24,10 @@ public partial class aspx_teacher_middle : BasePage
                 }
             }
             string id = Request.Params["ID"];
-            if (!string.IsNullOrEmpty(id))
+            int bulletinId;
+            if (!string.IsNullOrEmpty(id) && int.TryParse(id, out bulletinId))
             {
-                BulletinModel model = new BulletinDAL().GetModel(int.Parse(id));
+                BulletinModel model = new BulletinDAL().GetModel(bulletinId);
                 content2.Text = model.Bulletin;
                 this.tbTitle.Text = model.title;
                 titlehtml = "编辑公告";
@@ -41,9 +42,10 @@ public partial class aspx_teacher_middle : BasePage
     {
         string id = Request.Params["ID"];
         string msg=string.Empty;
-        if (!string.IsNullOrEmpty(id))
+        int bulletinId;
+        if (!string.IsNullOrEmpty(id) && int.TryParse(id, out bulletinId))
         {
-            BulletinModel model = new BulletinDAL().GetModel(int.Parse(id));
+            BulletinModel model = new BulletinDAL().GetModel(bulletinId);
             model.Bulletin = this.content2.Text;
             model.title = this.tbTitle.Text;
             new BulletinDAL().Update(model);
