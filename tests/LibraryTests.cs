@@ -6,7 +6,7 @@ using Xunit;
 namespace DORTELOR.Tests
 {
     /// <summary>
-    /// The rules of the library (009 BL over 010 DA) that the pages rest on, called as the pages call them.
+    /// The rules of the library (the BL over the DA) that the pages rest on, called as the pages call them.
     /// </summary>
     [Collection("site")]
     public class LibraryTests

@@ -1,4 +1,4 @@
-// Stand-in for the Office interop types that ConvertTools (002 Helper/convert.cs) names: Office is a host program and
+// Stand-in for the Office interop types that ConvertTools (web/convert.cs) names: Office is a host program and
 // can't be had here. Only those members; opening a document says that Office is not there.
 using System;
 
