@@ -134,6 +134,8 @@ namespace DORTELOR.Tests
             c.PostBack("/admin/TeacherList.aspx?status=1", V("txtSearchWord", "列表", "SearchBtn", "搜索"));
             Assert.Contains("tlaudit1", c.Html);
             Assert.DoesNotContain("tlcollect1", c.Html);
+            c.PostBack("/admin/TeacherList.aspx?status=1", V("Button6", "按上报单位"));
+            Assert.Contains("tlaudit1", c.Html);
             c.Get(list);
             Assert.Contains("采集人员信息维护", c.Html);
             c.PostBack(list, V("txtSearchWord", "列表", "SearchBtn", "搜索"));

@@ -405,6 +405,7 @@ namespace DORTELOR.Tests
             Assert.Contains("|库专业P|", cells);
 
             Assert.DoesNotContain("<tr><td>", c.Get("/teacher/zhuanyeku_list.aspx?type=" + Uri.EscapeDataString("User] where 1=1;--")));
+            Assert.DoesNotContain("库专业", site.Client().Get(page));
         }
 
         [Fact]

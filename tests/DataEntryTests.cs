@@ -67,14 +67,10 @@ namespace DORTELOR.Tests
             return location.StartsWith("/") ? location : "/student/" + location;
         }
 
-        /// <summary>Calls the page method DelData of a list page, as its script does.</summary>
-        string DelData(string page, string table, string id)
+        /// <summary>Calls the page method DelData of a list page in c's session, as its script does.</summary>
+        static string DelData(SiteClient c, string page, string table, string id)
         {
-            using (var http = new HttpClient())
-            {
-                var body = new StringContent("{\"table\":\"" + table + "\",\"id\":\"" + id + "\"}", Encoding.UTF8, "application/json");
-                return http.PostAsync(site.Url(page + "/DelData"), body).Result.Content.ReadAsStringAsync().Result;
-            }
+            return c.PageMethod(page, "DelData", "{\"table\":\"" + table + "\",\"id\":\"" + id + "\"}");
         }
 
         [Fact]
@@ -229,9 +225,11 @@ namespace DORTELOR.Tests
             var c = site.Client().SignIn("dc_delete", "123456");
             string list = "/student/datalist.aspx?year=2024&table=" + Q("培训项目");
             Assert.Contains("PageMethods.DelData", c.Get(list));
-            Assert.Contains("\"d\":\"" + id + "\"", DelData("/student/datalist.aspx", "培训项目", id));
+            Assert.Contains("\"d\":\"err\"", DelData(site.Client(), "/student/datalist.aspx", "培训项目", id));
+            Assert.Equal(1, Count("select count(*) from 培训项目 where 序号 = " + id));
+            Assert.Contains("\"d\":\"" + id + "\"", DelData(c, "/student/datalist.aspx", "培训项目", id));
             Assert.Equal(0, Count("select count(*) from 培训项目 where 序号 = " + id));
-            Assert.Contains("\"d\":\"err\"", DelData("/student/datalist.aspx", "培训项目", id));
+            Assert.Contains("\"d\":\"err\"", DelData(c, "/student/datalist.aspx", "培训项目", id));
 
             c.Get(list);
             c.PostBack(list, new Dictionary<string, string> { { "DelAllBtn", "全部删除" } });
@@ -408,7 +406,7 @@ namespace DORTELOR.Tests
                 c.PostBack(copy, new Dictionary<string, string> { { "项目名称", "点选项目一" }, { "培训类型", "社会培训" }, { "培训人数", "4" }, { "负责人", "张三" }, { "bt_save", "保存" } });
                 Assert.Equal(2, Count("select count(*) from 培训项目 where 项目名称 = N'点选项目一' and 录入人 = '" + user + "'"));
 
-                Assert.Contains("\"d\":\"" + second + "\"", DelData("/student/PermissionListMX.aspx", "培训项目", second));
+                Assert.Contains("\"d\":\"" + second + "\"", DelData(c, "/student/PermissionListMX.aspx", "培训项目", second));
                 Assert.Equal(0, Count("select count(*) from 培训项目 where 序号 = " + second));
             }
             finally { site.Collect(false); }
@@ -447,7 +445,7 @@ namespace DORTELOR.Tests
                 Assert.Equal("补上的名称", wb.GetSheet("培训项目").GetRow(2).GetCell(1).ToString());
                 Assert.Equal("错的项目二", wb.GetSheet("培训项目").GetRow(3).GetCell(1).ToString());
 
-                Assert.Contains("\"d\":\"" + id + "\"", DelData("/student/error/PermissionListMX.aspx", "培训项目", id + "_Lin"));
+                Assert.Contains("\"d\":\"" + id + "\"", DelData(c, "/student/error/PermissionListMX.aspx", "培训项目", id + "_Lin"));
                 Assert.Equal(1, Count("select count(*) from 培训项目_Lin where 录入人 = '" + user + "'"));
                 c.Get(list);
                 c.PostBack(list, new Dictionary<string, string> { { "DelAllBtn", "全部删除" } });
@@ -470,6 +468,9 @@ namespace DORTELOR.Tests
             for (int i = 1; i <= 3; i++) Assert.Contains(">浏览项目0" + i + "</span>", c.Html);
             Assert.Matches("name=\"addBtn\"[^>]*style=\"display:none\"", c.Html);
             Assert.Matches("name=\"DelAllBtn\"[^>]*style=\"display:none\"", c.Html);
+
+            for (int i = 4; i <= 16; i++) AddTraining(user, "2024", "浏览项目" + i.ToString("00"), "社会培训", 0);
+            Assert.Contains(">浏览项目16</span>", c.Get("/student/Default.aspx?year=2024&table=" + Q("培训项目")));
         }
 
         [Fact]

@@ -99,14 +99,10 @@ namespace DORTELOR.Tests
             using (var ms = new MemoryStream()) { wb.Write(ms); return ms.ToArray(); }
         }
 
-        /// <summary>Calls the page method DelData of a list page, as its script does.</summary>
-        string DelData(string page, string table, string id)
+        /// <summary>Calls the page method DelData of a list page in c's session, as its script does.</summary>
+        static string DelData(SiteClient c, string page, string table, string id)
         {
-            using (var http = new HttpClient())
-            {
-                var body = new StringContent("{\"table\":\"" + table + "\",\"id\":\"" + id + "\"}", Encoding.UTF8, "application/json");
-                return http.PostAsync(site.Url(page + "/DelData"), body).Result.Content.ReadAsStringAsync().Result;
-            }
+            return c.PageMethod(page, "DelData", "{\"table\":\"" + table + "\",\"id\":\"" + id + "\"}");
         }
 
         static string Location(SiteClient c)
@@ -314,9 +310,9 @@ namespace DORTELOR.Tests
             var c = Admin();
             string list = "/teacher/Data_LookFor.aspx?year=2024&table=" + Q("查看删除表") + "&pageIndex=1";
             Assert.Contains("PageMethods.DelData", c.Get(list));
-            Assert.Contains("\"d\":\"" + ids.Rows[0][0] + "\"", DelData("/teacher/Data_LookFor.aspx", "查看删除表", ids.Rows[0][0].ToString()));
-            Assert.Contains("\"d\":\"err\"", DelData("/teacher/Data_LookFor.aspx", "查看删除表", ids.Rows[0][0].ToString()));
-            Assert.Contains("\"d\":\"" + lin + "\"", DelData("/teacher/Data_LookFor.aspx", "查看删除表", lin + "_Lin"));
+            Assert.Contains("\"d\":\"" + ids.Rows[0][0] + "\"", DelData(c, "/teacher/Data_LookFor.aspx", "查看删除表", ids.Rows[0][0].ToString()));
+            Assert.Contains("\"d\":\"err\"", DelData(c, "/teacher/Data_LookFor.aspx", "查看删除表", ids.Rows[0][0].ToString()));
+            Assert.Contains("\"d\":\"" + lin + "\"", DelData(c, "/teacher/Data_LookFor.aspx", "查看删除表", lin + "_Lin"));
             Assert.Equal(0, Count("select count(*) from 查看删除表_Lin"));
 
             c.Ajax(list, new Dictionary<string, string> { { "flag", "batchdelete" }, { "deuserid", "1" }, { "TableName", "查看删除表" }, { "logArr", ids.Rows[1][0] + "," } });
@@ -387,7 +383,7 @@ namespace DORTELOR.Tests
             Assert.Equal("错误的行一", sheet.GetRow(2).GetCell(1).ToString());
             Assert.Equal("错误的行二", sheet.GetRow(3).GetCell(1).ToString());
 
-            Assert.Contains("\"d\":\"" + lin + "\"", DelData("/teacher/error_Data_LookFor.aspx", "错误查看表_Lin", lin));
+            Assert.Contains("\"d\":\"" + lin + "\"", DelData(c, "/teacher/error_Data_LookFor.aspx", "错误查看表_Lin", lin));
             c.Get(list);
             c.PostBack(list, new Dictionary<string, string> { { "__EVENTTARGET", "error_info" }, { "__EVENTARGUMENT", "" } });
             Assert.DoesNotContain("错误的行一", c.Html);

@@ -142,6 +142,16 @@ public class BasePage : System.Web.UI.Page
         return r.Success;
     }
 
+    /// <summary>
+    /// 页面方法 DelData 删除前: 已登录, 且表(去掉 _Lin)是数据表单(DA_FormInfo)
+    /// </summary>
+    protected static bool CanDelData(string table)
+    {
+        Users user = HttpContext.Current.Session == null ? null : HttpContext.Current.Session["user"] as Users;
+        string form = (table ?? "").EndsWith("_Lin") ? table.Substring(0, table.Length - 4) : table ?? "";
+        return user != null && new LANBEREX.DORTELOR.DA.GetEditPermissionDA().getAllinfoTableName(form).Rows.Count > 0;
+    }
+
     protected static bool IsSafeOrder(string order)
     {
         int pos = order.LastIndexOf(' ');

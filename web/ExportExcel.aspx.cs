@@ -25,16 +25,16 @@ public partial class ExportExcel : BasePage
     static string currentSchoolInfo = string.Empty;
     static string schoolID = string.Empty;
     static string year = string.Empty;
-    static int TotalTable = 0;
+    int TotalTable = 0;
     static string fileName = string.Empty;
     static string serload = string.Empty;
     static string fileUpload = string.Empty;
-    static string allServerPath = string.Empty;
-    static string WenjianName = string.Empty;
+    string allServerPath = string.Empty;
+    string WenjianName = string.Empty;
 
     static string qlwenjianname = string.Empty;
-    static string UserExcelID = string.Empty;
-    static string ExcelType = string.Empty;  
+    string UserExcelID = string.Empty;
+    string ExcelType = string.Empty;  
     ImportAndExport importAndExport = new ImportAndExport();  
     protected void Page_Load(object sender, EventArgs e)
     {

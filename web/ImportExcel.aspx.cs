@@ -103,7 +103,9 @@ public partial class ImportExcel : BasePage
 
         Process process = new Process();//创建进程对象
         process.StartInfo.FileName = "osql.exe";
-        process.StartInfo.Arguments = string.Format(@"-U {0} -P {1} -S {2} -i {3} -d {4}", UserID, PassWord, UserIP, sourceFile, DataBase);
+        process.StartInfo.Arguments = string.Format(@"-U {0} -S {1} -i ""{2}"" -d {3}", UserID, UserIP, sourceFile, DataBase);
+        process.StartInfo.UseShellExecute = false;
+        process.StartInfo.EnvironmentVariables["OSQLPASSWORD"] = PassWord;//密码不放在命令行中
         process.Start();
         process.WaitForExit();
         int exitCode = process.ExitCode;

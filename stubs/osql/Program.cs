@@ -1,8 +1,8 @@
 // Stand-in for SQL Server's osql.exe, which can't be had here. The upgrade page (teacher/Shengji.aspx) and
-// ImportExcel start it as `osql.exe -U user -P password -S server -i script.sql -d database`: it reads the script,
-// splits it into batches on the lines that are just GO, and sends each batch through System.Data.SqlClient to that
-// server and database. As osql does, it prints each error and goes on with the next batch; the exit code is 1 when
-// a batch failed, else 0.
+// ImportExcel start it as `osql.exe -U user -S server -i script.sql -d database` with the password in OSQLPASSWORD
+// (or -P), as osql takes it: it reads the script, splits it into batches on the lines that are just GO, and sends each
+// batch through System.Data.SqlClient to that server and database. As osql does, it prints each error and goes on
+// with the next batch; the exit code is 1 when a batch failed, else 0.
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -24,6 +24,7 @@ static class Program
         if (opt.ContainsKey("-D")) cs.InitialCatalog = opt["-D"];
         if (opt.ContainsKey("-U")) cs.UserID = opt["-U"];
         if (opt.ContainsKey("-P")) cs.Password = opt["-P"];
+        else if (Environment.GetEnvironmentVariable("OSQLPASSWORD") != null) cs.Password = Environment.GetEnvironmentVariable("OSQLPASSWORD");
         int failed = 0;
         using (var conn = new SqlConnection(cs.ConnectionString))
         {

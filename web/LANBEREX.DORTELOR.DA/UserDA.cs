@@ -1210,17 +1210,18 @@ namespace LANBEREX.DORTELOR.DA
 
             if (!string.IsNullOrEmpty(userType))
             {
-                str = " and UserType= " + userType;
+                str = " and UserType=@UserType";
             }
 
             string sqlstr = "select *,case UserSate when 1 then '未激活' when 2 then '激活' when 3 then '冻结' end as UserSateName from [User] where (UserType <>3 or AuditLevel=0) " + str + " and (loginname like @SearchWord or username like @SearchWord) " + sql ?? "";
-            SqlParameter[] spa = new SqlParameter[1];
+            SqlParameter[] spa = new SqlParameter[2];
 
             SqlParameter sp2 = new SqlParameter();
             sp2.ParameterName = "@SearchWord";
             sp2.Value = "%" + SearchWord + "%";
             sp2.DbType = DbType.String;
             spa[0] = sp2;
+            spa[1] = AddSqlParameter("@UserType", userType ?? "", DbType.String);
             DataSet ds = ExecuteReturnDS(sqlstr, spa);
             return ds;
         }

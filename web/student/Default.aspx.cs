@@ -239,7 +239,7 @@ public partial class student_Default : BasePage
 
 
         int len = 0;
-        len = 15;
+        len = data.Rows.Count;//本页没有翻页, 显示全部行
 
         for (int k = 0; k < data.Rows.Count; k++)
         {

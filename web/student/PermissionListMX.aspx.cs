@@ -733,6 +733,10 @@ public class student_PermissionListMX : BasePage
     [System.Web.Services.WebMethod]
     public static string DelData(string table, string id)
     {
+        if (!CanDelData(table))
+        {
+            return "err";
+        }
 
         if (id.Contains("_Lin"))
         {

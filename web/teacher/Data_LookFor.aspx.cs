@@ -866,6 +866,10 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
      [System.Web.Services.WebMethod]
     public static string DelData(string table, string id)
     {
+        if (!CanDelData(table))
+        {
+            return "err";
+        }
         string tbId = id;
         string[] arr;
         arr = tbId.Split(new char[] { '_' });

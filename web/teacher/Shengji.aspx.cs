@@ -60,7 +60,9 @@ public partial class teacher_Shengji : System.Web.UI.Page
         fuSql.SaveAs(pathSql);
         var process = new Process();
         process.StartInfo.FileName = "osql.exe";
-        process.StartInfo.Arguments = string.Format("-U {0} -P {1} -S {2} -i {3} -d {4}", QuoteArg(UserID), QuoteArg(PassWord), QuoteArg(UserIP), QuoteArg(pathSql), QuoteArg(DataBase));
+        process.StartInfo.Arguments = string.Format("-U {0} -S {1} -i {2} -d {3}", QuoteArg(UserID), QuoteArg(UserIP), QuoteArg(pathSql), QuoteArg(DataBase));
+        process.StartInfo.UseShellExecute = false;
+        process.StartInfo.EnvironmentVariables["OSQLPASSWORD"] = PassWord;//密码不放在命令行中
         process.Start();
         process.WaitForExit();
         var exitCode = process.ExitCode;

@@ -555,6 +555,10 @@ public partial class teacher_error_Data_LookFor : BasePage
     [WebMethod]
     public static string DelData(string table, string id)
     {
+        if (!CanDelData(table))
+        {
+            return "err";
+        }
         bool flag = new GetEditPermissionDA().delData(table, id);
         if (flag)
         {

@@ -12,7 +12,7 @@ using LANBEREX.DORTELOR.Entity;
 using LANBEREX.DORTELOR.DA;
 using System.Text.RegularExpressions;
 
-public partial class teacher_zhuanyeku_list : System.Web.UI.Page
+public partial class teacher_zhuanyeku_list : BasePage
 {
     /// <summary>
     /// 表名称
@@ -87,10 +87,10 @@ public partial class teacher_zhuanyeku_list : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 表名只允许由字母、数字、下划线组成
+    /// 表名只允许为专业库表(如 2015_专业库表)
     /// </summary>
     private static bool IsSafeTableName(string tableName)
     {
-        return !string.IsNullOrEmpty(tableName) && Regex.IsMatch(tableName, @"^\[?\w+\]?$");
+        return !string.IsNullOrEmpty(tableName) && Regex.IsMatch(tableName, @"^\[?\d+_专业库表\]?$");
     }
 }

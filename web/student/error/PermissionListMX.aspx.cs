@@ -575,6 +575,10 @@ public partial class student_error_PermissionListMX : BasePage
     [System.Web.Services.WebMethod]
     public static string DelData(string table, string id)
     {
+        if (!CanDelData(table))
+        {
+            return "err";
+        }
         if (id.Contains("_Lin"))
         {
             id = id.Replace("_Lin", "");
