@@ -54,4 +54,8 @@ CONF
 for i in $(seq 1 100); do [ -S "$RUN_DIR/fcgi.sock" ] && break; sleep 0.2; done
 nginx -c "$RUN_DIR/nginx.conf" -p "$RUN_DIR"
 for i in $(seq 1 150); do curl -s -o /dev/null "http://127.0.0.1:$PORT/loginpre.aspx" && break; sleep 0.4; done
+# Mono, once, does not re-raise Response.End's abort at the end of a page's catch block on the worker thread that served the
+# first request, so that page renders on after its answer (an Ajax "True" followed by the whole page). Signed-out requests
+# to a page that ends its response (BasePage answers them with the sign-in script) take that abort here, before any user.
+for i in $(seq 1 40); do curl -s -o /dev/null "http://127.0.0.1:$PORT/jiance1.aspx"; done
 echo "site: http://127.0.0.1:$PORT/login.aspx"
