@@ -235,7 +235,7 @@ namespace NorlaVan
 
 
         /// 执行多条SQL语句，实现数据库事务。
-        /// 多条SQL语句
+        /// 多条SQL语句; 返回影响的行数, 出错时返回 -(出错语句的序号, 从1起)
         public int ExecuteSqlTran(List<string> SQLStringList)
         {
             using (SqlConnection conn = new SqlConnection(connString))
@@ -264,11 +264,11 @@ namespace NorlaVan
                     tx.Commit();
                     return count;
                 }
-                catch
+                catch (Exception ex)
                 {
-                    log.Error("Index=" + erroIndex + "SQL=" + txSQL);
+                    log.Error("Index=" + erroIndex + "SQL=" + txSQL + " " + ex.Message);
                     tx.Rollback();
-                    return -erroIndex;
+                    return -(erroIndex + 1);
                 }
             }
         }

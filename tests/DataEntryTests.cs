@@ -279,8 +279,16 @@ namespace DORTELOR.Tests
                 Assert.Contains("导入成功", c.Html);
                 Assert.Equal(2, Count("select count(*) from 培训项目 where 录入人 = '" + user + "'"));
                 Assert.Equal(0, Count("select count(*) from 培训项目 where 录入人 = '" + user + "' and 项目名称 = N'原有的项目'"));
+
+                // an overwrite whose row the database refuses (a name that must be unique among 唯一负责人's projects) replaces nothing
+                site.Sql("insert into 培训项目 (学校代码, 学年, 录入人, 项目名称, 负责人) values ('10000', '2024', '0', N'别人的项目', N'唯一负责人')");
+                site.Sql("create unique index 培训项目_项目名称 on 培训项目 (项目名称) where 负责人 = N'唯一负责人'");
+                c.Get(list);
+                c.PostBackFile(list, new Dictionary<string, string> { { "BatchImportBtn", "导入(覆盖)" } }, "FileImport", "taken.xls", Workbook("培训项目", new[] { "1", "别人的项目", "社会培训", "3", "唯一负责人" }));
+                Assert.Contains("导入失败", c.Html);
+                Assert.Equal(2, Count("select count(*) from 培训项目 where 录入人 = '" + user + "'"));
             }
-            finally { site.Collect(false); }
+            finally { site.Collect(false); site.Sql("drop index 培训项目_项目名称 on 培训项目"); }
         }
 
         [Fact]
@@ -371,6 +379,14 @@ namespace DORTELOR.Tests
                 Assert.Contains("导入成功", c.Html);
                 Assert.Contains("SaveCallBack", c.Html);
                 Assert.Equal("明细导入的项目", site.Sql("select 项目名称 from 培训项目 where 录入人 = '" + user + "'").Rows[0][0]);
+                // an overwrite whose first row the database refuses (a name that must be unique among 唯一负责人's projects) fails and replaces nothing
+                site.Sql("insert into 培训项目 (学校代码, 学年, 录入人, 项目名称, 负责人) values ('10000', '2024', '0', N'别人的明细项目', N'唯一负责人')");
+                site.Sql("create unique index 培训项目_项目名称 on 培训项目 (项目名称) where 负责人 = N'唯一负责人'");
+                c.Get(list);
+                c.PostBackFile(list, new Dictionary<string, string> { { "BatchImportBtn", "导入(覆盖)" } }, "FileImport", "taken.xls",
+                    Workbook("培训项目", new[] { "1", "别人的明细项目", "企业培训", "7", "唯一负责人" }));
+                Assert.Contains("导入失败!请检查文件第1行数据是否正确", c.Html);
+                Assert.Equal("明细导入的项目", site.Sql("select 项目名称 from 培训项目 where 录入人 = '" + user + "'").Rows[0][0]);
 
                 c.Get(list);
                 Assert.Contains(">明细导入的项目</span>", c.Html);
@@ -382,7 +398,7 @@ namespace DORTELOR.Tests
                 c.PostBack(list, new Dictionary<string, string> { { "BatchImportBtn", "导入(覆盖)" } });
                 Assert.Contains("请上传正确Excel表", c.Html);
             }
-            finally { site.Collect(false); }
+            finally { site.Collect(false); site.Sql("drop index 培训项目_项目名称 on 培训项目"); }
         }
 
         [Fact]

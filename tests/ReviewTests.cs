@@ -264,6 +264,38 @@ namespace DORTELOR.Tests
                 Assert.Contains("导入成功", c.Html);
                 Assert.Equal(1, Count("select count(*) from 查看导入表"));
                 Assert.Contains(">覆盖的行</span>", c.Html);
+                site.Sql("create unique index 查看导入表_名称 on 查看导入表 (名称)");
+                c.PostBackFile(list, new Dictionary<string, string> { { "BatchImportBtn", "导入(覆盖)" } }, "FileImport", "twice.xls",
+                    Workbook("查看导入表", new[] { "1", "同名的行", "1" }, new[] { "2", "同名的行", "2" }));
+                Assert.Contains("导入失败!请检查文件第2行数据是否正确", c.Html);
+                Assert.Equal(1, Count("select count(*) from 查看导入表 where 名称 = N'覆盖的行'"));
+            }
+            finally { site.Collect(false); }
+        }
+
+        [Fact]
+        public void ATemplateOfTwoFormsImportsEachFormsRowsIntoItsTable()
+        {
+            // 共用甲表 的模板 (tablename): 甲表 reads columns A-C, 乙表 columns E-G of the same sheet
+            AddForm("模板甲表", "9.9", "9-9-1");
+            AddForm("模板乙表", "9.10", "9-10-1");
+            site.Sql("update DA_FormInfo set tablename = N'模板甲表', CellStartIndex2 = 5 where 表单名称 = N'模板乙表'");
+            string user = AddUser("rv_template", 3, "模板甲表");
+            byte[] file = Workbook("模板甲表", new[] { "1", "甲的行", "1", "", "1", "乙的行", "2" });
+            site.Collect(true);
+            try
+            {
+                foreach (string page in new[] { "/teacher/Data_LookFor.aspx", "/student/datalist.aspx", "/student/PermissionListMX.aspx" })
+                {
+                    var c = page.StartsWith("/teacher") ? Admin() : site.Client().SignIn("rv_template", "123456");
+                    string list = page + "?year=2024&table=" + Q("模板甲表") + "&pageIndex=1";
+                    c.Get(list);
+                    c.PostBackFile(list, new Dictionary<string, string> { { "BatchImportBtn", "导入(覆盖)" } }, "FileImport", "two.xls", file);
+                    Assert.Contains("导入成功", c.Html);
+                    Assert.Equal(1, Count("select count(*) from 模板甲表 where 名称 = N'甲的行' and 数量 = 1"));
+                    Assert.Equal(1, Count("select count(*) from 模板乙表 where 名称 = N'乙的行' and 数量 = 2"));
+                    site.Sql("delete from 模板甲表; delete from 模板乙表");
+                }
             }
             finally { site.Collect(false); }
         }

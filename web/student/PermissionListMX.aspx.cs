@@ -845,6 +845,11 @@ public class student_PermissionListMX : BasePage
             {
 
                 DataTable data = new DataTable();
+                LANBEREX.DORTELOR.BL.DA_BaseManagerBL baseCurSch = new LANBEREX.DORTELOR.BL.DA_BaseManagerBL();
+                CurrentSchool cur = baseCurSch.Get_CurrentInfo();
+                List<string> i_str = new List<string>();
+                List<string> list_str = new List<string>();
+                //模板中的每个表单: 读出它的区域, 写成插入它的表的语句
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     try
@@ -873,30 +878,25 @@ public class student_PermissionListMX : BasePage
                         return;
                     }
 
-                }
-                LANBEREX.DORTELOR.BL.DA_BaseManagerBL baseCurSch = new LANBEREX.DORTELOR.BL.DA_BaseManagerBL();
-                CurrentSchool cur = baseCurSch.Get_CurrentInfo();
-                List<string> i_str = new List<string>();
-                List<string> list_str = new List<string>();
-                if (data != null && data.Rows.Count > 0)
-                {
-                    try
+                    if (data != null && data.Rows.Count > 0)
                     {
-                        if (repete == "1")
+                        try
                         {
-                            impport.truncatetalbe(truncateTable, username);
+                            List<string> sqls = ExcelHelper.ImportAndExports(sheetNamenew, data, cur.currentSchoolID, cur.currentYear, username, "user");
+                            if (repete == "1")
+                            {
+                                //覆盖: 删除原有的行与导入在同一事务中, 导入失败时原有的行仍在
+                                sqls[0] = "set nocount on;delete from [" + truncateTable.Replace("]", "]]") + "] where 录入人=N'" + username.Replace("'", "''") + "';set nocount off;" + sqls[0];
+                            }
+                            i_str.AddRange(sqls);
                         }
-
-                        i_str = ExcelHelper.ImportAndExports(sheetNamenew, data, cur.currentSchoolID, cur.currentYear, username, "user");
+                        catch (Exception)
+                        {
+                            MessageBox.Show(this, "请上传正确Excel表", AlertType.Warning, "SaveCallBack");
+                            File.Delete(m_strFilePath);
+                            return;
+                        }
                     }
-                    catch (Exception)
-                    {
-                        MessageBox.Show(this, "请上传正确Excel表", AlertType.Warning, "SaveCallBack");
-                        File.Delete(m_strFilePath);
-                        return;
-                    }
-
-
                 }
                 if (biaodanleixing == "0")
                 {

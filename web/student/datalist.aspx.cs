@@ -656,6 +656,10 @@ public partial class student_datalist : BasePage
         if (dt.Rows.Count > 0)
         {
             System.Data.DataTable data = new System.Data.DataTable();
+            CurrentSchool currentSchoolInofo = new DA_BaseManagerBL().Get_CurrentInfo();//获取学年和学校ID
+            List<string> erro = new List<string>();
+            List<string> erroup = new List<string>();
+            //模板中的每个表单: 读出它的区域, 写成插入它的表的语句
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 try
@@ -692,29 +696,25 @@ public partial class student_datalist : BasePage
                     return;
                 }
 
-
-            }
-            CurrentSchool currentSchoolInofo = new DA_BaseManagerBL().Get_CurrentInfo();//获取学年和学校ID
-            List<string> erro = new List<string>();
-            List<string> erroup = new List<string>();
-            if (data != null && data.Rows.Count > 0)
-            {
-                try
+                if (data != null && data.Rows.Count > 0)
                 {
-                    //重复
-                    if (repete == "1")
+                    try
                     {
-                        iae.truncatetalbe(truncateTable, currentuserId);
+                        List<string> sqls = ExcelHelper.ImportAndExports(sheetName, data, currentSchoolInofo.currentSchoolID, currentSchoolInofo.currentYear, currentuserId, "user");//Type当前用户录入类型
+                        //重复: 删除原有的行与导入在同一事务中, 导入失败时原有的行仍在
+                        if (repete == "1")
+                        {
+                            sqls[0] = "set nocount on;delete from [" + truncateTable.Replace("]", "]]") + "] where 录入人=N'" + currentuserId.Replace("'", "''") + "';set nocount off;" + sqls[0];
+                        }
+                        erro.AddRange(sqls);
                     }
-                   
-                        erro = ExcelHelper.ImportAndExports(sheetName, data, currentSchoolInofo.currentSchoolID, currentSchoolInofo.currentYear, currentuserId, "user");//Type当前用户录入类型
-                }
-                catch (Exception)
-                {
-                    InitData("", "", infoType);
-                    base.alert("请上传正确Excel表!");
-                    File.Delete(fileName);
-                    return;
+                    catch (Exception)
+                    {
+                        InitData("", "", infoType);
+                        base.alert("请上传正确Excel表!");
+                        File.Delete(fileName);
+                        return;
+                    }
                 }
             }
             if (biaodanleixing == "0")

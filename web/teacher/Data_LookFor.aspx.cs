@@ -1478,6 +1478,10 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
         if (dataTableDotwo.Rows.Count > 0)
         {
             DataTable data = new DataTable();
+            CurrentSchool cs1 = new DA_BaseManagerBL().Get_CurrentInfo();
+            List<string> sqllist = new List<string>();
+            List<string> sqllistnew = new List<string>();
+            //模板中的每个表单: 读出它的区域, 写成插入它的表的语句
             for (int i = 0; i < dataTableDotwo.Rows.Count; i++)
             {
                 try
@@ -1514,45 +1518,44 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                     System.IO.File.Delete(path1);
                     return;
                 }
-            }
 
-            CurrentSchool cs1 = new DA_BaseManagerBL().Get_CurrentInfo();
-            List<string> sqllist = new List<string>();
-            List<string> sqllistnew = new List<string>();
-            if (data != null && data.Rows.Count > 0)
-            {
-                try
+                if (data != null && data.Rows.Count > 0)
                 {
-                    //判断是追加还是重复
-                    if (repete == "1")
+                    try
                     {
-                        LANBEREX.DORTELOR.DA.DA_Authority authority = new LANBEREX.DORTELOR.DA.DA_Authority();
-                        Users loginIndex = getUser();
-                        string depnamess = loginIndex.DepName;
-                        string ErJiDepstr = loginIndex.ErJiYuanxi;
-                        string wherels = string.Empty;
-                        if (loginIndex.LoginName != "admin")
+                        List<string> sqls = ExcelHelper.ImportAndExports(tmpTableName, data, cs1.currentSchoolID, cs1.currentYear, depid, "user");
+                        //判断是追加还是重复; 重复时删除原有的行与导入在同一事务中, 导入失败时原有的行仍在
+                        if (repete == "1")
                         {
-                            if (!string.IsNullOrEmpty(ErJiDepstr))
+                            LANBEREX.DORTELOR.DA.DA_Authority authority = new LANBEREX.DORTELOR.DA.DA_Authority();
+                            Users loginIndex = getUser();
+                            string depnamess = loginIndex.DepName;
+                            string ErJiDepstr = loginIndex.ErJiYuanxi;
+                            string wherels = string.Empty;
+                            string table = "[" + truncateTable.Replace("]", "]]") + "]";
+                            if (loginIndex.LoginName != "admin")
                             {
-                                wherels = " select UserID from [user] where ErJiYuanxi='" + loginIndex.ErJiYuanxi.Replace("'", "''") + "'";
-                                daExt.truncatetalbeByErJiShenHe(truncateTable, wherels);
+                                if (!string.IsNullOrEmpty(ErJiDepstr))
+                                {
+                                    wherels = " select UserID from [user] where ErJiYuanxi='" + loginIndex.ErJiYuanxi.Replace("'", "''") + "'";
+                                    sqls[0] = "set nocount on;delete from " + table + " where 录入人 in(" + wherels + " );set nocount off;" + sqls[0];
+                                }
+                                else
+                                {
+                                    sqls[0] = "set nocount on;delete from " + table + " where 录入人=N'" + depid.Replace("'", "''") + "';set nocount off;" + sqls[0];
+                                }
                             }
                             else
-                            {
-                                daExt.truncatetalbe(truncateTable, depid);
-                            }
+                                sqls[0] = "set nocount on;truncate table " + table + ";set nocount off;" + sqls[0];
                         }
-                        else
-                            daExt.truncatetalbelist(truncateTable);
+                        sqllist.AddRange(sqls);
                     }
-                    sqllist = ExcelHelper.ImportAndExports(tmpTableName, data, cs1.currentSchoolID, cs1.currentYear, depid, "user");
-                }
-                catch (System.Exception ex)
-                {
-                    base.alert(ex.Message);
-                    System.IO.File.Delete(path1);
-                    return;
+                    catch (System.Exception ex)
+                    {
+                        base.alert(ex.Message);
+                        System.IO.File.Delete(path1);
+                        return;
+                    }
                 }
             }
 
