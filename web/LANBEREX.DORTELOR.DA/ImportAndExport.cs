@@ -402,5 +402,17 @@ namespace LANBEREX.DORTELOR.DA
             string sql = "truncate  table  [" + tablename.Replace("]", "]]") + "]";
             DataSet dt = ExecuteReturnDS(sql);
         }
+
+        /// <summary>
+        /// 覆盖导入时删除原有的行: 删除语句放在导入的第一条语句前, 与导入在同一事务中(导入失败时原有的行仍在), 不计入导入的行数
+        /// </summary>
+        /// <param name="sqls">导入的语句</param>
+        /// <param name="tablename"></param>
+        /// <param name="where">删除的条件, 为 null 时清空整个表</param>
+        public void truncatetalbeFirst(List<string> sqls, string tablename, string where)
+        {
+            string table = "[" + tablename.Replace("]", "]]") + "]";
+            sqls[0] = "set nocount on;" + (where == null ? "truncate table " + table : "delete from " + table + " where " + where) + ";set nocount off;" + sqls[0];
+        }
     }
 }

@@ -885,8 +885,7 @@ public class student_PermissionListMX : BasePage
                             List<string> sqls = ExcelHelper.ImportAndExports(sheetNamenew, data, cur.currentSchoolID, cur.currentYear, username, "user");
                             if (repete == "1")
                             {
-                                //覆盖: 删除原有的行与导入在同一事务中, 导入失败时原有的行仍在
-                                sqls[0] = "set nocount on;delete from [" + truncateTable.Replace("]", "]]") + "] where 录入人=N'" + username.Replace("'", "''") + "';set nocount off;" + sqls[0];
+                                impport.truncatetalbeFirst(sqls, truncateTable, "录入人=N'" + username.Replace("'", "''") + "'");
                             }
                             i_str.AddRange(sqls);
                         }

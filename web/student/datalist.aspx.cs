@@ -701,10 +701,10 @@ public partial class student_datalist : BasePage
                     try
                     {
                         List<string> sqls = ExcelHelper.ImportAndExports(sheetName, data, currentSchoolInofo.currentSchoolID, currentSchoolInofo.currentYear, currentuserId, "user");//Type当前用户录入类型
-                        //重复: 删除原有的行与导入在同一事务中, 导入失败时原有的行仍在
+                        //重复
                         if (repete == "1")
                         {
-                            sqls[0] = "set nocount on;delete from [" + truncateTable.Replace("]", "]]") + "] where 录入人=N'" + currentuserId.Replace("'", "''") + "';set nocount off;" + sqls[0];
+                            iae.truncatetalbeFirst(sqls, truncateTable, "录入人=N'" + currentuserId.Replace("'", "''") + "'");
                         }
                         erro.AddRange(sqls);
                     }

@@ -1524,7 +1524,7 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                     try
                     {
                         List<string> sqls = ExcelHelper.ImportAndExports(tmpTableName, data, cs1.currentSchoolID, cs1.currentYear, depid, "user");
-                        //判断是追加还是重复; 重复时删除原有的行与导入在同一事务中, 导入失败时原有的行仍在
+                        //判断是追加还是重复
                         if (repete == "1")
                         {
                             LANBEREX.DORTELOR.DA.DA_Authority authority = new LANBEREX.DORTELOR.DA.DA_Authority();
@@ -1532,21 +1532,20 @@ public partial class teacher_Data_LookFor : BasePage, System.Web.SessionState.IR
                             string depnamess = loginIndex.DepName;
                             string ErJiDepstr = loginIndex.ErJiYuanxi;
                             string wherels = string.Empty;
-                            string table = "[" + truncateTable.Replace("]", "]]") + "]";
                             if (loginIndex.LoginName != "admin")
                             {
                                 if (!string.IsNullOrEmpty(ErJiDepstr))
                                 {
                                     wherels = " select UserID from [user] where ErJiYuanxi='" + loginIndex.ErJiYuanxi.Replace("'", "''") + "'";
-                                    sqls[0] = "set nocount on;delete from " + table + " where 录入人 in(" + wherels + " );set nocount off;" + sqls[0];
+                                    daExt.truncatetalbeFirst(sqls, truncateTable, "录入人 in(" + wherels + " )");
                                 }
                                 else
                                 {
-                                    sqls[0] = "set nocount on;delete from " + table + " where 录入人=N'" + depid.Replace("'", "''") + "';set nocount off;" + sqls[0];
+                                    daExt.truncatetalbeFirst(sqls, truncateTable, "录入人=N'" + depid.Replace("'", "''") + "'");
                                 }
                             }
                             else
-                                sqls[0] = "set nocount on;truncate table " + table + ";set nocount off;" + sqls[0];
+                                daExt.truncatetalbeFirst(sqls, truncateTable, null);
                         }
                         sqllist.AddRange(sqls);
                     }
